@@ -1,0 +1,22 @@
+namespace Cymevio.Database.Query.Editor
+{
+    public class VBNetLinqToEFQueryControl : BaseLinqQueryControl
+    {
+        public virtual void BeginEditorInit()
+        {
+            this.FileFilter = "VB.Net LINQ to EF (*.vbnlefscript)|*.vbnlefscript";
+            this.FileExtension = "*.vbnlefscript";
+            this.ScriptName = "VB.Net";
+            this.ScriptExtension = "vbnlefscript";
+            this.SetContent(qtext);
+            this.InitLanguage(Cymevio.Database.Shared.Win.Editor.QueryEditorType.VBNetLinq);
+            this.InitScriptEngine(Cymevio.Database.Query.Engine.Linq.ScriptEngineType.LinqToEF, Cymevio.Database.Query.Engine.Linq.ScriptLanguage.VBNet, true);
+        }
+
+        string qtext = @"//The following example shows a LINQ to Entity Framework query. Use 'db' or 'context' keyword to access database entities.
+//var result = from myorder in db.Orders
+//select myorder;
+//Output the results
+//Output(result, ""My Output"");";
+    }
+}
