@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Cymevio.Database.Provider.Data;
-using Cymevio.Framework.Data;
 using Cymevio.Database.Provider;
 
 namespace Cymevio.Database.Core.SQL

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Cymevio.Common.Generic;
-using Cymevio.Common.Extensions;
 using Cymevio.Database.Provider.Data;
 
 

@@ -63,9 +63,10 @@ namespace Cymevio.Database.Core.SQL
         {
             canceParsing = false;
             queryList = new List<SqlQueryData>();
-            // Comments are removed first so a ';' inside them cannot split statements. TrimEnd
-            // drops the final " \n" that RemoveComments appends.
-            sqlText = RemoveComments(sqlText).TrimEnd();
+            // Comments are removed first so a ';' inside them cannot split statements, then the
+            // dialect's own delimiters become ';'. TrimEnd drops the final " \n" that
+            // RemoveComments appends.
+            sqlText = ReplaceDelimeters(RemoveComments(sqlText)).TrimEnd();
             //---------------------------------
             //starting always with custom commands
             int end = CustomCommand(sqlText, 0);
@@ -76,9 +77,9 @@ namespace Cymevio.Database.Core.SQL
             {
                 if (canceParsing) break;
                 count = end - start;
-                // A ';' right at start ends the loop; the block below takes all remaining text as
-                // one command.
-                if (count == 0)
+                // A ';' right at start, or no ';' left (end is -1), ends the loop; the block below
+                // takes all remaining text as one command.
+                if (count <= 0)
                     break;
                 //in cases when there are too many returns before the call
                 string sqlCmd = sqlText.Substring(start, count).Trim();       //SELECT * FROM ORDERS   
@@ -136,17 +137,17 @@ namespace Cymevio.Database.Core.SQL
         {
             SqlQueryData qdata;
             qdata = new SqlQueryData();
-            // Splits on spaces only, into at most six tokens with the sixth holding the rest. Only
-            // the first token is trimmed, so later ones may keep a leading newline.
+            // Splits on spaces only, into at most six tokens with the sixth holding the rest. Later
+            // tokens may keep a leading newline; CheckProcedureStartToken trims them.
             string[] sqlTokens = sqlCmd.Split(SEPARATOR, 6, StringSplitOptions.RemoveEmptyEntries);
             string firstToken = "";
             if (sqlTokens.Length > 0)
                 firstToken = sqlTokens[0].Trim();
             if (firstToken.Equals(insert, StringComparison.OrdinalIgnoreCase))
             {//insert
-                // A real end completes the piece; otherwise the ';' is taken as part of a value
-                // and joined with what follows.
-                if (IsSqlDelimiter(sqlText, end))
+                // A real end (or the end of the text) completes the piece; otherwise the ';' is
+                // taken as part of a value and joined with what follows.
+                if (end >= sqlText.Length || IsSqlDelimiter(sqlText, end))
                 {
                     qdata.QueryType = Cymevio.Database.Provider.Data.SqlCommandType.DML;
                     qdata.Query = RemoveCommands(sqlCmd);
@@ -248,7 +249,7 @@ namespace Cymevio.Database.Core.SQL
                     while (ch == ' ')
                         ch = str[i++];
 
-                    char ch3 = str[i];
+                    char ch3 = ch;
 
                     if ((ch3 == ',' || ch3 == ')') && ch2 != '\\' && ch2 != '(')
                         return true;
@@ -264,8 +265,9 @@ namespace Cymevio.Database.Core.SQL
                 string s2 = str.Substring(idx1 + 1).TrimStart(new char[0]);
 
                 // Otherwise the ';' counts only if the following text starts with one of these
-                // seven keywords; any other word gives false.
+                // eight keywords; any other word gives false.
                 if (s2.StartsWith(insert, StringComparison.OrdinalIgnoreCase) ||
+                    s2.StartsWith(delete, StringComparison.OrdinalIgnoreCase) ||
                     s2.StartsWith(select, StringComparison.OrdinalIgnoreCase) ||
                     s2.StartsWith(create, StringComparison.OrdinalIgnoreCase) ||
                     s2.StartsWith(update, StringComparison.OrdinalIgnoreCase) ||
@@ -286,6 +288,7 @@ namespace Cymevio.Database.Core.SQL
         public string RemoveComments(string sqlText)
         {
             sqlText = sqlText.TrimStart();
+            commentStart = false;
             string[] parts = sqlText.Split('\n');
             StringBuilder sb = new StringBuilder(sqlText.Length);
             foreach (string part in parts)
@@ -294,8 +297,9 @@ namespace Cymevio.Database.Core.SQL
                 // line ends.
                 string p = part.TrimEnd(new char[0]);
 
-                // Only lines starting with '#' or '--' are dropped; indented and end-of-line
-                // comments stay.
+                // Lines starting with '#' or '--' are dropped, and a '--' comment later in a line
+                // is cut off.
+                p = CutLineComment(p);
                 if (!p.StartsWith(comment2, StringComparison.OrdinalIgnoreCase) &&
                     !p.StartsWith(comment1, StringComparison.OrdinalIgnoreCase))
                 {
@@ -304,9 +308,14 @@ namespace Cymevio.Database.Core.SQL
                         commentStart = true;
                     }
 
-                    if (commentStart && p.IndexOf(cEnd, StringComparison.OrdinalIgnoreCase) != -1)
+                    int commentEnd = p.IndexOf(cEnd, StringComparison.OrdinalIgnoreCase);
+                    if (commentStart && commentEnd != -1)
                     {
+                        // Text after the comment's end, as in "/* c */ SELECT 1;", stays.
                         commentStart = false;
+                        string rest = p.Substring(commentEnd + cEnd.Length);
+                        if (rest.Trim().Length > 0)
+                            sb.Append(rest + empty);
                     }
                     else if (!commentStart)
                     {
@@ -318,6 +327,27 @@ namespace Cymevio.Database.Core.SQL
             }
 
             return sb.ToString();
+        }
+
+        /// <summary>
+        /// Cuts a '--' comment off a line; a '--' inside quotes stays.
+        /// </summary>
+        private static string CutLineComment(string line)
+        {
+            char quote = '\0';
+            for (int i = 0; i < line.Length - 1; i++)
+            {
+                char ch = line[i];
+                if (quote != '\0')
+                {
+                    if (ch == quote) quote = '\0';
+                }
+                else if (ch == '\'' || ch == '"')
+                    quote = ch;
+                else if (ch == '-' && line[i + 1] == '-')
+                    return line.Substring(0, i).TrimEnd();
+            }
+            return line;
         }
 
         /// <summary>
@@ -426,7 +456,7 @@ namespace Cymevio.Database.Core.SQL
                 {
                     for (int i = 1; i < sqlTokens.Length; i++)
                     {
-                        string token = sqlTokens[i];
+                        string token = sqlTokens[i].Trim();
                         foreach (string comm in procedureStartTokens)
                         {
                             if (comm.Equals(token, StringComparison.OrdinalIgnoreCase)) return true;

@@ -236,10 +236,10 @@ namespace Cymevio.Database.Query.Editor
 
 		private void InitProviders()
 		{
-			Providers.Add( ProviderType.SQLServer );
+			Providers.Add( ProviderType.MSSQL );
 			Providers.Add( ProviderType.SQLite );
-			Providers.Add( ProviderType.OLEDB );
-			Providers.Add( ProviderType.Firebird );
+			Providers.Add( ProviderType.OleDB );
+			Providers.Add( ProviderType.FireBirdSQL );
 			Providers.Add( ProviderType.Oracle );
 			Providers.Add( ProviderType.PostgreSQL );
 			Providers.Add( ProviderType.MySQL );
