@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Cymevio.Database.Provider;
-using Cymevio.Framework.Base;
 using Cymevio.Framework.Data;
 using Cymevio.Framework.Services;
 using System.ComponentModel;

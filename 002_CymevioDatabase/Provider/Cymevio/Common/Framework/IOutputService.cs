@@ -1,0 +1,12 @@
+namespace Cymevio.Common.Framework
+{
+    /// <summary>
+    /// Receives what a script outputs, with an optional message.
+    /// </summary>
+    public interface IOutputService
+    {
+        void Output(object obj);
+
+        void Output(object obj, string message);
+    }
+}
