@@ -7,13 +7,11 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using Cymevio.Common;
-using Cymevio.Database.Core.Service;
 using Cymevio.Database.Core.SQL;
 using Cymevio.Database.Engine.Query;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Query.Editor;
 using Cymevio.Database.Query.Engine;
-using Cymevio.Database.Query.QueryBuilder;
 using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.Database.Shared.Win.Editor;
 using Cymevio.Database.Shared.Win.QueryBuilder.Dialogs;
@@ -116,7 +114,8 @@ namespace Cymevio.Database.Query.Editor
         public void DisposeResourcen()
         {
             // The handler is detached and the reference cleared, so a later call does nothing for
-            // the engine. Dispose calls this method unconditionally, even when disposing is false.
+            // the engine. Dispose calls this method only when disposing: it touches controls,
+            // which the finalizer thread must not.
             if (queryEngine != null)
             {
                 queryEngine.Dispose();
@@ -494,7 +493,7 @@ namespace Cymevio.Database.Query.Editor
         #region ButtonEnabler(Enable/Disable Execute/Cancel Button)
         private void ButtonEnabler(bool enable)
         {
-            btnExecuteAll.Enabled = enable;
+            btnExecuteAll.Enabled = enable && provider != null;
             btnStopQuery.Enabled = !enable;
         }
         #endregion
@@ -764,6 +763,8 @@ namespace Cymevio.Database.Query.Editor
         {
             try
             {
+                // An empty file name makes the editor ask for one (Save As).
+                textEditor.CurrentFile = file;
                 textEditor.SaveFile();
             }
             catch (Exception ex)
@@ -778,6 +779,7 @@ namespace Cymevio.Database.Query.Editor
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
             try
             {
+                textEditor.CurrentFile = fileName;
                 textEditor.SaveFile();
             }
             catch (Exception error)
@@ -1023,7 +1025,8 @@ namespace Cymevio.Database.Query.Editor
             {
                 components.Dispose();
             }
-            DisposeResourcen();
+            if (disposing)
+                DisposeResourcen();
             base.Dispose(disposing);
         }
 
@@ -1151,7 +1154,7 @@ namespace Cymevio.Database.Query.Editor
             // 
             // resultTabControl
             // 
-            this.resultTabControl.CanReorderTabs = true;
+            this.resultTabControl.CanReorderTabs = false;
             this.resultTabControl.Controls.Add(this.logTabPage);
             resources.ApplyResources(this.resultTabControl, "resultTabControl");
             this.resultTabControl.Name = "resultTabControl";

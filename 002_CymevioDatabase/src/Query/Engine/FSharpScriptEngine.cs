@@ -4,12 +4,10 @@ using System.CodeDom.Compiler;
 using System.Linq;
 
 using System.Reflection;
-using Cymevio.Database.Core.Utility;
 using Cymevio.Database.Query.Engine.Linq;
 using Cymevio.Database.Provider;
 using Microsoft.FSharp.Compiler.CodeDom;
 
-using Cymevio.Common.Utility;
 using Cymevio.Common.Framework;
 
 namespace Cymevio.Database.Query.Engine

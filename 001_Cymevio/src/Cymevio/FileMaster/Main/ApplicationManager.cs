@@ -7,20 +7,16 @@ using System.ComponentModel;
 using System.Collections.Generic;  
 
 
-using Cymevio.Visualization;
 using Cymevio.Framework;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using Cymevio.Database.Main.Data.Project;
 using Cymevio.Database.Main.Dialogs;
 using Cymevio.Database.Enterprise.Converter.NetDataSet;
-using Support = Cymevio.Framework.Data.Support;
 using Cymevio.FileMaster.Main.Logic;
 using Cymevio.FileMaster.Main.Controls;
 using Cymevio.Framework.UI;
-using Cymevio.Framework.Core;
 using Cymevio.FileMaster.Main.Dialogs;
-using Cymevio.Database.Provider.Converter.NetDataTable;
 using Cymevio.Common.Framework.Dialogs;
 using Cymevio.Common.Reflection;
 using DevComponents.DotNetBar.SuperGrid;
@@ -28,11 +24,8 @@ using Cymevio.Database.Main;
 using Cymevio.Database.Shared.Win.XmlDB;
 using Cymevio.Database.Provider.Data;
 using Cymevio.Database.Query;
-using Cymevio.Database.Adapter.DotNet.XmlDB;
-using Cymevio.Framework.Controls.Logic;
 using Cymevio.Framework.Data;
 using Cymevio.Framework.Services;
-using Cymevio.Framework.Data.Project;
 
 namespace Cymevio.FileMaster.Main
 {
@@ -47,8 +40,8 @@ namespace Cymevio.FileMaster.Main
         public Form mainFrame;
         public ProjectManager projectManager;
         public WorkbenchManager editorManager;
-        public static Data.Settings.AppSettings appSettings;
-        public static Data.Settings.AppConfig genSettings;
+        public static Data.Settings.AppSettings appSettings => AppState.appSettings;
+        public static Data.Settings.AppConfig genSettings => AppState.appConfig;
         public static string CodeTemplatePath = string.Empty;
         
         public void ReStart()
@@ -62,6 +55,12 @@ namespace Cymevio.FileMaster.Main
         }
         #region ctor
         public static string AppPath = Application.StartupPath;
+
+        public ApplicationManager()
+        {
+            connectionWorker = new BackgroundWorker();
+            InitConnectionWorker();
+        }
         #endregion
 
         #region inner enums
@@ -110,18 +109,18 @@ namespace Cymevio.FileMaster.Main
 
         void backWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            ce(e.ProgressPercentage, ConnectionStatus.Continue, e.UserState.ToString(), null);
+            FireConnectionEvent(e.ProgressPercentage, ConnectionStatus.Continue, e.UserState.ToString(), null);
         }
 
         void backWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             if (e.Error != null)
             {
-                ce(100, ConnectionStatus.Error, e.Error.Message, e.Error);
+                FireConnectionEvent(100, ConnectionStatus.Error, e.Error.Message, e.Error);
                 return;
             }
 
-            ce(100, ConnectionStatus.Finished, "", null);
+            FireConnectionEvent(100, ConnectionStatus.Finished, "", null);
         }
         #endregion
 
@@ -389,7 +388,7 @@ namespace Cymevio.FileMaster.Main
                 case "Agua":
                         return DevComponents.DotNetBar.Rendering.eOffice2007ColorScheme.Black;
                   
-                case "Cymevio":
+                case "VistaGlass":
                         return DevComponents.DotNetBar.Rendering.eOffice2007ColorScheme.VistaGlass;
 
                 case "Silver":
@@ -407,7 +406,7 @@ namespace Cymevio.FileMaster.Main
         }
 
         private Cymevio.Database.Reporting.ReportManager repManager;
-        private Cymevio.Database.Enterprise.Converter.NetDataSet.DataSetConverterManager dataSetConverter;
+        private Cymevio.Database.Enterprise.Converter.NetDataSet.DataSetConverterManager dataSetConverter = new DataSetConverterManager();
         public void ShowReport(System.Data.DataSet ds, bool addTitle)
         {
             try
@@ -445,6 +444,7 @@ namespace Cymevio.FileMaster.Main
               
                 Cymevio.Database.Reporting.BaseReport report = Cymevio.Database.Reporting.ReportFactory.CreateReport(typeof(Cymevio.Zalvara.Reporting.CommonReport));
                 report.IsKeyValueReport = rd.IsKeyValueReport;
+                repManager.ViewReport(report, dsReport, mainFrame, Convert.ToString(hintobj));
             }
             catch (Exception ex)
             {
@@ -591,7 +591,7 @@ namespace Cymevio.FileMaster.Main
         {
         }
 
-        ProgressBarManager progBarMan;
+        ProgressBarManager progBarMan = new ProgressBarManager();
         public void Start(IProgressService cancelService, string title, string msg)
         {
             progBarMan.Start(cancelService, title,msg);

@@ -74,6 +74,7 @@ namespace Cymevio.FileMaster.Main
             }
             else
             {
+                IsLicensed = false;
                 int expdays = IntelliLock.Licensing.License.CurrentLicense.ExpirationDays;
                 int cural = IntelliLock.Licensing.License.CurrentLicense.ExpirationDays_Current;
 

@@ -180,6 +180,11 @@ namespace Cymevio.Database.Provider
         public virtual string QuoteName(string name) => "\"" + name.Replace("\"", "\"\"") + "\"";
 
         /// <summary>
+        /// A SELECT of one page of the table's rows: @p0 rows after the first @p1.
+        /// </summary>
+        public virtual string GetPagingSql(string tableName) => "SELECT * FROM " + QuoteName(tableName) + " LIMIT @p0 OFFSET @p1";
+
+        /// <summary>
         /// Fills Server.Databases and picks the connection's database as Server.CurrentDatabase (else
         /// the first); databases already listed keep their loaded objects.
         /// </summary>
@@ -285,6 +290,14 @@ namespace Cymevio.Database.Provider
         public string GetTableDefinition(TableData table)
         {
             LoadTableData(table);
+            return CreateTableSql(table);
+        }
+
+        /// <summary>
+        /// A CREATE TABLE statement for the columns the table data holds, without reading them.
+        /// </summary>
+        public string CreateTableSql(TableData table)
+        {
             List<ColumnData> columns = table.Columns.Items;
             List<string> lines = columns.Select(c => "    " + QuoteName(c.Name) + " " + c.ColumnTypeName + (c.NotNull ? " NOT NULL" : "")).ToList();
             string[] keys = columns.Where(c => c.IsPrimaryKey).Select(c => QuoteName(c.Name)).ToArray();
@@ -298,6 +311,11 @@ namespace Cymevio.Database.Provider
         /// Runs SQL and returns each result set as a table.
         /// </summary>
         public DataSet ExecuteSelectAsDS(string sql) => Fill(sql, null);
+
+        /// <summary>
+        /// Runs SQL with the values as its parameters @p0, @p1, ... and returns each result set as a table.
+        /// </summary>
+        public DataSet ExecuteSelectAsDS(string sql, params object[] values) => Fill(sql, null, values);
 
         public XDocument ExecuteSelectAsXDocument(string sql) => XDocument.Parse(ExecuteSelectAsDS(sql).GetXml());
 
@@ -313,6 +331,11 @@ namespace Cymevio.Database.Provider
         /// </summary>
         public int ExecuteNonQuery(string sql) => Run(sql, null, cmd => cmd.ExecuteNonQuery());
 
+        /// <summary>
+        /// Runs a statement that returns no rows with the values as its parameters @p0, @p1, ...
+        /// </summary>
+        public int ExecuteNonQuery(string sql, params object[] values) => Run(sql, null, cmd => cmd.ExecuteNonQuery(), values);
+
         private string Schema(string sql) => string.Format(sql, CurrentSchema, ColumnType);
 
         private List<ColumnData> ReadColumns(string name)
@@ -325,7 +348,7 @@ namespace Cymevio.Database.Provider
 
         private IEnumerable<string> Names(string sql, string name) => Rows(sql, name).Select(r => r[0].ToString());
 
-        private DataSet Fill(string sql, string name)
+        private DataSet Fill(string sql, string name, object[] values = null)
         {
             DataSet ds = new DataSet();
             Run(sql, name, cmd =>
@@ -335,15 +358,15 @@ namespace Cymevio.Database.Provider
                     adapter.SelectCommand = cmd;
                     return adapter.Fill(ds);
                 }
-            });
+            }, values);
             return ds;
         }
 
         /// <summary>
-        /// Runs work on a command for sql (with @name set to name unless it is null), opening the
-        /// connection for the call when it is closed.
+        /// Runs work on a command for sql (with @name set to name unless it is null, and @p0, @p1, ...
+        /// to the values), opening the connection for the call when it is closed.
         /// </summary>
-        private T Run<T>(string sql, string name, Func<DbCommand, T> work)
+        private T Run<T>(string sql, string name, Func<DbCommand, T> work, object[] values = null)
         {
             bool open = connection.State != ConnectionState.Open;
             if (open)
@@ -358,6 +381,13 @@ namespace Cymevio.Database.Provider
                         DbParameter p = cmd.CreateParameter();
                         p.ParameterName = "@name";
                         p.Value = name;
+                        cmd.Parameters.Add(p);
+                    }
+                    for (int i = 0; i < (values?.Length ?? 0); i++)
+                    {
+                        DbParameter p = cmd.CreateParameter();
+                        p.ParameterName = "@p" + i;
+                        p.Value = values[i] ?? DBNull.Value;
                         cmd.Parameters.Add(p);
                     }
                     runningCommand = cmd;

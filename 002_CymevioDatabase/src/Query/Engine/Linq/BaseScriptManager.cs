@@ -12,12 +12,8 @@ using System.IO;
 using System.IO.Compression;
 using Cymevio;
 using Cymevio.Common;
-using Cymevio.Common.Data;
 using Cymevio.Common.Framework;
 using Cymevio.Database.Provider;
-using Cymevio.Database.Editor;
-using Cymevio.Database.Utility;
-using Cymevio.Common.Database;
 
 using Microsoft.Win32;
 using Microsoft.CSharp;
@@ -28,6 +24,8 @@ using Microsoft.Win32.SafeHandles;
 
 namespace Cymevio.Database.Query.Engine.Linq
 {
+    using File = System.IO.File;
+
     /// <summary>
     /// Compiles user scripts with CodeDOM and runs them through reflection. Setup runs on a
     /// BackgroundWorker, and subclasses supply the DoWork body.
@@ -136,7 +134,6 @@ namespace Cymevio.Database.Query.Engine.Linq
         string fullCode = string.Empty;
 
         Dictionary<string, string> providerOptions = new Dictionary<string, string>();
-        List<string> assListFull = new List<string>();
 
         /////////////////////////////////////////////////////////////////////////
         //Constructors/Destructors
@@ -544,13 +541,14 @@ namespace Cymevio.Database.Query.Engine.Linq
         public List<string> InitAssemblies(DatabaseProvider provider, string appPath)
         {
             List<string> assList = new List<string>();
+            List<string> assListFull = new List<string>();
 
             if (backWorker != null && backWorker.CancellationPending == true) return assList;
 
-            // These locals have no effect on the result. They only create compile-time references
-            // to LINQ to SQL, serialization and XML LINQ, keeping those assemblies referenced by
-            // this one.
-            System.Data.Linq.ConflictMode cm = System.Data.Linq.ConflictMode.ContinueOnConflict;
+            // These lines have no effect on the result. They load LINQ to SQL, LINQ to DataSet
+            // and XML LINQ, so that the scan below finds those assemblies.
+            GC.KeepAlive(typeof(System.Data.Linq.ConflictMode));
+            GC.KeepAlive(typeof(System.Data.DataTableExtensions));
             StreamingContextStates none = StreamingContextStates.All;
             IExtensibleDataObject obj = null;
             XDocument xdoc = new XDocument();
@@ -582,8 +580,6 @@ namespace Cymevio.Database.Query.Engine.Linq
 
                     string fileName = Path.GetFileName(location);
 
-                    // The full list is a field that is never cleared. Repeated calls therefore
-                    // keep appending, and paths can appear more than once.
                     if (assList.Contains(fileName))
                         assListFull.Add(location);
                 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Cymevio.Database.Query.Engine;
-using Cymevio.Common.Active.All;
 
 namespace Cymevio.Database.Query.Engine.Linq
 {
@@ -30,7 +29,7 @@ namespace Cymevio.Database.Query.Engine.Linq
             using System.Data.Common;
             using System.Data.Objects;         
             using System.Data.Linq;
-            using System.Data.DataSetExtensions;
+
             using System.Runtime.Serialization;
             using System.Xml;
             using System.Xml.Linq;

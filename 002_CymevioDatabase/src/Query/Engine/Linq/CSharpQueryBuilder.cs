@@ -3,7 +3,6 @@ using Cymevio.Common.Framework;
 using Cymevio.Database.Query.Engine.Linq;
 using System.CodeDom;
 using System.Linq.Expressions;
-using Cymevio.Common.Extensions;
 
 namespace Cymevio.Database.Query.Engine.Linq {
       public class CSharpQueryBuilder: BaseScriptBuilder {

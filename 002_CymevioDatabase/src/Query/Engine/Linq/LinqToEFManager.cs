@@ -13,13 +13,12 @@ using System.Diagnostics;
 using System.Linq.Expressions;
 using System.Xml;
 
-using Cymevio.Common.Database.Provider;
 using Cymevio.Common.Framework;
-using Cymevio.Common.Framework.Utils;
 using Cymevio.Database.Provider;
 using Microsoft.Win32;
 
 namespace Cymevio.Database.Query.Engine.Linq {
+    using File = System.IO.File;
     /// <summary>
     /// Builds an entity model and object layer for the connected database with EdmGen, then
     /// compiles user LINQ queries against them. Dispose removes the process handle and the
@@ -39,7 +38,7 @@ namespace Cymevio.Database.Query.Engine.Linq {
         /// Count of generated lines that come before the user's query. It is passed to
         /// CompileAssembly with each query and recomputed once the object layer is generated.
         /// </summary>
-        int header = 28;
+        int header = 30;
 
         public LinqToEFManager(ScriptLanguage lang)
             : base() {
@@ -92,7 +91,7 @@ namespace Cymevio.Database.Query.Engine.Linq {
                 throw (new Exception("Could not generate the object contect. Please connect to a data source."));
 
             backWorker.ReportProgress(10, "Generating Object Context. It can take seconds or minutes...");
-            this.DoInit(tinfo.provider, tinfo.lang, tinfo.appPath);
+            this.DoInit(tinfo.provider, ScriptLanguage.CSharp, tinfo.appPath);
             this.CheckMachineConfig(tinfo.provider);
             if (!backWorker.CancellationPending)
                 GenerateObjectLayerCode(tinfo.provider);
@@ -103,7 +102,7 @@ namespace Cymevio.Database.Query.Engine.Linq {
 
         /// <summary>
         /// Only non-MSSQL providers need registering. The provider entry is appended to
-        /// DbProviderFactories in the v2.0.50727 machine.config under the framework InstallRoot.
+        /// DbProviderFactories in the machine.config of the running framework.
         /// The file is saved only when DriverName was not already present in that element's inner
         /// XML.
         /// </summary>
@@ -111,10 +110,7 @@ namespace Cymevio.Database.Query.Engine.Linq {
             if (provider.ProviderType == Cymevio.Database.Provider.ProviderType.MSSQL)
                 return;
 
-            string generalKeystr = "Software\\Microsoft\\.NetFramework";
-            RegistryKey ssubKeyApp = Registry.LocalMachine.OpenSubKey(generalKeystr);
-            string regPath = ssubKeyApp.GetValue("InstallRoot").ToString();
-            regPath += "v2.0.50727\\" + "config\\machine.config";
+            string regPath = System.Runtime.InteropServices.RuntimeEnvironment.SystemConfigurationFile;
 
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;

@@ -27,7 +27,7 @@ namespace Cymevio.Database.Query.Engine.Linq
         /// Passed to CompileAssembly with every compile in this class; nothing here recomputes it
         /// from the generated header.
         /// </summary>
-        private int header=26;
+        private int header=38;
 
         /// <summary>
         /// Runs on the background worker; only initialisation happens here, and compiling waits for

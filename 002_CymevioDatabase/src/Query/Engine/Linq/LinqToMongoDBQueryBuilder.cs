@@ -26,7 +26,7 @@ namespace Cymevio.Database.Query.Engine.Linq
             using System.Data.Common;
             using System.Data.Objects;         
             using System.Data.Linq;
-            using System.Data.DataSetExtensions;
+
             using System.Runtime.Serialization;
             using System.Xml;
             using System.Xml.Linq;

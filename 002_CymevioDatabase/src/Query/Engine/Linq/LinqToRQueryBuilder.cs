@@ -28,7 +28,7 @@ using Microsoft.Win32;
 using System.Diagnostics;
 using System.ComponentModel;
 using System.Data;
-using System.Data.DataSetExtensions;
+
 using System.Data.Common;
 using System.Data.Objects;         
 using System.Data.Linq;

@@ -199,5 +199,92 @@ namespace Cymevio.FileMaster.Main.Controls {
                 return ResourceManager.GetString("Yes", resourceCulture);
             }
         }
+            /// <summary>
+        ///   Looks up a localized string similar to Columns.
+        /// </summary>
+        internal static string Columns {
+            get {
+                return ResourceManager.GetString("Columns", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Confirm delete.
+        /// </summary>
+        internal static string ConfirmDelete {
+            get {
+                return ResourceManager.GetString("ConfirmDelete", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Delete the folder and everything in it?.
+        /// </summary>
+        internal static string DeleteFolderMessage {
+            get {
+                return ResourceManager.GetString("DeleteFolderMessage", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Indexes.
+        /// </summary>
+        internal static string Indexes {
+            get {
+                return ResourceManager.GetString("Indexes", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Information.
+        /// </summary>
+        internal static string Information {
+            get {
+                return ResourceManager.GetString("Information", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to FileMaster.
+        /// </summary>
+        internal static string Product {
+            get {
+                return ResourceManager.GetString("Product", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Folder.
+        /// </summary>
+        internal static string ToolFolder {
+            get {
+                return ResourceManager.GetString("ToolFolder", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Triggers.
+        /// </summary>
+        internal static string Triggers {
+            get {
+                return ResourceManager.GetString("Triggers", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to 1.0.
+        /// </summary>
+        internal static string Version {
+            get {
+                return ResourceManager.GetString("Version", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up the localized string with the given key.
+        /// </summary>
+        internal static string GetLang(string key) {
+            return ResourceManager.GetString(key, resourceCulture);
+        }
     }
 }

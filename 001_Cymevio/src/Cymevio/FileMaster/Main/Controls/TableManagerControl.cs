@@ -309,6 +309,7 @@ namespace Cymevio.FileMaster.Main.Controls
         editItem = this.listView.SelectedItems[0];
         using (TableSetupForm tsf = new TableSetupForm(Localized.TableEdit, this.ims, AppState.Provider))
         {
+          tsf.OnAlterTable += new TableSetupForm.AlterTable(tsf_OnAlterTable);
           TableData tableData = editItem.Tag as TableData;
           // Loads the full table details into the TableData before the edit dialog reads it.
           AppState.Provider.LoadTableData(tableData);
@@ -368,10 +369,10 @@ namespace Cymevio.FileMaster.Main.Controls
       TableData tableData = GetSelectedTable();
       if (tableData == null) return;
       // The same question is asked twice, and the data is deleted only after two Yes answers.
-      DialogResult result = ims.ShowQuestionDialog(Localized.DeleteData);
+      DialogResult result = ims.ShowQuestionDialog(string.Format(Localized.DeleteData, tableData.Count));
       if (result == DialogResult.Yes)
       {
-        DialogResult delDataResult = ims.ShowQuestionDialog(Localized.DeleteData);
+        DialogResult delDataResult = ims.ShowQuestionDialog(string.Format(Localized.DeleteData, tableData.Count));
         if (delDataResult == DialogResult.Yes)
         {
           Cursor.Current = Cursors.WaitCursor;

@@ -52,6 +52,25 @@ namespace Cymevio.Common.Framework.Controls
         }
 
         /// <summary>
+        /// Keeps the list's items in ascending order of their text.
+        /// </summary>
+        protected void SortItems(ListView listView)
+        {
+            listView.Sorting = SortOrder.Ascending;
+        }
+
+        protected void SelectFirstItem(ListView listView)
+        {
+            if (listView.Items.Count > 0)
+                listView.Items[0].Selected = true;
+        }
+
+        protected void CopytoClipboard(string text)
+        {
+            Clipboard.SetText(text);
+        }
+
+        /// <summary>
         /// Marks the tab of a changed document with '*' and names it after its file.
         /// </summary>
         protected void DocumentChanged(string fileName, bool changed)

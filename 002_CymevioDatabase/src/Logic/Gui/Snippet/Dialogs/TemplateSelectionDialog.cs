@@ -249,7 +249,8 @@ namespace Cymevio.Database.Logic.Gui.Snippet.Dialogs
         /// </summary>
         private void tbFilter_TextChanged(object sender, EventArgs e)
         {
-            AddItems(tbFilter.Text);
+            if (Directory.Exists(snippetFolder))
+                AddItems(tbFilter.Text);
         }
 
         private void listView1_KeyDown(object sender, KeyEventArgs e)

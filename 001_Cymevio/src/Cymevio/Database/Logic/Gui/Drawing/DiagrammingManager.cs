@@ -1,4 +1,3 @@
-using Cymevio.Database.Design.Editor;
 using Cymevio.Database.Diagramming.Editor;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Data.Database;

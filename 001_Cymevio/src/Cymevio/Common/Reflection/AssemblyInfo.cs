@@ -1,0 +1,29 @@
+using System;
+using System.Reflection;
+
+namespace Cymevio.Common.Reflection
+{
+    /// <summary>
+    /// The product, version and copyright that an assembly's attributes give.
+    /// </summary>
+    public class AssemblyInfo
+    {
+        private readonly Assembly assembly;
+
+        public AssemblyInfo(Assembly assembly)
+        {
+            this.assembly = assembly;
+        }
+
+        public string AssemblyProduct => Get<AssemblyProductAttribute>()?.Product;
+
+        public string AssemblyVersion => assembly.GetName().Version.ToString();
+
+        public string AssemblyCopyright => Get<AssemblyCopyrightAttribute>()?.Copyright;
+
+        private T Get<T>() where T : Attribute
+        {
+            return (T)Attribute.GetCustomAttribute(assembly, typeof(T));
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using Cymevio.Common.Framework.Settings;
+
+namespace Cymevio.FileMaster.Main.Data.Settings
+{
+    /// <summary>
+    /// The program's configuration, saved with its settings: general and editor settings and the
+    /// recently opened files.
+    /// </summary>
+    [Serializable]
+    public class AppConfig
+    {
+        private const int MaxRecentFiles = 10;
+
+        public GeneralSettings GeneralSettings = new GeneralSettings();
+
+        public EditorSettings EditorSettings = new EditorSettings();
+
+        public List<string> RecentFiles = new List<string>();
+
+        /// <summary>
+        /// Puts the file first in the recent files.
+        /// </summary>
+        public void NoteRecentFiles(string fileName)
+        {
+            RecentFiles.Remove(fileName);
+            RecentFiles.Insert(0, fileName);
+            if (RecentFiles.Count > MaxRecentFiles)
+                RecentFiles.RemoveAt(MaxRecentFiles);
+        }
+    }
+}
