@@ -1,57 +1,127 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
-using Cymevio.Common.Framework;
+using System.Windows.Forms;
+using Cymevio.Common.Framework.Settings;
+using Cymevio.Database.Core.Linq;
 using Cymevio.Database.Provider;
+using Cymevio.Database.Query.Editor;
+using Cymevio.Database.Query.Engine;
 using Cymevio.Database.Query.Engine.Linq;
+using Cymevio.Framework.Query;
+using Cymevio.Framework.Services;
 using Xunit;
 
 namespace Cymevio.Tests.Scripting
 {
     public class ScriptTests
     {
-        private class Outputs : List<object>, IOutputService
+        private class Services : IFrameworkServiceProvider, IEditorService
         {
-            public void Output(object obj) => Add(obj);
+            public EditorSettings EditorSettings { get; } = new EditorSettings();
 
-            public void Output(object obj, string message) => Add(obj);
+            public T GetService<T>() => default(T);
+
+            public string GetSnippetPath(QueryType qtype, string name) => null;
         }
 
         private static DatabaseProvider SQLite()
         {
-            string file = Path.GetTempFileName();
             DatabaseProvider provider = ProviderFactory.CreateProvider(ProviderType.SQLite);
-            provider.Connect("Data Source=" + file, false);
+            provider.Connect("Data Source=" + Path.GetTempFileName(), false);
             provider.ExecuteNonQuery("CREATE TABLE item (id INT, name TEXT); INSERT INTO item VALUES (1, 'a'); INSERT INTO item VALUES (2, 'b');");
             return provider;
         }
 
-        /// <summary>
-        /// Creates and starts an engine as the script editor does, and waits until it is ready.
-        /// </summary>
-        private static IScriptEngine Engine(ScriptEngineType type, DatabaseProvider provider)
+        private static void WaitFor(Func<bool> done)
         {
-            IScriptEngine engine = LinqEngineFactory.CreateEngine(type, ScriptLanguage.CSharp);
-            var done = new ManualResetEventSlim();
-            Exception error = null;
-            engine.OnFinishedEvent += (s, msg, e) => { error = e; done.Set(); };
-            engine.Init(new object[] { provider, ScriptLanguage.CSharp, AppDomain.CurrentDomain.BaseDirectory });
-            Assert.True(done.Wait(120000));
-            Assert.Null(error);
-            return engine;
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done() && watch.Elapsed.TotalSeconds < 120)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
+
+        private static IEnumerable<Control> All(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+        /// <summary>
+        /// Opens a C# script tab as the workbench does and waits until its engine is ready.
+        /// </summary>
+        private static CSharpCommonScriptEditor Editor()
+        {
+            var editor = new CSharpCommonScriptEditor();
+            editor.Init(null, SQLite(), new Services(), null, new Services(), "", null);
+            WaitFor(() => All(editor).OfType<ToolStrip>().Single().Items[0].Enabled);
+            return editor;
+        }
+
+        /// <summary>
+        /// Runs the script with the Run button and gives the log rows (type, line, message).
+        /// </summary>
+        private static string[][] Run(CSharpCommonScriptEditor editor, string script)
+        {
+            editor.SetContent(script);
+            All(editor).OfType<ToolStrip>().Single().Items[0].PerformClick();
+            return All(editor).OfType<ListView>().Single().Items.Cast<ListViewItem>()
+                .Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToArray();
         }
 
         [Fact]
-        public void Experiment()
+        public void ScriptOutputShowsAsGrid()
         {
-            DatabaseProvider provider = SQLite();
-            IScriptEngine engine = Engine(ScriptEngineType.CSharpCommon, provider);
-            var outputs = new Outputs();
-            ExecuteResultData result = engine.ExecuteCode(provider, outputs, "Output(((DatabaseProvider)Parameters[1]).ExecuteSelectAsDS(\"SELECT * FROM item\").Tables[0]);\nint x = \"a\";");
-            foreach (var e in result.Errors) Console.WriteLine("ERR " + e.Line + " " + e.IsWarning + " " + e.ErrorNumber + " " + e.ErrorText);
-            Console.WriteLine("MSG " + result.Message + " outputs " + outputs.Count);
+            using (var editor = Editor())
+            {
+                Run(editor, "var provider = (DatabaseProvider)Parameters[1];\nOutput(provider.ExecuteSelectAsDS(\"SELECT name FROM item ORDER BY id\"), \"items\");");
+                DataGridView grid = All(editor).OfType<DataGridView>().Single();
+                Assert.Equal("Output 1: items", grid.Parent.Text);
+                Assert.Equal(new object[] { "a", "b" }, ((DataTable)grid.DataSource).Rows.Cast<DataRow>().Select(r => r[0]));
+            }
+        }
+
+        [Fact]
+        public void CompileErrorIsReportedAtTheUsersLine()
+        {
+            using (var editor = Editor())
+            {
+                string[][] log = Run(editor, "int x = 1;\nint y = \"a\";");
+                Assert.Equal(new[] { "Error", "2" }, log[0].Take(2));
+                Assert.Contains("CS0029", log[0][2]);
+                Assert.Equal("1 executed: 0 succeeded, 1 failed.", log.Last()[2]);
+            }
+        }
+
+        [Fact]
+        public void RunTimeErrorReportsTheInnermostMessage()
+        {
+            using (var editor = Editor())
+            {
+                string[][] log = Run(editor, "throw new Exception(\"outer\", new InvalidOperationException(\"inner\"));");
+                Assert.Equal(new[] { "Error", "", "inner" }, log[0]);
+            }
+        }
+
+        [Fact]
+        public void LinqToDataSetRunsThroughTheScriptLanguageManager()
+        {
+            var manager = new ScriptLanguageManager(SQLite(), ScriptLanguage.CSharp);
+            var results = new List<QueryResultData>();
+            bool ready = false;
+            manager.OnQueryResult += (s, info) => { if (info.dataType == DataType.QueryResult) results.Add(info.queryResult); };
+            manager.lingEngine.OnFinishedEvent += (s, msg, e) => ready = e == null;
+            manager.Init();
+            WaitFor(() => ready);
+
+            manager.ExecuteQuery("Output(Query(\"SELECT * FROM item\").Tables[0].AsEnumerable().Where(r => (string)r[\"name\"] == \"b\"));");
+            Assert.Equal(QueryStatus.Success, results.Single().QResult);
+            Assert.Equal("b", ((DataTable)results.Single().Data).Rows.Cast<DataRow>().Single()["name"]);
+            manager.Dispose();
         }
     }
 }

@@ -218,6 +218,7 @@ namespace Cymevio.Database.Core.Linq
             // counter numbers the result outputs within one run, starting again at zero for each
             // script.
             counter = 0;
+            watch.Restart();
             try
             {
                 ExecuteResultData finalresult = lingEngine.ExecuteCode(provider,this, linqQuery);
@@ -228,10 +229,11 @@ namespace Cymevio.Database.Core.Linq
                     foreach (CompilerErrorData errorData in finalresult.Errors)
                     {
 
-                        // Each compiler error is reported on its own with time -1, but compile
-                        // errors alone do not count as a failure. Only a non-empty Message does.
+                        // Each compiler error is reported on its own with time -1; together they
+                        // count as one failure.
                         this.FireQueryResult(QueryStatus.Error, counter, linqQuery, "", errorData,-1);
                     }
+                    errorCount++;
                 }
 
                 // Rethrowing the message sends runtime failures through the same error report and
@@ -241,12 +243,10 @@ namespace Cymevio.Database.Core.Linq
 
 
 
-                successCount++;
+                if (errorCount == 0) successCount++;
             }
             catch (Exception error)
             {
-                // The watch is never started anywhere in this class, so the elapsed times reported
-                // here stay at zero unless other code starts it.
                 watch.Stop();
 
                 FireQueryResult(QueryStatus.Error, counter, "", error.Message, null, watch.ElapsedMilliseconds);
@@ -283,6 +283,7 @@ namespace Cymevio.Database.Core.Linq
 
 
             counter = 0;
+            watch.Restart();
             try
             {
                 ExecuteResultData finalresult = lingEngine.ExecuteCode(provider,this, linqQuery);
@@ -295,6 +296,7 @@ namespace Cymevio.Database.Core.Linq
 
                         this.FireQueryResult(QueryStatus.Error, counter, linqQuery, "", errorData,-1);
                     }
+                    errorCount++;
                 }
 
                 if (finalresult.Message != string.Empty)
@@ -302,7 +304,7 @@ namespace Cymevio.Database.Core.Linq
 
 
 
-                successCount++;
+                if (errorCount == 0) successCount++;
             }
             catch (Exception error)
             {
@@ -441,14 +443,14 @@ namespace Cymevio.Database.Core.Linq
 
                     Output(dt, message);
                 }
+                return;
             }
             else if (obj is IEnumerable<DataRow>)
             {
                 IEnumerable<DataRow> result = (IEnumerable<DataRow>)obj;
 
-                // CopyToDataTable throws on an empty sequence of rows, and that exception reaches
-                // the script.
-                DataTable converted = result.CopyToDataTable<DataRow>();
+                // CopyToDataTable throws on an empty sequence of rows, which gives an empty table.
+                DataTable converted = result.Any() ? result.CopyToDataTable<DataRow>() : new DataTable("Result");
 
                 resultData.Result = converted;
             }
@@ -504,7 +506,7 @@ namespace Cymevio.Database.Core.Linq
         /// </summary>
         private void DumpOutput(LinqQueryResult resultData)
         {
-            string txt = "Output " + counter;
+            string txt = "Output " + (counter + 1);
 
             if (resultData.Message.Length > 0)
                 txt += ": " + resultData.Message;

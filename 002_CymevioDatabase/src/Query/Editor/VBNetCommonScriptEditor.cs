@@ -1,5 +1,3 @@
-using Cymevio.Common.Data;
-using Cymevio.Database.Editor;
 
 using Cymevio.Database.Shared.Win.Editor;
 using Cymevio.Database.Query.Engine.Linq;

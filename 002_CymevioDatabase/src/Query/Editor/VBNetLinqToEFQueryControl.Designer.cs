@@ -2,7 +2,7 @@ namespace Cymevio.Database.Query.Editor
 {
     public class VBNetLinqToEFQueryControl : BaseLinqQueryControl
     {
-        public virtual void BeginEditorInit()
+        public override void BeginEditorInit()
         {
             this.FileFilter = "VB.Net LINQ to EF (*.vbnlefscript)|*.vbnlefscript";
             this.FileExtension = "*.vbnlefscript";

@@ -171,7 +171,7 @@ namespace Cymevio.Database.Query.Engine.Linq {
             backWorker.ReportProgress(30, "");
             // EdmGen is expected in the framework directory. Only stdout is read asynchronously
             // and relayed as progress, and the call blocks until the tool exits.
-            string exePath = GetFrameworkDirectory() + "EdmGen.exe";
+            string exePath = Path.Combine(GetFrameworkDirectory(), "EdmGen.exe");
             string stdErr = "";
             using (process = new Process()) {
                 ProcessStartInfo ProcessInfo = new ProcessStartInfo(exePath, arguments.ToString());

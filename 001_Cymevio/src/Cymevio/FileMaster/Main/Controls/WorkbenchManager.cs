@@ -40,7 +40,6 @@ namespace Cymevio.FileMaster.Main.Controls
         public IFrameworkServiceProvider serviceProvider;
         public Bar mainBar;
         public int documentCounter;
-        public IDataService DataService;
         public Form MainForm;
         public IMessageService messageService;
         private List<DockContainerItem> dockItems;
@@ -386,8 +385,8 @@ namespace Cymevio.FileMaster.Main.Controls
 			// Only query-editor tabs are checked for unsaved changes; SaveQueryDocument returns
 			// true to cancel the close (user chose Cancel, or dismissed the save dialog), so any
 			// other tab type closes without asking.
-			if (e.DockContainerItem.Name == Names.SqlEditorName || e.DockContainerItem.Name == Names.JsonEditorName 
-                || e.DockContainerItem.Name == Names.LinqToEFEditorName)
+			if (e.DockContainerItem.Name == Framework.Query.Names.SqlEditorName || e.DockContainerItem.Name == Framework.Query.Names.JsonEditorName 
+                || e.DockContainerItem.Name == Framework.Query.Names.LinqToEFEditorName)
                 e.Cancel = SaveQueryDocument(e.DockContainerItem, e.DockContainerItem.Name);
 
 			// The control and the item are disposed only when the close goes ahead; a cancelled
@@ -698,7 +697,7 @@ namespace Cymevio.FileMaster.Main.Controls
 
             List<DockContainerItem> items = new List<DockContainerItem>();
             foreach (DockContainerItem item in mainBar.Items)
-                if (item.Name == Names.SqlEditorName || item.Name == Names.TextEditorName)
+                if (item.Name == Framework.Query.Names.SqlEditorName || item.Name == Framework.Query.Names.TextEditorName)
                     items.Add(item);
 
 
