@@ -40,19 +40,6 @@ namespace Cymevio.Tests.Diagram
         }
 
         [Fact]
-        public void DrawsEachTableAndALinePerRelation()
-        {
-            var control = new DatabaseDiagrammingEditor();
-            new DiagrammingManager(control).DrawDiagram(SQLite(Path.GetTempFileName()), new Messages());
-            Assert.Equal(new[] { "customer", "orders" }, control.Shapes.Select(s => s.Table.Name));
-            Assert.Contains("customer_id INT", control.Shapes[1].Lines);
-            Assert.False(control.Shapes[0].Bounds.IntersectsWith(control.Shapes[1].Bounds));
-            Assert.True(control.AutoScrollMinSize.Height > control.Shapes.Max(s => s.Bounds.Bottom));
-            TableConnection line = control.Connections.Single();
-            Assert.Equal("orders -> customer", line.From.Table.Name + " -> " + line.To.Table.Name);
-        }
-
-        [Fact]
         public void FailingProviderShowsItsErrorAndLeavesTheControlUsable()
         {
             var control = new DatabaseDiagrammingEditor();

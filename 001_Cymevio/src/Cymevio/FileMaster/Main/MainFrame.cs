@@ -39,6 +39,10 @@ namespace Cymevio.FileMaster.Main
         public WorkbenchManager workbench;
         public ApplicationManager appManager;
         public TableManagerControl tableList;
+        /// <summary>
+        /// Tells the user about errors; the ApplicationManager's message boxes unless replaced.
+        /// </summary>
+        public IMessageService MessageService;
         private ConnectionData connection;
 
         public MainFrame()
@@ -48,6 +52,7 @@ namespace Cymevio.FileMaster.Main
             AppState.ServiceProvider = this;
 
             appManager = new ApplicationManager { mainFrame = this };
+            MessageService = appManager;
             workbench = new WorkbenchManager { AppManager = appManager, iapp = this, serviceProvider = this, MainForm = this, messageService = appManager };
             workbench.mainBar = new Bar { Dock = DockStyle.Fill };
             workbench.mainBar.DockTabClosing += workbench.workBench_DockTabClosing;
@@ -68,7 +73,6 @@ namespace Cymevio.FileMaster.Main
             Controls.Add(main);
             Controls.Add(CreateMenu());
 
-            OpenTableList();
             projectManager.CreateNewProject();
         }
 
@@ -91,19 +95,18 @@ namespace Cymevio.FileMaster.Main
                 new ToolStripMenuItem("New &JSON Query", null, (s, e) => OpenEditor(EditorType.JSON, "", "")),
                 new ToolStripMenuItem("New &LINQ Query", null, (s, e) => OpenEditor(EditorType.LinqtoEF, "", ""))));
             menu.Items.Add(new ToolStripMenuItem("&View", null,
-                new ToolStripMenuItem("&Tables", null, (s, e) => OpenTableList()),
+                new ToolStripMenuItem("&Tables", null, (s, e) => { if (AppState.Provider != null) OpenTableList(); }),
                 new ToolStripMenuItem("&Relations", null, (s, e) => { if (AppState.Provider != null) workbench.AddRelationsEditor(); })));
             return menu;
         }
 
         /// <summary>
-        /// Opens (or brings forward) the "Tables" tab with the table list of the current provider.
+        /// Opens (or brings forward) the "Tables" tab with the table list of the connection.
         /// </summary>
         private void OpenTableList()
         {
             tableList = (TableManagerControl)workbench.CreateEditor(typeof(TableManagerControl), this, Images.DataView_16, Names.Tables.ToString(), Names.Tables.ToString(), false, null);
-            if (AppState.Provider != null)
-                tableList.AddItems();
+            tableList.AddItems();
         }
 
         private void OpenEditor(EditorType type, string filePath, string content)
@@ -132,7 +135,7 @@ namespace Cymevio.FileMaster.Main
             DatabaseProvider provider = ProviderFactory.CreateProvider(cd.ProviderType);
             if (provider == null)
             {
-                appManager.ShowErrorDialog(cd.ProviderType + ": " + Localized.ConnectionFailed);
+                MessageService.ShowErrorDialog(cd.ProviderType + ": " + Localized.ConnectionFailed);
                 return false;
             }
             bool done = false;
@@ -174,7 +177,7 @@ namespace Cymevio.FileMaster.Main
                 Disconnect();
                 provider.Dispose();
                 cd.IsConnected = false;
-                appManager.ShowErrorDialog(Localized.ConnectionFailed + Environment.NewLine + error);
+                MessageService.ShowErrorDialog(Localized.ConnectionFailed + Environment.NewLine + error);
                 return false;
             }
             OpenTableList();
@@ -209,7 +212,7 @@ namespace Cymevio.FileMaster.Main
         /// </summary>
         public void OpenFile()
         {
-            using (FileOpenDialog dialog = new FileOpenDialog(this, this, this, appManager))
+            using (FileOpenDialog dialog = new FileOpenDialog(this, this, this, MessageService))
             {
                 dialog.PopulateConnections();
                 dialog.ShowDialog(this);
@@ -270,15 +273,16 @@ namespace Cymevio.FileMaster.Main
         }
 
         /// <summary>
-        /// Opens the table's rows in a data tab of the asked view.
+        /// Opens the first page of the table's rows in a data tab of the asked view.
         /// </summary>
         public void SelectData(string name, DataViewType viewType, TableData tableData)
         {
             DatabaseProvider provider = AppState.Provider;
-            int pagingCount = AppState.appConfig.GeneralSettings.SqlPagingCount;
-            DataTable table = provider.ExecuteSelectAsDS("SELECT * FROM " + provider.QuoteName(name)).Tables[0];
-            workbench.AddDataViewEditor(table, tableData, new List<DbBaseData> { tableData }, name, table.Rows.Count, false, name,
-                provider.SupportEditTable, pagingCount, false, viewType);
+            int pageSize = AppState.appConfig.GeneralSettings.SqlPagingCount;
+            int total = Convert.ToInt32(provider.ExecuteSelectAsDS("SELECT COUNT(*) FROM " + provider.QuoteName(name)).Tables[0].Rows[0][0]);
+            DataTable table = provider.ExecuteSelectAsDS(provider.GetPagingSql(name), pageSize, 0).Tables[0];
+            workbench.AddDataViewEditor(table, tableData, new List<DbBaseData> { tableData }, total + " rows", total, false, name,
+                provider.SupportEditTable, Math.Max(1, (total + pageSize - 1) / pageSize), true, viewType);
         }
 
         #endregion
@@ -287,9 +291,9 @@ namespace Cymevio.FileMaster.Main
 
         public bool NewProject()
         {
-            if (ProjectSetupDialog.Show(this, this, appManager, false, ProjectSetupDialog.lastSelectedItem) != DialogResult.OK)
+            if (ProjectSetupDialog.Show(this, this, MessageService, false, ProjectSetupDialog.lastSelectedItem) != DialogResult.OK)
                 return false;
-            projectControl.PopulateProject(ProjectManager.CurrentProject);
+            OpenProject(ProjectManager.CurrentProject.ProjectFullPath);
             return true;
         }
 
@@ -310,8 +314,12 @@ namespace Cymevio.FileMaster.Main
 
         public void EditProject()
         {
-            if (ProjectSetupDialog.Show(this, this, appManager, true, ProjectSetupDialog.lastSelectedItem) == DialogResult.OK)
-                projectControl.PopulateProject(ProjectManager.CurrentProject);
+            if (ProjectSetupDialog.Show(this, this, MessageService, true, ProjectSetupDialog.lastSelectedItem) != DialogResult.OK)
+                return;
+            // The dialog has saved the project, so showing it again marks nothing as changed.
+            projectControl.projectOpenShield = true;
+            projectControl.PopulateProject(ProjectManager.CurrentProject);
+            projectControl.projectOpenShield = false;
         }
 
         public void SaveProject()
@@ -388,10 +396,11 @@ namespace Cymevio.FileMaster.Main
 
         /// <summary>
         /// The main window serves the project, connection, main-window and application services;
-        /// the ApplicationManager the message and report services; the workbench the editor service.
+        /// the ApplicationManager the report service; the workbench the editor service.
         /// </summary>
         public T GetService<T>()
         {
+            if (MessageService is T messages) return messages;
             if (this is T me) return me;
             if (appManager is T app) return app;
             if (workbench is T wb) return wb;

@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 using Cymevio.Database.Provider;
 
 namespace Cymevio.Framework.Data
@@ -36,6 +37,10 @@ namespace Cymevio.Framework.Data
 
         public string Comment { get; set; }
 
+        /// <summary>
+        /// Not saved with the project.
+        /// </summary>
+        [XmlIgnore]
         public bool IsConnected { get; set; }
 
         /// <summary>

@@ -620,9 +620,8 @@ namespace Cymevio.FileMaster.Main.Controls
         }
 
         /// <summary>
-        /// The root, which has no parent, cannot be renamed. FolderName takes the node text as
-        /// editing starts; the edited text reaches the data in AfterCellEdit. The node's Tag must
-        /// be FolderData.
+        /// The root, which has no parent, cannot be renamed. The edited text reaches the data in
+        /// AfterCellEdit. The node's Tag must be FolderData.
         /// </summary>
         void StartNodeEditing()
         {
@@ -634,9 +633,6 @@ namespace Cymevio.FileMaster.Main.Controls
                     return;
                 }
                 this.selectedNode.BeginEdit();
-                ProjectStatusChanged();
-                FolderData data = this.selectedNode.Tag as FolderData;
-                data.FolderName = this.selectedNode.Text;
             }
             else
                 DevComponents.DotNetBar.MessageBoxEx.Show("Folder to edit is not selected or this is a root Folder", "Warning");
@@ -674,13 +670,13 @@ namespace Cymevio.FileMaster.Main.Controls
         }
 
         /// <summary>
-        /// The name is checked against selectedNode's children, while the folder is added under the
-        /// tree's SelectedNode. A right click sets both to the same node.
+        /// The name is checked against the children of the tree's SelectedNode, under which the
+        /// folder is added.
         /// </summary>
         void addFolderToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            string name = GetName(selectedNode, Localized.ToolFolder, 1);
             DevComponents.AdvTree.Node parentNode = this.projectTreeView.SelectedNode;
+            string name = GetName(parentNode, Localized.ToolFolder, 1);
             FolderData parentData = parentNode.Tag as FolderData;
 
             FolderData data = new FolderData();
@@ -754,8 +750,8 @@ namespace Cymevio.FileMaster.Main.Controls
 
         /// <summary>
         /// Drop coordinates arrive in screen space and go through PointToClient before GetNodeAt.
-        /// The data item is re-added only when the target holds FolderData or ProjectData, but the
-        /// node is attached to the target either way.
+        /// Only a folder or the project, outside the dragged node, takes it: the item then leaves
+        /// its old parent's SubItems and joins the target's. Any other drop moves nothing.
         /// </summary>
         void projectTreeView1_DragDrop(object sender, DragEventArgs e)
         {
@@ -764,6 +760,11 @@ namespace Cymevio.FileMaster.Main.Controls
             Point p = new Point(e.X, e.Y);
             p = tree.PointToClient(p);
             Node target = tree.GetNodeAt(p);
+            if (target == null || itemToMove == null || nodeToMove.Parent == null || !(target.Tag is FolderData || target.Tag is ProjectData))
+                return;
+            for (Node node = target; node != null; node = node.Parent)
+                if (node == nodeToMove) return;
+            RemoveDraggedItem();
             FolderData parentData = target.Tag as FolderData;
             if (parentData != null)
             {
@@ -784,15 +785,20 @@ namespace Cymevio.FileMaster.Main.Controls
         }
 
         /// <summary>
-        /// The item leaves its old parent's SubItems as soon as the drag starts, and DragDrop adds
-        /// it under the target. Both steps read nodeToMove and itemToMove, so those must be set
+        /// DragDrop moves the node and its item, read from nodeToMove and itemToMove, which are set
         /// here first.
         /// </summary>
         void projectTreeView1_NodeDragStart(object sender, EventArgs e)
         {         
             nodeToMove = (Node)sender;          
             itemToMove = nodeToMove.Tag as BaseProjectItem;
-            if (itemToMove == null) return;
+        }
+
+        /// <summary>
+        /// Takes the dragged item out of its old parent's SubItems.
+        /// </summary>
+        void RemoveDraggedItem()
+        {
             Node parentNode = nodeToMove.Parent;
             FolderData parentData = parentNode.Tag as FolderData;
             if (parentData != null)

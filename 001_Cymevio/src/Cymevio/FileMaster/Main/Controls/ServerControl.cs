@@ -548,6 +548,15 @@ namespace Cymevio.FileMaster.Main.Controls
 				// Table nodes go directly under the host node.
 				foreach (TableData td in provider.Server.CurrentDatabase.Tables)
 					AddTableData(td);
+				// The views folder follows the tables; its views load when it is expanded.
+				if (provider.DatabaseObjects().Contains(DbObjectType.View))
+				{
+					CustomTreeNode views = new CustomTreeNode();
+					SetNodeProperty(DbObjectType.View, views);
+					views.ImageIndex = 4;
+					AddDummyNode(views);
+					hostFolderNode.Nodes.Add(views);
+				}
 			}
 			finally
 			{
@@ -808,7 +817,7 @@ namespace Cymevio.FileMaster.Main.Controls
 		}
 		public void DeleteTable(DbBaseData obj)
 		{
-			DeleteNode(tablesFolderNode, obj);
+			DeleteNode(hostFolderNode, obj);
 		}
 		public void DeleteView(DbBaseData obj)
 		{

@@ -8,25 +8,20 @@ using System.Windows.Forms;
 using System.IO;
 using Cymevio.Database.Query;
 using Cymevio.Database.Query.Editor;
-using Cymevio.Database.Main.Service;
 using Cymevio.Framework.Services;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Diagramming.Editor;
 using System.Drawing;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Database.Provider.Data;
-using Cymevio.Database.Query.Finder;
 using Cymevio.Common.Framework.Common;
 using Cymevio.Common.Framework.Settings;
 using Cymevio.Framework.Query;
 using Cymevio.Common.Gui;
 using Cymevio.Common.IO;
-using Cymevio.Common.Utility;
 using Cymevio.Database.Main.Visualizer;
 using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.Database.Shared.Win.Editor;
-using Cymevio.File.Logic.Win.QueryView;
-using Cymevio.File.Logic.Win.QueryView.Editor;
 
 namespace Cymevio.FileMaster.Main.Controls
 {

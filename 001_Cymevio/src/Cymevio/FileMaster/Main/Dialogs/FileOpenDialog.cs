@@ -260,7 +260,10 @@ namespace Cymevio.FileMaster.Main.Dialogs
                 ConnectionData conDef = lvi.Tag as ConnectionData;                					
 
                 if (MainFrame.Connect(conDef))
+                {
                     this.Close();
+                    return true;
+                }
             }
             return false;
         }

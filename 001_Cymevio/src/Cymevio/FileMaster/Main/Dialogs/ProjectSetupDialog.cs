@@ -6,15 +6,11 @@ using System.Windows.Forms;
 using System.IO;
 using DevComponents.DotNetBar;
 
-using Cymevio.Framework.Context;
 using Cymevio.Framework.Data;
-using Cymevio.Framework.IO;
-using Cymevio.Framework.Main;
 using Cymevio.Framework.Services;
 using Cymevio.Framework.Dialogs;
 using Cymevio.Database.Main.Data.Project;
 using Cymevio.FileMaster.Main.Logic;
-using Cymevio.Framework.Utility;
 
 namespace Cymevio.FileMaster.Main.Dialogs {
     public class ProjectSetupDialog : Form {
@@ -97,10 +93,10 @@ namespace Cymevio.FileMaster.Main.Dialogs {
         public void InitProject() {
             this.projectData = this.service.ProjectCurrent;
             tbProjectPath.Text = this.service.ProjectCurrent.ProjectFullPath;
-            // An existing project keeps its file location. Only its connections can be changed
+            // A project that has a file keeps its location. Only its connections can be changed
             // here.
             tbProjectPath.Enabled = false;
-            btnBrowseFile.Enabled = false;
+            btnBrowseFile.Enabled = tbProjectPath.Text.Length == 0;
             lvConnections.Items.Clear();
             foreach (ConnectionData conData in this.service.ProjectCurrent.Connections)
                 AddListViewItem(conData);
@@ -170,6 +166,7 @@ namespace Cymevio.FileMaster.Main.Dialogs {
                         item.Tag = conData;
                         // Column order follows AddListViewItem. Index 0 is the item text (name), 1
                         // is the provider, 2 is the host and 3 is the comment.
+                        item.SubItems[1].Text = conData.ProviderType.ToString();
                         item.SubItems[2].Text = conData.HostName;
                         item.SubItems[3].Text = conData.Comment;
                     }

@@ -8,11 +8,11 @@ using Cymevio.Common.Reflection;
 using Cymevio.Framework.Compress;
 using Cymevio.Database.Main.Data.Project;
 using Cymevio.Framework.Data;
-using Cymevio.Framework.Data.Project;
-using Cymevio.Database.Shared.Data.Settings;
 
 namespace Cymevio.FileMaster.Main.Logic
 {
+    using File = System.IO.File;
+
     /// <summary>
     /// ProjectManager object handles currentProject and its files operations
     /// </summary>
@@ -74,9 +74,13 @@ namespace Cymevio.FileMaster.Main.Logic
            
         }
 
+        /// <summary>
+        /// A connection added to the project's list (as the project dialog does when it edits a
+        /// project) is shown in the project tree and recorded there.
+        /// </summary>
         void Connections2_ItemAdded(object sender, Cymevio.Common.Collection.ItemAddedEventArgs<ConnectionData> e)
         {
-        
+            mainFrame.projectControl.AddConnection(e.Item);
         }
 
         private void RemoveEvents()
@@ -91,10 +95,12 @@ namespace Cymevio.FileMaster.Main.Logic
             if (currentProject != null && currentProject.IsChanged)
             {
                 DialogResult res = CheckProjectStatus();
-                // Only Cancel aborts. Yes, No and None all continue to a new project without
-                // saving here.
+                // Only Cancel aborts. Yes saves the project first; Yes, No and None all continue to
+                // a new project.
                 if (res == DialogResult.Cancel)
                     return;
+                if (res == DialogResult.Yes)
+                    mainFrame.SaveProject();
             }
 
             // Events are detached first so that no handler stays attached to the discarded

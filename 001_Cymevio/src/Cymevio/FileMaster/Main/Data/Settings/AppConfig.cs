@@ -13,7 +13,7 @@ namespace Cymevio.FileMaster.Main.Data.Settings
     {
         private const int MaxRecentFiles = 10;
 
-        public GeneralSettings GeneralSettings = new GeneralSettings();
+        public GeneralSettings GeneralSettings = new GeneralSettings { SqlPagingCount = 100 };
 
         public EditorSettings EditorSettings = new EditorSettings();
 

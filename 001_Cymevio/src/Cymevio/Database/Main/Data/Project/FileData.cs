@@ -1,0 +1,14 @@
+using Cymevio.Framework.Data;
+
+namespace Cymevio.Database.Main.Data.Project
+{
+    /// <summary>
+    /// A file of the project tree.
+    /// </summary>
+    public class FileData : BaseProjectItem
+    {
+        public override ProjectItemType ItemType => ProjectItemType.File;
+
+        public string FileName { get; set; }
+    }
+}
