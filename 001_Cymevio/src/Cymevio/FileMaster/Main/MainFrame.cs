@@ -67,11 +67,12 @@ namespace Cymevio.FileMaster.Main
             SplitContainer panels = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal };
             panels.Panel1.Controls.Add(projectControl);
             panels.Panel2.Controls.Add(serverControl);
-            SplitContainer main = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 280 };
+            SplitContainer main = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel1 };
             main.Panel1.Controls.Add(panels);
             main.Panel2.Controls.Add(workbench.mainBar);
             Controls.Add(main);
             Controls.Add(CreateMenu());
+            Load += (s, e) => main.SplitterDistance = 300;
 
             projectManager.CreateNewProject();
         }

@@ -11,7 +11,7 @@ namespace Cymevio.Common.Framework.Settings
         /// <summary>
         /// Size of an SQL editor's result area, kept between tabs.
         /// </summary>
-        public int OutputHeight { get; set; }
+        public int OutputHeight { get; set; } = 250;
 
         public int OutputWidth { get; set; }
     }
