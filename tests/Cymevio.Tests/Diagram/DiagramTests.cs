@@ -42,18 +42,21 @@ namespace Cymevio.Tests.Diagram
         [Fact]
         public void FailingProviderShowsItsErrorAndLeavesTheControlUsable()
         {
-            var control = new DatabaseDiagrammingEditor();
-            var manager = new DiagrammingManager(control);
-            var messages = new Messages();
-            string file = Path.GetTempFileName();
-            DatabaseProvider provider = SQLite(file);
-            manager.DrawDiagram(provider, messages);
-            System.IO.File.WriteAllText(file, new string('x', 2048));
-            manager.DrawDiagram(provider, messages);
-            Assert.Contains("not a database", messages.Error.Message);
-            Assert.Empty(control.Shapes);
-            using (var bitmap = new Bitmap(100, 100))
-                control.DrawToBitmap(bitmap, new Rectangle(0, 0, 100, 100));
+            UiThread.Run(() =>
+            {
+                var control = new DatabaseDiagrammingEditor();
+                var manager = new DiagrammingManager(control);
+                var messages = new Messages();
+                string file = Path.GetTempFileName();
+                DatabaseProvider provider = SQLite(file);
+                manager.DrawDiagram(provider, messages);
+                System.IO.File.WriteAllText(file, new string('x', 2048));
+                manager.DrawDiagram(provider, messages);
+                Assert.Contains("not a database", messages.Error.Message);
+                Assert.Empty(control.Shapes);
+                using (var bitmap = new Bitmap(100, 100))
+                    control.DrawToBitmap(bitmap, new Rectangle(0, 0, 100, 100));
+            });
         }
     }
 }

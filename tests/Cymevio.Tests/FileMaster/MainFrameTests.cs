@@ -18,9 +18,6 @@ using Cymevio.Framework.Data;
 using Cymevio.Framework.Services;
 using Xunit;
 
-// Windows Forms and the program's static state are shared, so test classes run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Cymevio.Tests.FileMaster
 {
     /// <summary>
@@ -43,19 +40,26 @@ namespace Cymevio.Tests.FileMaster
             public void ShowWarningDialog(string msg) => Shown.Add(msg);
         }
 
-        private readonly MainFrame frame = new MainFrame();
+        private MainFrame frame;
         private readonly Messages messages = new Messages();
 
         public MainFrameTests()
         {
-            frame.MessageService = messages;
-            frame.workbench.messageService = messages;
+            UiThread.Run(() =>
+            {
+                frame = new MainFrame();
+                frame.MessageService = messages;
+                frame.workbench.messageService = messages;
+            });
         }
 
         public void Dispose()
         {
-            frame.Disconnect();
-            frame.Dispose();
+            UiThread.Run(() =>
+            {
+                frame.Disconnect();
+                frame.Dispose();
+            });
         }
 
         internal static string NewDatabase(string sql)
@@ -74,139 +78,152 @@ namespace Cymevio.Tests.FileMaster
         internal static IEnumerable<T> Find<T>(Control parent) where T : Control =>
             parent.Controls.Cast<Control>().SelectMany(c => (c is T t ? new[] { t } : new T[0]).Concat(Find<T>(c)));
 
-        private static void WaitFor(Func<bool> condition)
-        {
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while (!condition() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(condition());
-        }
-
         [Fact]
         public void ProjectIsSavedAndReadBack()
         {
-            ProjectData project = ProjectManager.CurrentProject;
-            FolderData folder = new FolderData { FolderName = "scripts" };
-            folder.SubItems.Add(new SQLFileData { FileName = "a.sql", FullPath = "/tmp/a.sql" });
-            ConnectionData cd = Connection("/tmp/x.db");
-            project.SubItems.Add(folder);
-            project.Connections.AddItem(cd);
-            string file = Path.GetTempFileName();
-            frame.projectManager.SaveProject(file);
+            UiThread.Run(() =>
+            {
+                ProjectData project = ProjectManager.CurrentProject;
+                FolderData folder = new FolderData { FolderName = "scripts" };
+                folder.SubItems.Add(new SQLFileData { FileName = "a.sql", FullPath = "/tmp/a.sql" });
+                ConnectionData cd = Connection("/tmp/x.db");
+                project.SubItems.Add(folder);
+                project.Connections.AddItem(cd);
+                string file = Path.GetTempFileName();
+                frame.projectManager.SaveProject(file);
 
-            frame.OpenProject(file);
+                frame.OpenProject(file);
 
-            ProjectData read = ProjectManager.CurrentProject;
-            Assert.NotSame(project, read);
-            FolderData readFolder = read.SubItems.OfType<FolderData>().Single();
-            Assert.Equal("scripts", readFolder.FolderName);
-            Assert.Equal("/tmp/a.sql", readFolder.SubItems.OfType<SQLFileData>().Single().FullPath);
-            Assert.Equal("Data Source=/tmp/x.db", read.Connections.Single().ConnectionString);
-            Assert.Empty(messages.Shown);
+                ProjectData read = ProjectManager.CurrentProject;
+                Assert.NotSame(project, read);
+                FolderData readFolder = read.SubItems.OfType<FolderData>().Single();
+                Assert.Equal("scripts", readFolder.FolderName);
+                Assert.Equal("/tmp/a.sql", readFolder.SubItems.OfType<SQLFileData>().Single().FullPath);
+                Assert.Equal("Data Source=/tmp/x.db", read.Connections.Single().ConnectionString);
+                Assert.Empty(messages.Shown);
+            });
         }
 
         [Fact]
         public void ConnectingFillsTheDataSourceTreeAndTheTableList()
         {
-            ConnectionData cd = Connection(NewDatabase(Tables));
-            Assert.True(frame.Connect(cd));
+            UiThread.Run(() =>
+            {
+                ConnectionData cd = Connection(NewDatabase(Tables));
+                Assert.True(frame.Connect(cd));
 
-            Assert.True(cd.IsConnected);
-            Assert.Equal(new[] { "customer", "orders", "Views" }, frame.serverControl.ConnectedTreeNode.Nodes.Cast<DevComponents.AdvTree.Node>().Select(n => n.Text));
-            Assert.Equal(new[] { "customer", "orders" }, Find<ListView>(frame.tableList).Single().Items.Cast<ListViewItem>().Select(i => i.Text));
+                Assert.True(cd.IsConnected);
+                Assert.Equal(new[] { "customer", "orders", "Views" }, frame.serverControl.ConnectedTreeNode.Nodes.Cast<DevComponents.AdvTree.Node>().Select(n => n.Text));
+                Assert.Equal(new[] { "customer", "orders" }, Find<ListView>(frame.tableList).Single().Items.Cast<ListViewItem>().Select(i => i.Text));
 
-            frame.Disconnect();
-            Assert.Null(AppState.Provider);
-            Assert.False(cd.IsConnected);
+                frame.Disconnect();
+                Assert.Null(AppState.Provider);
+                Assert.False(cd.IsConnected);
+            });
         }
 
         [Fact]
         public void WrongDatabaseFileShowsTheErrorAndLeavesTheProgramUsable()
         {
-            string junk = Path.GetTempFileName();
-            System.IO.File.WriteAllText(junk, new string('x', 4096));
-            Assert.False(frame.Connect(Connection(junk)));
-            Assert.Contains(messages.Shown, m => m.Contains("not a database"));
-            Assert.Null(AppState.Provider);
+            UiThread.Run(() =>
+            {
+                string junk = Path.GetTempFileName();
+                System.IO.File.WriteAllText(junk, new string('x', 4096));
+                Assert.False(frame.Connect(Connection(junk)));
+                Assert.Contains(messages.Shown, m => m.Contains("not a database"));
+                Assert.Null(AppState.Provider);
 
-            Assert.True(frame.Connect(Connection(NewDatabase(Tables))));
+                Assert.True(frame.Connect(Connection(NewDatabase(Tables))));
+            });
         }
 
         [Fact]
         public void TableRowsOpenInADataTab()
         {
-            Assert.True(frame.Connect(Connection(NewDatabase(Tables))));
-            TableData customer = AppState.Provider.Server.CurrentDatabase.Tables.First(t => t.Name == "customer");
+            UiThread.Run(() =>
+            {
+                Assert.True(frame.Connect(Connection(NewDatabase(Tables))));
+                TableData customer = AppState.Provider.Server.CurrentDatabase.Tables.First(t => t.Name == "customer");
 
-            frame.SelectData("customer", DataViewType.Default, customer);
+                frame.SelectData("customer", DataViewType.Default, customer);
 
-            DefaultDataView view = Assert.IsType<DefaultDataView>(frame.workbench.mainBar.SelectedDockContainerItem.Control);
-            Assert.Equal(2, Find<DataGridView>(view).Single().Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+                DefaultDataView view = Assert.IsType<DefaultDataView>(frame.workbench.mainBar.SelectedDockContainerItem.Control);
+                Assert.Equal(2, Find<DataGridView>(view).Single().Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+            });
         }
 
         [Fact]
         public void FreeEditionGateStopsAnUnlicensedCopy()
         {
-            Assert.True(LicenseHelper.CheckFreeVersion());
-            Assert.False(LicenseManager.IsLicensed);
-            Assert.True(AppState.TrialExpired);
-            Assert.Single(messages.Shown);
+            UiThread.Run(() =>
+            {
+                Assert.True(LicenseHelper.CheckFreeVersion());
+                Assert.False(LicenseManager.IsLicensed);
+                Assert.True(AppState.TrialExpired);
+                Assert.Single(messages.Shown);
+            });
         }
 
         [Fact]
         public void SqlTabRunsAScriptAndSavesIt()
         {
-            string file = NewDatabase(Tables);
-            Assert.True(frame.Connect(Connection(file)));
-            string script = Path.GetTempFileName();
-            System.IO.File.WriteAllText(script, "SELECT * FROM customer;\nSELECT * FROM nosuch;\nUPDATE customer SET name = 'c';\nSELECT name FROM customer;");
-            frame.OpenSQLFile(script);
-            var editor = Assert.IsType<SqlQueryControl>(frame.workbench.mainBar.SelectedDockContainerItem.Control);
+            UiThread.Run(() =>
+            {
+                string file = NewDatabase(Tables);
+                Assert.True(frame.Connect(Connection(file)));
+                string script = Path.GetTempFileName();
+                System.IO.File.WriteAllText(script, "SELECT * FROM customer;\nSELECT * FROM nosuch;\nUPDATE customer SET name = 'c';\nSELECT name FROM customer;");
+                frame.OpenSQLFile(script);
+                var editor = Assert.IsType<SqlQueryControl>(frame.workbench.mainBar.SelectedDockContainerItem.Control);
 
-            editor.ExecuteQuery(editor.QueryText);
-            DataGridView log = Find<DataGridView>(editor).First(g => !(g.Parent is Cymevio.Database.Shared.Win.DataView.OutputDataView));
-            WaitFor(() => log.Rows.Count == 5);
-            string logText = string.Join("\n", log.Rows.Cast<DataGridViewRow>().Select(r => string.Join(" ", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))));
-            Assert.Contains("no such table: nosuch", logText);
-            var grids = Find<OutputDataView>(editor).ToList();
-            Assert.Equal(2, grids.Count);
-            Assert.Contains(grids, g => "c".Equals(Find<DataGridView>(g).Single().Rows[0].Cells[0].Value));
+                editor.ExecuteQuery(editor.QueryText);
+                DataGridView log = Find<DataGridView>(editor).First(g => !(g.Parent is Cymevio.Database.Shared.Win.DataView.OutputDataView));
+                UiThread.WaitFor(() => log.Rows.Count == 5);
+                string logText = string.Join("\n", log.Rows.Cast<DataGridViewRow>().Select(r => string.Join(" ", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))));
+                Assert.Contains("no such table: nosuch", logText);
+                var grids = Find<OutputDataView>(editor).ToList();
+                Assert.Equal(2, grids.Count);
+                Assert.Contains(grids, g => "c".Equals(Find<DataGridView>(g).Single().Rows[0].Cells[0].Value));
 
-            editor.SetContent("SELECT 1;");
-            editor.SaveFile(script);
-            Assert.Equal("SELECT 1;", System.IO.File.ReadAllText(script));
+                editor.SetContent("SELECT 1;");
+                editor.SaveFile(script);
+                Assert.Equal("SELECT 1;", System.IO.File.ReadAllText(script));
+            });
         }
 
         [Fact]
         public void StopSkipsTheRestOfTheScript()
         {
-            Assert.True(frame.Connect(Connection(NewDatabase(Tables))));
-            frame.OpenSQLFile(Path.GetTempFileName());
-            var editor = (SqlQueryControl)frame.workbench.mainBar.SelectedDockContainerItem.Control;
-            string slow = "WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 3000000) SELECT COUNT(*) FROM n;";
-            editor.ExecuteQuery(slow + string.Concat(Enumerable.Repeat("UPDATE customer SET name = 'd';", 20)));
-            ToolStripItem stop = Find<ToolStrip>(editor).SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Text == "Stop");
-            WaitFor(() => stop.Enabled);
-            stop.PerformClick();
-            DataGridView log = Find<DataGridView>(editor).First(g => !(g.Parent is OutputDataView));
-            WaitFor(() => !stop.Enabled);
-            Assert.True(log.Rows.Count < 21);
+            UiThread.Run(() =>
+            {
+                Assert.True(frame.Connect(Connection(NewDatabase(Tables))));
+                frame.OpenSQLFile(Path.GetTempFileName());
+                var editor = (SqlQueryControl)frame.workbench.mainBar.SelectedDockContainerItem.Control;
+                string slow = "WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 3000000) SELECT COUNT(*) FROM n;";
+                editor.ExecuteQuery(slow + string.Concat(Enumerable.Repeat("UPDATE customer SET name = 'd';", 20)));
+                ToolStripItem stop = Find<ToolStrip>(editor).SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Text == "Stop");
+                UiThread.WaitFor(() => stop.Enabled);
+                stop.PerformClick();
+                DataGridView log = Find<DataGridView>(editor).First(g => !(g.Parent is OutputDataView));
+                UiThread.WaitFor(() => !stop.Enabled);
+                Assert.True(log.Rows.Count < 21);
+            });
         }
 
         [Fact]
         public void RelationsTabDrawsTheTablesAndTheirForeignKey()
         {
-            Assert.True(frame.Connect(Connection(NewDatabase(Tables))));
-            frame.workbench.AddRelationsEditor();
+            UiThread.Run(() =>
+            {
+                Assert.True(frame.Connect(Connection(NewDatabase(Tables))));
+                frame.workbench.AddRelationsEditor();
 
-            var diagram = Assert.IsType<DatabaseDiagrammingEditor>(frame.workbench.mainBar.SelectedDockContainerItem.Control);
-            Assert.Equal(new[] { "customer", "orders" }, diagram.Shapes.Select(s => s.Table.Name));
-            Assert.False(diagram.Shapes[0].Bounds.IntersectsWith(diagram.Shapes[1].Bounds));
-            TableConnection line = diagram.Connections.Single();
-            Assert.Equal("orders -> customer", line.From.Table.Name + " -> " + line.To.Table.Name);
+                var diagram = Assert.IsType<DatabaseDiagrammingEditor>(frame.workbench.mainBar.SelectedDockContainerItem.Control);
+                Assert.Equal(new[] { "customer", "orders" }, diagram.Shapes.Select(s => s.Table.Name));
+                Assert.False(diagram.Shapes[0].Bounds.IntersectsWith(diagram.Shapes[1].Bounds));
+                TableConnection line = diagram.Connections.Single();
+                Assert.Equal("orders -> customer", line.From.Table.Name + " -> " + line.To.Table.Name);
+            });
         }
     }
 }

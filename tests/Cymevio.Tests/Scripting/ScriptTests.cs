@@ -37,17 +37,6 @@ namespace Cymevio.Tests.Scripting
             return provider;
         }
 
-        private static void WaitFor(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.Elapsed.TotalSeconds < 120)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(done());
-        }
-
         private static IEnumerable<Control> All(Control control) =>
             control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
@@ -58,7 +47,7 @@ namespace Cymevio.Tests.Scripting
         {
             var editor = new CSharpCommonScriptEditor();
             editor.Init(null, SQLite(), new Services(), null, new Services(), "", null);
-            WaitFor(() => All(editor).OfType<ToolStrip>().Single().Items[0].Enabled);
+            UiThread.WaitFor(() => All(editor).OfType<ToolStrip>().Single().Items[0].Enabled);
             return editor;
         }
 
@@ -76,52 +65,64 @@ namespace Cymevio.Tests.Scripting
         [Fact]
         public void ScriptOutputShowsAsGrid()
         {
-            using (var editor = Editor())
+            UiThread.Run(() =>
             {
-                Run(editor, "var provider = (DatabaseProvider)Parameters[1];\nOutput(provider.ExecuteSelectAsDS(\"SELECT name FROM item ORDER BY id\"), \"items\");");
-                DataGridView grid = All(editor).OfType<DataGridView>().Single();
-                Assert.Equal("Output 1: items", grid.Parent.Text);
-                Assert.Equal(new object[] { "a", "b" }, ((DataTable)grid.DataSource).Rows.Cast<DataRow>().Select(r => r[0]));
-            }
+                using (var editor = Editor())
+                {
+                    Run(editor, "var provider = (DatabaseProvider)Parameters[1];\nOutput(provider.ExecuteSelectAsDS(\"SELECT name FROM item ORDER BY id\"), \"items\");");
+                    DataGridView grid = All(editor).OfType<DataGridView>().Single();
+                    Assert.Equal("Output 1: items", grid.Parent.Text);
+                    Assert.Equal(new object[] { "a", "b" }, ((DataTable)grid.DataSource).Rows.Cast<DataRow>().Select(r => r[0]));
+                }
+            });
         }
 
         [Fact]
         public void CompileErrorIsReportedAtTheUsersLine()
         {
-            using (var editor = Editor())
+            UiThread.Run(() =>
             {
-                string[][] log = Run(editor, "int x = 1;\nint y = \"a\";");
-                Assert.Equal(new[] { "Error", "2" }, log[0].Take(2));
-                Assert.Contains("CS0029", log[0][2]);
-                Assert.Equal("1 executed: 0 succeeded, 1 failed.", log.Last()[2]);
-            }
+                using (var editor = Editor())
+                {
+                    string[][] log = Run(editor, "int x = 1;\nint y = \"a\";");
+                    Assert.Equal(new[] { "Error", "2" }, log[0].Take(2));
+                    Assert.Contains("CS0029", log[0][2]);
+                    Assert.Equal("1 executed: 0 succeeded, 1 failed.", log.Last()[2]);
+                }
+            });
         }
 
         [Fact]
         public void RunTimeErrorReportsTheInnermostMessage()
         {
-            using (var editor = Editor())
+            UiThread.Run(() =>
             {
-                string[][] log = Run(editor, "throw new Exception(\"outer\", new InvalidOperationException(\"inner\"));");
-                Assert.Equal(new[] { "Error", "", "inner" }, log[0]);
-            }
+                using (var editor = Editor())
+                {
+                    string[][] log = Run(editor, "throw new Exception(\"outer\", new InvalidOperationException(\"inner\"));");
+                    Assert.Equal(new[] { "Error", "", "inner" }, log[0]);
+                }
+            });
         }
 
         [Fact]
         public void LinqToDataSetRunsThroughTheScriptLanguageManager()
         {
-            var manager = new ScriptLanguageManager(SQLite(), ScriptLanguage.CSharp);
-            var results = new List<QueryResultData>();
-            bool ready = false;
-            manager.OnQueryResult += (s, info) => { if (info.dataType == DataType.QueryResult) results.Add(info.queryResult); };
-            manager.lingEngine.OnFinishedEvent += (s, msg, e) => ready = e == null;
-            manager.Init();
-            WaitFor(() => ready);
+            UiThread.Run(() =>
+            {
+                var manager = new ScriptLanguageManager(SQLite(), ScriptLanguage.CSharp);
+                var results = new List<QueryResultData>();
+                bool ready = false;
+                manager.OnQueryResult += (s, info) => { if (info.dataType == DataType.QueryResult) results.Add(info.queryResult); };
+                manager.lingEngine.OnFinishedEvent += (s, msg, e) => ready = e == null;
+                manager.Init();
+                UiThread.WaitFor(() => ready);
 
-            manager.ExecuteQuery("Output(Query(\"SELECT * FROM item\").Tables[0].AsEnumerable().Where(r => (string)r[\"name\"] == \"b\"));");
-            Assert.Equal(QueryStatus.Success, results.Single().QResult);
-            Assert.Equal("b", ((DataTable)results.Single().Data).Rows.Cast<DataRow>().Single()["name"]);
-            manager.Dispose();
+                manager.ExecuteQuery("Output(Query(\"SELECT * FROM item\").Tables[0].AsEnumerable().Where(r => (string)r[\"name\"] == \"b\"));");
+                Assert.Equal(QueryStatus.Success, results.Single().QResult);
+                Assert.Equal("b", ((DataTable)results.Single().Data).Rows.Cast<DataRow>().Single()["name"]);
+                manager.Dispose();
+            });
         }
     }
 }

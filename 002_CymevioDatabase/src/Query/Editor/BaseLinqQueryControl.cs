@@ -158,7 +158,7 @@ namespace Cymevio.Database.Query.Editor
             {
                 TabPage page = new TabPage(result.Description);
                 object data = result.Data;
-                page.Controls.Add(new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, DataSource = data is DataTable || data is IList ? data : new[] { data } });
+                page.Controls.Add(new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, DataSource = data is DataTable || data is IList ? data : new[] { data } });
                 resultTabs.TabPages.Add(page);
             }
         }
