@@ -199,10 +199,11 @@ namespace Cymevio.Tests.FileMaster
                 Assert.True(frame.Connect(Connection(NewDatabase(Tables))));
                 frame.OpenSQLFile(Path.GetTempFileName());
                 var editor = (SqlQueryControl)frame.workbench.mainBar.SelectedDockContainerItem.Control;
-                string slow = "WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 3000000) SELECT COUNT(*) FROM n;";
+                string slow = "WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 10000000) SELECT COUNT(*) FROM n;";
                 editor.ExecuteQuery(slow + string.Concat(Enumerable.Repeat("UPDATE customer SET name = 'd';", 20)));
                 ToolStripItem stop = Find<ToolStrip>(editor).SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Text == "Stop");
-                UiThread.WaitFor(() => stop.Enabled);
+                DateTime running = DateTime.Now.AddMilliseconds(500);
+                UiThread.WaitFor(() => DateTime.Now > running);
                 stop.PerformClick();
                 DataGridView log = Find<DataGridView>(editor).First(g => !(g.Parent is OutputDataView));
                 UiThread.WaitFor(() => !stop.Enabled);

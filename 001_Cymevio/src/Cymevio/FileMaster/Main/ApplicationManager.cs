@@ -382,7 +382,7 @@ namespace Cymevio.FileMaster.Main
         {
             switch(AppState.appConfig.GeneralSettings.AppColorSchema)
             {
-                case "Office2007":
+                case "Blue":
                         return DevComponents.DotNetBar.Rendering.eOffice2007ColorScheme.Blue;
                    
                 case "Agua":

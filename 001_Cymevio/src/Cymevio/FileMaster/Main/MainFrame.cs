@@ -44,6 +44,7 @@ namespace Cymevio.FileMaster.Main
         /// </summary>
         public IMessageService MessageService;
         private ConnectionData connection;
+        private readonly Dictionary<ToolStripMenuItem, Support> tools = new Dictionary<ToolStripMenuItem, Support>();
 
         public MainFrame()
         {
@@ -72,6 +73,8 @@ namespace Cymevio.FileMaster.Main
             main.Panel2.Controls.Add(workbench.mainBar);
             Controls.Add(main);
             Controls.Add(CreateMenu());
+            EnableTools();
+            RibbonPredefinedColorSchemes.ChangeOffice2007ColorTable(this, appManager.GetColorSchema());
             Load += (s, e) => main.SplitterDistance = 300;
 
             projectManager.CreateNewProject();
@@ -98,7 +101,45 @@ namespace Cymevio.FileMaster.Main
             menu.Items.Add(new ToolStripMenuItem("&View", null,
                 new ToolStripMenuItem("&Tables", null, (s, e) => { if (AppState.Provider != null) OpenTableList(); }),
                 new ToolStripMenuItem("&Relations", null, (s, e) => { if (AppState.Provider != null) workbench.AddRelationsEditor(); })));
+            menu.Items.Add(new ToolStripMenuItem("&Tools", null,
+                Tool("Export &SQL...", Support.Table, appManager.SqlExport),
+                Tool("Export &Package...", Support.PackGo, appManager.PacketExport),
+                Tool("I&mport Package...", Support.PackGo, appManager.PacketImport),
+                Tool("Export &Data...", Support.ExportData, appManager.DataExport),
+                Tool("Import &CSV...", Support.Csv, appManager.CsvImport),
+                Tool("&Import Data...", Support.ImportData, appManager.ImportData),
+                Tool("Import &XML...", Support.XmlImport, appManager.XmlImport),
+                new ToolStripMenuItem("Convert XML to XmlD&B...", null, (s, e) => appManager.XmlToXmlDBConverter()),
+                Tool("&Report of the Tables", Support.Reports, f => appManager.ShowReport(ReportFactory.GetReport(AppState.Provider.ProviderType, "Database"), AppState.Provider.Server.CurrentDatabase.Name)),
+                new ToolStripSeparator(),
+                new ToolStripMenuItem("&Options...", null, (s, e) => { using (OptionsDialog dialog = new OptionsDialog()) dialog.ShowDialog(this); })));
+            menu.Items.Add(new ToolStripMenuItem("&Help", null,
+                new ToolStripMenuItem("&Contents", null, (s, e) => appManager.HelpContent()),
+                new ToolStripMenuItem("Check for &Updates...", null, (s, e) => appManager.UpdateCheck()),
+                new ToolStripMenuItem("&Activate Licence...", null, (s, e) => appManager.Activation()),
+                new ToolStripMenuItem("A&bout...", null, (s, e) => appManager.ShowAboutDialog(this))));
             return menu;
+        }
+
+        /// <summary>
+        /// A menu item for a job that needs the connected provider to support it.
+        /// </summary>
+        private ToolStripMenuItem Tool(string text, Support support, Action<Form> job)
+        {
+            ToolStripMenuItem item = new ToolStripMenuItem(text, null, (s, e) => job(this));
+            tools.Add(item, support);
+            return item;
+        }
+
+        /// <summary>
+        /// Enables the jobs that ApplicationManager.GetSupports gives as supported by the connected
+        /// provider; without a connection, or without an entry, a job is not supported.
+        /// </summary>
+        private void EnableTools()
+        {
+            Dictionary<Support, bool> supports = AppState.Provider == null ? null : appManager.GetSupports(AppState.Provider);
+            foreach (KeyValuePair<ToolStripMenuItem, Support> tool in tools)
+                tool.Key.Enabled = supports != null && supports.TryGetValue(tool.Value, out bool supported) && supported;
         }
 
         /// <summary>
@@ -184,6 +225,7 @@ namespace Cymevio.FileMaster.Main
             OpenTableList();
             projectControl.SetConnectedNode(cd);
             workbench.OnConnection(provider);
+            EnableTools();
             return true;
         }
 
@@ -206,6 +248,7 @@ namespace Cymevio.FileMaster.Main
             cd.IsConnected = false;
             projectControl.SetConnectedNode(cd);
             workbench.OnConnection(null);
+            EnableTools();
         }
 
         /// <summary>

@@ -30,6 +30,8 @@ namespace Cymevio.Database.Main.Dialogs
                     provider.ExecuteNonQuery((string)table.ExtendedProperties[PackageExportDialog.DefinitionKey]);
                 ImportRows(table.TableName, table);
             }
+            // The tools that follow list the tables created here.
+            provider.LoadTableList(true);
         }
     }
 }

@@ -5,13 +5,13 @@ using Cymevio.Database.Provider.Data.Database;
 namespace Cymevio.File.Logic.Report
 {
     /// <summary>
-    /// The current database's tables with their row counts and sizes.
+    /// The current database's tables with their row counts and sizes, read afresh.
     /// </summary>
     public class TablesReportData : ReportData
     {
         public override DataSet GetReportDataSet(DatabaseProvider provider, object hint)
         {
-            provider.LoadTableList(false);
+            provider.LoadTableList(true);
             DataSet ds = new DataSet();
             DataTable tables = ds.Tables.Add("Tables of " + provider.Server.CurrentDatabase.Name);
             tables.Columns.Add("Table");

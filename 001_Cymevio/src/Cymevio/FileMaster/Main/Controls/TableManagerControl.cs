@@ -408,13 +408,21 @@ namespace Cymevio.FileMaster.Main.Controls
 
       if (this.listView.SelectedItems.Count == 0) return;
 
+      using (SQLExportDialog sqlExportDialog = CreateSqlExportDialog())
+        sqlExportDialog.ShowDialog(this);
+    }
+
+    /// <summary>
+    /// The SQL export of the selected tables.
+    /// </summary>
+    public SQLExportDialog CreateSqlExportDialog()
+    {
       // Every selected item is included. A Tag that is not a DbBaseData is added as null.
       List<DbBaseData> selectedItems = new List<DbBaseData>(this.listView.SelectedItems.Count);
       foreach (ListViewItem item in listView.SelectedItems)
         selectedItems.Add(item.Tag as DbBaseData);
 
-      using (SQLExportDialog sqlExportDialog = new SQLExportDialog(this.ims, this.provider, selectedItems, AppState.appSettings.SqlExportSettings))
-        sqlExportDialog.ShowDialog(this);
+      return new SQLExportDialog(this.ims, this.provider, selectedItems, AppState.appSettings.SqlExportSettings);
     }
 
     private void btnRefresh_Click(object sender, EventArgs e)

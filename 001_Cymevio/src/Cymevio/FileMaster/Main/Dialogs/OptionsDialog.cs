@@ -4,6 +4,7 @@ namespace Cymevio.FileMaster.Main.Dialogs
     using System.Drawing;
     using System.Windows.Forms;
     using Cymevio.FileMaster.Main.Data.Settings;
+    using Cymevio.FileMaster.Main.Logic;
     using Cymevio.FileMaster.Main.UI.Settings;
     using DevComponents.DotNetBar;
 
@@ -23,6 +24,7 @@ namespace Cymevio.FileMaster.Main.Dialogs
         private ButtonX btnCancel;
         private ButtonX btnOK;
         private ButtonItem biGuiStyle;
+        private ButtonItem btnSqlEditor;
 
         public OptionsDialog()
         {
@@ -67,7 +69,8 @@ namespace Cymevio.FileMaster.Main.Dialogs
 
         private void btnOK_Click_1(object sender, EventArgs e)
         {
-            // Closes without copying anything, so edits already made to the live settings stay.
+            // The editors have already changed the live settings, so saving them is all that is left.
+            ConfigManager.SaveSettings();
             this.Close();
         }
 
@@ -98,6 +101,7 @@ namespace Cymevio.FileMaster.Main.Dialogs
             this.Bar = new SideBarPanelItem();
             this.btnGeneral = new ButtonItem();
             this.biGuiStyle = new ButtonItem();
+            this.btnSqlEditor = new ButtonItem();
             this.panel = new System.Windows.Forms.Panel();
             this.btnCancel = new ButtonX();
             this.btnOK = new ButtonX();
@@ -135,7 +139,7 @@ namespace Cymevio.FileMaster.Main.Dialogs
             // 
             this.Bar.FontBold = true;
             this.Bar.Name = "Bar";
-            this.Bar.SubItems.AddRange(new BaseItem[] { this.btnGeneral, this.biGuiStyle });
+            this.Bar.SubItems.AddRange(new BaseItem[] { this.btnGeneral, this.btnSqlEditor, this.biGuiStyle });
             this.Bar.Text = "Settings";
             // 
             // btnGeneral
@@ -145,6 +149,14 @@ namespace Cymevio.FileMaster.Main.Dialogs
             this.btnGeneral.Name = "btnGeneral";
             this.btnGeneral.Text = "General";
             this.btnGeneral.Click += new EventHandler(this.btnGeneral_Click);
+            // 
+            // btnSqlEditor
+            // 
+            this.btnSqlEditor.ButtonStyle = eButtonStyle.ImageAndText;
+            this.btnSqlEditor.ImagePosition = eImagePosition.Top;
+            this.btnSqlEditor.Name = "btnSqlEditor";
+            this.btnSqlEditor.Text = "SQL Editor";
+            this.btnSqlEditor.Click += new EventHandler(this.btnSqlEditor_Click);
             // 
             // biGuiStyle
             // 
@@ -174,6 +186,7 @@ namespace Cymevio.FileMaster.Main.Dialogs
             this.btnCancel.Size = new Size(85, 26);
             this.btnCancel.TabIndex = 8;
             this.btnCancel.Text = "Cancel";
+            this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
             // 
             // btnOK
             // 
@@ -186,6 +199,7 @@ namespace Cymevio.FileMaster.Main.Dialogs
             this.btnOK.Size = new Size(85, 26);
             this.btnOK.TabIndex = 9;
             this.btnOK.Text = "OK";
+            this.btnOK.Click += new EventHandler(this.btnOK_Click_1);
             // 
             // OptionsDialog
             // 

@@ -36,6 +36,8 @@ namespace Cymevio.FileMaster.Main.Dialogs
 		/// </summary>
 		public void UpdateCheck()
 		{
+            // Texts of an earlier check would otherwise stay beside this one's.
+            lbInfo.Text = lbVersion.Text = labelError.Text = "";
             progressBarX1.Value = 5;  
 
             new Cymevio.Common.Web.WebFetch(); 
@@ -205,7 +207,7 @@ namespace Cymevio.FileMaster.Main.Dialogs
             // 
             this.lbVersion.Location = new System.Drawing.Point(12, 77);
             this.lbVersion.Name = "lbVersion";
-            this.lbVersion.Size = new System.Drawing.Size(349, 52);
+            this.lbVersion.Size = new System.Drawing.Size(349, 39);
             this.lbVersion.TabIndex = 6;
             // 
             // UpdateCheckForm

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Cymevio.Common.Framework.Settings;
+using Cymevio.Common.Serialization;
 
 namespace Cymevio.FileMaster.Main.Data.Settings
 {
@@ -28,6 +30,19 @@ namespace Cymevio.FileMaster.Main.Data.Settings
             RecentFiles.Insert(0, fileName);
             if (RecentFiles.Count > MaxRecentFiles)
                 RecentFiles.RemoveAt(MaxRecentFiles);
+        }
+
+        /// <summary>
+        /// A copy made through the XML form the settings are saved in.
+        /// </summary>
+        public object DeepClone()
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                SerializationUtility.Serialize(this, stream);
+                stream.Position = 0;
+                return SerializationUtility.Deserialize(typeof(AppConfig), stream);
+            }
         }
     }
 }

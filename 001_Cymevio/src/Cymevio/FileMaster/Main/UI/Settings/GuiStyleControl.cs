@@ -34,6 +34,21 @@ namespace Cymevio.FileMaster.Main.UI.Settings
         private bool m_ColorSelected = false;
         private eOffice2007ColorScheme AppColorScheme;
 
+        /// <summary>
+        /// Shows the stored style and the scheme the program is painted with.
+        /// </summary>
+        public GuiStyleControl(GeneralSettings gs)
+        {
+            InitializeComponent();
+            this.gs = gs;
+            guiList = new string[] { "Office 2007" };
+            cmGuiStyle.Items.AddRange(guiList);
+            cmGuiStyle.SelectedIndex = Math.Max(0, Array.IndexOf(guiList, gs.StandartAppStyle));
+            AppColorScheme = ((Office2007Renderer)GlobalManager.Renderer).ColorTable.InitialColorScheme;
+            foreach (ButtonItem item in new ButtonItem[] { Blue, VistaGlass, Silver })
+                item.Checked = item.Name == AppColorScheme.ToString();
+        }
+
         #region Functions
 
         private void cmGuiStyle_SelectedIndexChanged(object sender, System.EventArgs e)

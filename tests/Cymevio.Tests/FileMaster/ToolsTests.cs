@@ -1,0 +1,190 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Cymevio.Database.Main.Data.Settings;
+using Cymevio.Database.Main.Dialogs;
+using Cymevio.Database.Provider;
+using Cymevio.File.Logic.Report;
+using Cymevio.FileMaster.Main;
+using Cymevio.FileMaster.Main.Dialogs;
+using Cymevio.FileMaster.Main.Logic;
+using Cymevio.FileMaster.Main.UI.Settings;
+using DevComponents.DotNetBar;
+using Xunit;
+using static Cymevio.Tests.FileMaster.MainFrameTests;
+
+namespace Cymevio.Tests.FileMaster
+{
+    /// <summary>
+    /// The main window's tools on SQLite files the tests make. A dialog is shown without waiting
+    /// for it, filled in and run with its button.
+    /// </summary>
+    public class ToolsTests : IDisposable
+    {
+        private const string Tables = "CREATE TABLE customer (id INT PRIMARY KEY, name VARCHAR(20));"
+            + "CREATE TABLE orders (id INT PRIMARY KEY, customer_id INT);"
+            + "INSERT INTO customer VALUES (1, 'a'); INSERT INTO customer VALUES (2, 'b'); INSERT INTO orders VALUES (1, 1);";
+
+        private MainFrame frame;
+        private readonly Messages messages = new Messages();
+
+        public ToolsTests()
+        {
+            UiThread.Run(() =>
+            {
+                frame = new MainFrame();
+                frame.MessageService = messages;
+                frame.workbench.messageService = messages;
+            });
+        }
+
+        public void Dispose()
+        {
+            UiThread.Run(() =>
+            {
+                frame.Disconnect();
+                frame.Dispose();
+            });
+        }
+
+        private void Connect(string sql)
+        {
+            Assert.True(frame.Connect(Connection(NewDatabase(sql))));
+        }
+
+        /// <summary>
+        /// Fills the dialog's first path box (and its table list), presses the button and checks
+        /// that no error was shown.
+        /// </summary>
+        private void Run(Form dialog, string button, string file, string table = null)
+        {
+            dialog.Show();
+            Find<TextBox>(dialog).First().Text = file;
+            if (table != null)
+                Find<ComboBox>(dialog).Single().SelectedItem = table;
+            Find<Button>(dialog).Single(b => b.Text == button).PerformClick();
+            dialog.Dispose();
+            Assert.Empty(messages.Shown);
+        }
+
+        private static string Rows(string table) => string.Join(";", AppState.Provider.ExecuteSelectAsDS("SELECT * FROM " + table + " ORDER BY id")
+            .Tables[0].Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)));
+
+        private static string TempFile(string text)
+        {
+            string file = Path.GetTempFileName();
+            System.IO.File.WriteAllText(file, text);
+            return file;
+        }
+
+        [Fact]
+        public void SqlExportOfTwoTablesIsReadBackIntoANewDatabase()
+        {
+            UiThread.Run(() =>
+            {
+                Connect(Tables);
+                frame.Show();
+                foreach (ListViewItem item in frame.tableList.listView.Items)
+                    item.Selected = true;
+                string script = Path.GetTempFileName();
+
+                Run(frame.tableList.CreateSqlExportDialog(), "Export", script);
+
+                Connect(System.IO.File.ReadAllText(script));
+                Assert.Equal("1,a;2,b", Rows("customer"));
+                Assert.Equal("1,1", Rows("orders"));
+            });
+        }
+
+        [Fact]
+        public void PackageIsExportedAndImportedIntoAnotherDatabase()
+        {
+            UiThread.Run(() =>
+            {
+                Connect(Tables);
+                string package = Path.GetTempFileName();
+                Run(new PackageExportDialog(messages, AppState.Provider, null, new PackageExportSettings()), "Export", package);
+
+                Connect("CREATE TABLE customer (id INT PRIMARY KEY, name VARCHAR(20));");
+                Run(new PackageImportDialog(AppState.Provider, messages), "Import", package);
+
+                Assert.Equal("1,a;2,b", Rows("customer"));
+                Assert.Equal("1,1", Rows("orders"));
+            });
+        }
+
+        [Fact]
+        public void CsvFileIsImported()
+        {
+            UiThread.Run(() =>
+            {
+                Connect(Tables);
+                Run(new DataImportDialog(AppState.Provider, messages), "Import", TempFile("id,name\n3,\"c, d\"\n"), "customer");
+                Assert.Equal("1,a;2,b;3,c, d", Rows("customer"));
+            });
+        }
+
+        [Fact]
+        public void XmlFileIsImported()
+        {
+            UiThread.Run(() =>
+            {
+                Connect(Tables);
+                Run(new XmlImportDialog(AppState.Provider, messages), "Import", TempFile("<rows><row><id>3</id><name>c</name></row></rows>"), "customer");
+                Assert.Equal("1,a;2,b;3,c", Rows("customer"));
+            });
+        }
+
+        [Fact]
+        public void ReportOfTheTablesIsShown()
+        {
+            UiThread.Run(() =>
+            {
+                Connect(Tables);
+                AppState.Provider.ExecuteNonQuery("INSERT INTO orders VALUES (2, 2)");
+                frame.appManager.ShowReport(ReportFactory.GetReport(ProviderType.SQLite, "Database"), "main");
+
+                Form report = Application.OpenForms.Cast<Form>().Single(f => f.Text == "main");
+                string text = Find<TextBox>(report).Single().Text;
+                report.Dispose();
+                Assert.Matches(@"customer +2\b", text);
+                Assert.Matches(@"orders +2\b", text);
+            });
+        }
+
+        [Theory]
+        [InlineData(true, "There is a newer version available!")]
+        [InlineData(false, "You are running the latest available version!")]
+        public void UpdateCheckComparesTheVersionAtTheAddress(bool newer, string shown)
+        {
+            Version version = typeof(MainFrame).Assembly.GetName().Version;
+            string latest = newer ? new Version(version.Major + 1, 0).ToString() : version.ToString();
+            Cymevio.Settings.HomeSite.UpdateCheckUri = new Uri(TempFile(latest)).AbsoluteUri;
+
+            using (UpdateCheckForm form = new UpdateCheckForm(version))
+            {
+                form.UpdateCheck();
+                Assert.Contains(Find<Label>(form), l => l.Text == shown);
+            }
+        }
+
+        [Fact]
+        public void OptionsDialogSavesAChangedSetting()
+        {
+            UiThread.Run(() =>
+            {
+                ConfigManager.SettingsFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+                OptionsDialog dialog = new OptionsDialog();
+                dialog.Show();
+                Find<NumericUpDown>(Find<GeneralSettingsEditor>(dialog).Single()).Single().Value = 42;
+
+                Find<ButtonX>(dialog).Single(b => b.Text == "OK").PerformClick();
+
+                ConfigManager.ReadSettings();
+                Assert.Equal(42, AppState.appConfig.GeneralSettings.SqlPagingCount);
+            });
+        }
+    }
+}
