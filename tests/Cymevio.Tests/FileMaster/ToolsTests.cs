@@ -163,11 +163,14 @@ namespace Cymevio.Tests.FileMaster
             string latest = newer ? new Version(version.Major + 1, 0).ToString() : version.ToString();
             Cymevio.Settings.HomeSite.UpdateCheckUri = new Uri(TempFile(latest)).AbsoluteUri;
 
-            using (UpdateCheckForm form = new UpdateCheckForm(version))
+            UiThread.Run(() =>
             {
-                form.UpdateCheck();
-                Assert.Contains(Find<Label>(form), l => l.Text == shown);
-            }
+                using (UpdateCheckForm form = new UpdateCheckForm(version))
+                {
+                    form.UpdateCheck();
+                    Assert.Contains(Find<Label>(form), l => l.Text == shown);
+                }
+            });
         }
 
         [Fact]
