@@ -42,37 +42,54 @@ namespace Cymevio.Database.Main.Dialogs
 
         protected override void Run()
         {
+            Export(provider, tableName, path.Text);
+        }
+
+        /// <summary>
+        /// Writes the table's rows to the file in the form its extension names: XML with its schema,
+        /// an HTML page, or else CSV.
+        /// </summary>
+        internal static void Export(DatabaseProvider provider, string tableName, string file)
+        {
             DataTable table = provider.ExecuteSelectAsDS("SELECT * FROM " + provider.QuoteName(tableName)).Tables[0];
             table.TableName = tableName;
-            string extension = Path.GetExtension(path.Text).ToLowerInvariant();
+            string extension = Path.GetExtension(file).ToLowerInvariant();
             if (extension == ".xml")
-                table.WriteXml(path.Text, XmlWriteMode.WriteSchema);
+                table.WriteXml(file, XmlWriteMode.WriteSchema);
             else
-                System.IO.File.WriteAllText(path.Text, extension.StartsWith(".htm") ? ToHtml(table) : ToCsv(table));
+                System.IO.File.WriteAllText(file, extension.StartsWith(".htm") ? ToHtml(table) : ToCsv(table));
         }
 
         /// <summary>
         /// A line of the column names, then a line for each row; a value holding a comma, quote or
         /// line break is quoted.
         /// </summary>
-        internal static string ToCsv(DataTable table)
+        private static string ToCsv(DataTable table)
         {
             Func<string, string> quote = s => s.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ? s : "\"" + s.Replace("\"", "\"\"") + "\"";
             StringBuilder csv = new StringBuilder();
             csv.AppendLine(string.Join(",", table.Columns.Cast<DataColumn>().Select(c => quote(c.ColumnName))));
             foreach (DataRow row in table.Rows)
-                csv.AppendLine(string.Join(",", row.ItemArray.Select(v => quote(Convert.ToString(v, CultureInfo.InvariantCulture)))));
+                csv.AppendLine(string.Join(",", row.ItemArray.Select(v => quote(ToText(v)))));
             return csv.ToString();
         }
 
-        internal static string ToHtml(DataTable table)
+        private static string ToHtml(DataTable table)
         {
-            Func<object, string> encode = v => WebUtility.HtmlEncode(Convert.ToString(v, CultureInfo.InvariantCulture));
+            Func<object, string> encode = v => WebUtility.HtmlEncode(ToText(v));
             StringBuilder html = new StringBuilder("<html><head><meta charset=\"utf-8\"><title>" + encode(table.TableName) + "</title></head><body><table border=\"1\">");
             html.AppendLine("<tr>" + string.Concat(table.Columns.Cast<DataColumn>().Select(c => "<th>" + encode(c.ColumnName) + "</th>")) + "</tr>");
             foreach (DataRow row in table.Rows)
                 html.AppendLine("<tr>" + string.Concat(row.ItemArray.Select(v => "<td>" + encode(v) + "</td>")) + "</tr>");
             return html.Append("</table></body></html>").ToString();
+        }
+
+        /// <summary>
+        /// A value as text; binary values in base 64.
+        /// </summary>
+        private static string ToText(object value)
+        {
+            return value is byte[] bytes ? Convert.ToBase64String(bytes) : Convert.ToString(value, CultureInfo.InvariantCulture);
         }
     }
 }
