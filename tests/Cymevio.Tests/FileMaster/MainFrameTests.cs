@@ -23,60 +23,12 @@ namespace Cymevio.Tests.FileMaster
     /// <summary>
     /// The program's jobs through its main window, on SQLite files the tests make.
     /// </summary>
-    public class MainFrameTests : IDisposable
+    public class MainFrameTests : MainWindowTests
     {
         private const string Tables = "CREATE TABLE customer (id INT PRIMARY KEY, name VARCHAR(20));"
             + "CREATE TABLE orders (id INT PRIMARY KEY, customer_id INT REFERENCES customer (id));"
             + "CREATE VIEW named AS SELECT name FROM customer;"
             + "INSERT INTO customer VALUES (1, 'a'); INSERT INTO customer VALUES (2, 'b'); INSERT INTO orders VALUES (1, 1);";
-
-        public class Messages : IMessageService
-        {
-            public List<string> Shown = new List<string>();
-            public void ShowErrorDialog(string msg) => Shown.Add(msg);
-            public void ShowErrorDialog(string msg, Exception exp) => Shown.Add(msg);
-            public void ShowErrorDialog(Exception exp) => Shown.Add(exp.Message);
-            public DialogResult ShowQuestionDialog(string msg) => DialogResult.No;
-            public void ShowWarningDialog(string msg) => Shown.Add(msg);
-        }
-
-        private MainFrame frame;
-        private readonly Messages messages = new Messages();
-
-        public MainFrameTests()
-        {
-            UiThread.Run(() =>
-            {
-                frame = new MainFrame();
-                frame.MessageService = messages;
-                frame.workbench.messageService = messages;
-            });
-        }
-
-        public void Dispose()
-        {
-            UiThread.Run(() =>
-            {
-                frame.Disconnect();
-                frame.Dispose();
-            });
-        }
-
-        internal static string NewDatabase(string sql)
-        {
-            string file = Path.GetTempFileName();
-            DatabaseProvider provider = ProviderFactory.CreateProvider(ProviderType.SQLite);
-            provider.Connect("Data Source=" + file, false);
-            provider.ExecuteNonQuery(sql);
-            provider.Dispose();
-            return file;
-        }
-
-        internal static ConnectionData Connection(string file) =>
-            new ConnectionData { ConnectionName = "test", ProviderType = ProviderType.SQLite, DatabaseFile = file, ConnectionString = "Data Source=" + file };
-
-        internal static IEnumerable<T> Find<T>(Control parent) where T : Control =>
-            parent.Controls.Cast<Control>().SelectMany(c => (c is T t ? new[] { t } : new T[0]).Concat(Find<T>(c)));
 
         [Fact]
         public void ProjectIsSavedAndReadBack()

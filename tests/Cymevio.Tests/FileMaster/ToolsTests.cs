@@ -13,7 +13,6 @@ using Cymevio.FileMaster.Main.Logic;
 using Cymevio.FileMaster.Main.UI.Settings;
 using DevComponents.DotNetBar;
 using Xunit;
-using static Cymevio.Tests.FileMaster.MainFrameTests;
 
 namespace Cymevio.Tests.FileMaster
 {
@@ -21,33 +20,11 @@ namespace Cymevio.Tests.FileMaster
     /// The main window's tools on SQLite files the tests make. A dialog is shown without waiting
     /// for it, filled in and run with its button.
     /// </summary>
-    public class ToolsTests : IDisposable
+    public class ToolsTests : MainWindowTests
     {
         private const string Tables = "CREATE TABLE customer (id INT PRIMARY KEY, name VARCHAR(20));"
             + "CREATE TABLE orders (id INT PRIMARY KEY, customer_id INT);"
             + "INSERT INTO customer VALUES (1, 'a'); INSERT INTO customer VALUES (2, 'b'); INSERT INTO orders VALUES (1, 1);";
-
-        private MainFrame frame;
-        private readonly Messages messages = new Messages();
-
-        public ToolsTests()
-        {
-            UiThread.Run(() =>
-            {
-                frame = new MainFrame();
-                frame.MessageService = messages;
-                frame.workbench.messageService = messages;
-            });
-        }
-
-        public void Dispose()
-        {
-            UiThread.Run(() =>
-            {
-                frame.Disconnect();
-                frame.Dispose();
-            });
-        }
 
         private void Connect(string sql)
         {

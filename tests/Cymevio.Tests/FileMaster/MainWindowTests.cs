@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Cymevio.Database.Provider;
+using Cymevio.FileMaster.Main;
+using Cymevio.Framework.Data;
+using Cymevio.Framework.Services;
+
+namespace Cymevio.Tests.FileMaster
+{
+    /// <summary>
+    /// A main window with a message service that records what it is told, on the tests' window
+    /// thread, and SQLite files for it.
+    /// </summary>
+    public abstract class MainWindowTests : IDisposable
+    {
+        public class Messages : IMessageService
+        {
+            public List<string> Shown = new List<string>();
+            public void ShowErrorDialog(string msg) => Shown.Add(msg);
+            public void ShowErrorDialog(string msg, Exception exp) => Shown.Add(msg);
+            public void ShowErrorDialog(Exception exp) => Shown.Add(exp.Message);
+            public DialogResult ShowQuestionDialog(string msg) => DialogResult.No;
+            public void ShowWarningDialog(string msg) => Shown.Add(msg);
+        }
+
+        protected MainFrame frame;
+        protected readonly Messages messages = new Messages();
+
+        protected MainWindowTests()
+        {
+            UiThread.Run(() =>
+            {
+                frame = new MainFrame();
+                frame.MessageService = messages;
+                frame.workbench.messageService = messages;
+            });
+        }
+
+        public void Dispose()
+        {
+            UiThread.Run(() =>
+            {
+                frame.Disconnect();
+                frame.Dispose();
+            });
+        }
+
+        internal static string NewDatabase(string sql)
+        {
+            string file = Path.GetTempFileName();
+            DatabaseProvider provider = ProviderFactory.CreateProvider(ProviderType.SQLite);
+            provider.Connect("Data Source=" + file, false);
+            provider.ExecuteNonQuery(sql);
+            provider.Dispose();
+            return file;
+        }
+
+        internal static ConnectionData Connection(string file) =>
+            new ConnectionData { ConnectionName = "test", ProviderType = ProviderType.SQLite, DatabaseFile = file, ConnectionString = "Data Source=" + file };
+
+        internal static IEnumerable<T> Find<T>(Control parent) where T : Control =>
+            parent.Controls.Cast<Control>().SelectMany(c => (c is T t ? new[] { t } : new T[0]).Concat(Find<T>(c)));
+    }
+}
