@@ -75,6 +75,43 @@ namespace Cymevio.Tests.FileMaster
         }
 
         [Fact]
+        public void DataSourceExplorerListsTheDatabaseAndHandsTheProviderToItsEditor()
+        {
+            UiThread.Run(() =>
+            {
+                frame.OpenSQLFile(Path.GetTempFileName());
+                var editor = (SqlQueryControl)frame.workbench.mainBar.SelectedDockContainerItem.Control;
+                ToolStripItem execute = Find<ToolStrip>(editor).SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Text == "Execute");
+                var explorer = new DataSourceExplorer { ims = messages };
+                frame.Controls.Add(explorer);
+                frame.Show();
+                explorer.SetEditor(editor, new List<ProviderType> { ProviderType.SQLite });
+                ConnectionData first = Connection(NewDatabase(Tables)), second = Connection(NewDatabase(Tables));
+
+                Assert.True(explorer.Connect(first));
+                UiThread.WaitFor(() => explorer.IsConnected);
+                Assert.True(explorer.Connect(second));
+                Assert.False(first.IsConnected);
+                UiThread.WaitFor(() => explorer.IsConnected && execute.Enabled);
+
+                var database = explorer.ConnectedTreeNode.Nodes.Cast<DevComponents.AdvTree.Node>().Single();
+                var tables = database.Nodes[0];
+                Assert.Equal(new[] { "Tables", "Views" }, database.Nodes.Cast<DevComponents.AdvTree.Node>().Select(n => n.Text));
+                Assert.Equal(new[] { "customer", "orders" }, tables.Nodes.Cast<DevComponents.AdvTree.Node>().Select(n => n.Text));
+                Assert.Equal("named", database.Nodes[1].Nodes[0].Text);
+                var columns = tables.Nodes[0].Nodes[0];
+                columns.Expand();
+                Assert.Equal(new[] { "id", "name" }, columns.Nodes.Cast<DevComponents.AdvTree.Node>().Select(n => n.Text.Split(' ')[0]));
+
+                explorer.Disconnect();
+                Assert.False(execute.Enabled);
+                Assert.False(second.IsConnected);
+                Assert.Empty(explorer.ConnectedTreeNode.Nodes);
+                Assert.Empty(messages.Shown);
+            });
+        }
+
+        [Fact]
         public void WrongDatabaseFileShowsTheErrorAndLeavesTheProgramUsable()
         {
             UiThread.Run(() =>

@@ -127,6 +127,7 @@ namespace Cymevio.Database.Query.Editor
 			this.mainTreeView.Styles.Add(this.elementStyle1);
 			this.mainTreeView.TabIndex = 8;
 			this.mainTreeView.Text = "advTree1";
+			this.mainTreeView.BeforeExpand += new DevComponents.AdvTree.AdvTreeNodeCancelEventHandler(this.mainTreeView_BeforeExpand);
 			// 
 			// nodeConnector1
 			// 
@@ -247,16 +248,11 @@ namespace Cymevio.Database.Query.Editor
 		
 		public bool Connect()
 		{
-			cd = conManager.AddConnection(this, Providers);
+			ConnectionData data = conManager.AddConnection(this, Providers);
 			
-			if(cd != null)
+			if(data != null)
 			{
-				// The dialog must exist before DoConnect, because the connection callbacks step
-				// and close it.
-				pbd = new ProgressBarDialog( string.Format("Connecting...", cd.ConnectionName), null);
-				pbd.Show(this);
-
-				DoConnect(cd);
+				DoConnect(data);
 				return true;
 			}
 			
@@ -273,18 +269,21 @@ namespace Cymevio.Database.Query.Editor
 			if (cd == null)
 				return false;
 
-			this.cd = cd;
-			
 			try
 			{
 				// Releases any earlier provider and clears its tree before a new provider is
 				// created for this connection.
 				Disconnect();
+				this.cd = cd;
 
 				provider = ProviderFactory.CreateProvider(cd.ProviderType);
 				provider.NumberOfTablesToLoad = 1000;
 
-				string msg = String.Format("Connecting", cd.ConnectionName);
+				string msg = String.Format("Connecting to {0}...", cd.ConnectionName);
+				// The dialog must exist before ConnectToHost, because the connection callbacks
+				// step and close it.
+				pbd = new ProgressBarDialog(msg, null);
+				pbd.Show(this);
 				
 				// Removing the handler before adding it keeps a single subscription, so a
 				// reconnect does not get every status callback twice.
@@ -379,6 +378,36 @@ namespace Cymevio.Database.Query.Editor
 			AppManager.OnConnect -= new ApplicationManager.ConnectionEventHandler(AppManager_OnConnect);
 		}
 		#region HostNode
+		private void mainTreeView_BeforeExpand(object sender, AdvTreeNodeCancelEventArgs e)
+		{
+			// PopulateTables sets the shield while its own Expand runs.
+			if (retrievingShield)
+				return;
+
+			CustomTreeNode node = e.Node as CustomTreeNode;
+			switch (node.TreeNodeType)
+			{
+				case CustomTreeNode.NodeType.Tables:
+					PopulateTables(false);
+					break;
+				case CustomTreeNode.NodeType.Views:
+					PopulateViews(false);
+					break;
+				case CustomTreeNode.NodeType.Columns:
+					RetrieveTableColumns(node, node.Parent.Tag as TableData);
+					break;
+				case CustomTreeNode.NodeType.Indexes:
+					RetrieveTableIndexes(node, node.Parent.Tag as DbBaseData);
+					break;
+				case CustomTreeNode.NodeType.Triggers:
+					RetrieveTriggers(node, node.Parent.Tag as TableData);
+					break;
+				case CustomTreeNode.NodeType.View:
+					RetrieveViewColumns(node, node.Tag as ViewData);
+					break;
+			}
+		}
+
 		public bool PopulateDatabases( ConnectionData data)
 		{
 			CustomTreeNode nb = hostFolderNode;
@@ -608,6 +637,7 @@ namespace Cymevio.Database.Query.Editor
 #region DatabaseNode
 		public void AddDatabaseNode(DatabaseData dbi)
 		{
+			AddDatabaseNode(hostFolderNode, dbi);
 		}
 
 		public void AddNode(Node node)
