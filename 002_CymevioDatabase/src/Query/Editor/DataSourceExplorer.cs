@@ -385,26 +385,33 @@ namespace Cymevio.Database.Query.Editor
 				return;
 
 			CustomTreeNode node = e.Node as CustomTreeNode;
-			switch (node.TreeNodeType)
+			try
 			{
-				case CustomTreeNode.NodeType.Tables:
-					PopulateTables(false);
-					break;
-				case CustomTreeNode.NodeType.Views:
-					PopulateViews(false);
-					break;
-				case CustomTreeNode.NodeType.Columns:
-					RetrieveTableColumns(node, node.Parent.Tag as TableData);
-					break;
-				case CustomTreeNode.NodeType.Indexes:
-					RetrieveTableIndexes(node, node.Parent.Tag as DbBaseData);
-					break;
-				case CustomTreeNode.NodeType.Triggers:
-					RetrieveTriggers(node, node.Parent.Tag as TableData);
-					break;
-				case CustomTreeNode.NodeType.View:
-					RetrieveViewColumns(node, node.Tag as ViewData);
-					break;
+				switch (node.TreeNodeType)
+				{
+					case CustomTreeNode.NodeType.Tables:
+						PopulateTables(false);
+						break;
+					case CustomTreeNode.NodeType.Views:
+						PopulateViews(false);
+						break;
+					case CustomTreeNode.NodeType.Columns:
+						RetrieveTableColumns(node, node.Parent.Tag as TableData);
+						break;
+					case CustomTreeNode.NodeType.Indexes:
+						RetrieveTableIndexes(node, node.Parent.Tag as DbBaseData);
+						break;
+					case CustomTreeNode.NodeType.Triggers:
+						RetrieveTriggers(node, node.Parent.Tag as TableData);
+						break;
+					case CustomTreeNode.NodeType.View:
+						RetrieveViewColumns(node, node.Tag as ViewData);
+						break;
+				}
+			}
+			catch (Exception ex)
+			{
+				ims.ShowErrorDialog(ex);
 			}
 		}
 
