@@ -108,6 +108,12 @@ namespace Cymevio.Tests.FileMaster
                 Assert.False(second.IsConnected);
                 Assert.Empty(explorer.ConnectedTreeNode.Nodes);
                 Assert.Empty(messages.Shown);
+
+                string junk = Path.GetTempFileName();
+                System.IO.File.WriteAllText(junk, new string('x', 4096));
+                explorer.Connect(Connection(junk));
+                UiThread.WaitFor(() => messages.Shown.Count == 1);
+                Assert.Contains("not a database", messages.Shown[0]);
             });
         }
 
@@ -163,6 +169,7 @@ namespace Cymevio.Tests.FileMaster
                 string script = Path.GetTempFileName();
                 System.IO.File.WriteAllText(script, "SELECT * FROM customer;\nSELECT * FROM nosuch;\nUPDATE customer SET name = 'c';\nSELECT name FROM customer;");
                 frame.OpenSQLFile(script);
+                frame.Show();
                 var editor = Assert.IsType<SqlQueryControl>(frame.workbench.mainBar.SelectedDockContainerItem.Control);
 
                 editor.ExecuteQuery(editor.QueryText);
@@ -174,7 +181,9 @@ namespace Cymevio.Tests.FileMaster
                 Assert.Equal(2, grids.Count);
                 Assert.Contains(grids, g => "c".Equals(Find<DataGridView>(g).Single().Rows[0].Cells[0].Value));
 
+                Find<RichTextBox>(editor).Single().SelectedText = "-- typed\n";
                 editor.SetContent("SELECT 1;");
+                editor.Undo();
                 editor.SaveFile(script);
                 Assert.Equal("SELECT 1;", System.IO.File.ReadAllText(script));
             });

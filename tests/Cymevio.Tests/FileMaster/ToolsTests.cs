@@ -1,24 +1,27 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Cymevio.Database.Main.Data.Settings;
 using Cymevio.Database.Main.Dialogs;
 using Cymevio.Database.Provider;
-using Cymevio.File.Logic.Report;
 using Cymevio.FileMaster.Main;
 using Cymevio.FileMaster.Main.Dialogs;
 using Cymevio.FileMaster.Main.Logic;
 using Cymevio.FileMaster.Main.UI.Settings;
+using Cymevio.Framework.Data;
+using Cymevio.Tests.Provider;
 using DevComponents.DotNetBar;
 using Xunit;
 
 namespace Cymevio.Tests.FileMaster
 {
     /// <summary>
-    /// The main window's tools on SQLite files the tests make. A dialog is shown without waiting
-    /// for it, filled in and run with its button.
+    /// The main window's tools on SQLite files the tests make, and on the MariaDB test databases
+    /// where the program enables more tools. A dialog is shown without waiting for it, filled in and
+    /// run with its button.
     /// </summary>
     public class ToolsTests : MainWindowTests
     {
@@ -29,6 +32,39 @@ namespace Cymevio.Tests.FileMaster
         private void Connect(string sql)
         {
             Assert.True(frame.Connect(Connection(NewDatabase(sql))));
+        }
+
+        /// <summary>
+        /// Makes the tables anew in the MariaDB test database, or in the one whose name ends in
+        /// suffix, and connects the main window to it.
+        /// </summary>
+        private void ConnectMySql(string sql, string suffix = "")
+        {
+            DbConnectionStringBuilder builder = new DbConnectionStringBuilder { ConnectionString = ProviderTests.MySql };
+            builder["Database"] = builder["Database"] + suffix;
+            using (DatabaseProvider setup = ProviderFactory.CreateProvider(ProviderType.MySQL))
+            {
+                setup.Connect(builder.ConnectionString, false);
+                setup.ExecuteNonQuery("DROP VIEW IF EXISTS big_orders; DROP TABLE IF EXISTS orders, customer;" + sql);
+            }
+            ConnectionData cd = new ConnectionData
+            {
+                ConnectionName = "test",
+                ProviderType = ProviderType.MySQL,
+                ConnectionString = builder.ConnectionString
+            };
+            Assert.True(frame.Connect(cd));
+        }
+
+        private ToolStripMenuItem Tools()
+        {
+            MenuStrip menu = Find<MenuStrip>(frame).Single();
+            return menu.Items.Cast<ToolStripMenuItem>().Single(i => i.Text == "&Tools");
+        }
+
+        private string[] EnabledTools()
+        {
+            return Tools().DropDownItems.OfType<ToolStripMenuItem>().Where(i => i.Enabled).Select(i => i.Text).ToArray();
         }
 
         /// <summary>
@@ -80,11 +116,11 @@ namespace Cymevio.Tests.FileMaster
         {
             UiThread.Run(() =>
             {
-                Connect(Tables);
+                ConnectMySql(Tables);
                 string package = Path.GetTempFileName();
                 Run(new PackageExportDialog(messages, AppState.Provider, null, new PackageExportSettings()), "Export", package);
 
-                Connect("CREATE TABLE customer (id INT PRIMARY KEY, name VARCHAR(20));");
+                ConnectMySql("CREATE TABLE customer (id INT PRIMARY KEY, name VARCHAR(20));", "2");
                 Run(new PackageImportDialog(AppState.Provider, messages), "Import", package);
 
                 Assert.Equal("1,a;2,b", Rows("customer"));
@@ -97,7 +133,7 @@ namespace Cymevio.Tests.FileMaster
         {
             UiThread.Run(() =>
             {
-                Connect(Tables);
+                ConnectMySql(Tables);
                 Run(new DataImportDialog(AppState.Provider, messages), "Import", TempFile("id,name\n3,\"c, d\"\n"), "customer");
                 Assert.Equal("1,a;2,b;3,c, d", Rows("customer"));
             });
@@ -108,7 +144,7 @@ namespace Cymevio.Tests.FileMaster
         {
             UiThread.Run(() =>
             {
-                Connect(Tables);
+                ConnectMySql(Tables);
                 Run(new XmlImportDialog(AppState.Provider, messages), "Import", TempFile("<rows><row><id>3</id><name>c</name></row></rows>"), "customer");
                 Assert.Equal("1,a;2,b;3,c", Rows("customer"));
             });
@@ -119,15 +155,41 @@ namespace Cymevio.Tests.FileMaster
         {
             UiThread.Run(() =>
             {
-                Connect(Tables);
+                ConnectMySql(Tables);
                 AppState.Provider.ExecuteNonQuery("INSERT INTO orders VALUES (2, 2)");
-                frame.appManager.ShowReport(ReportFactory.GetReport(ProviderType.SQLite, "Database"), "main");
+                Tools().DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "&Report of the Tables").PerformClick();
 
-                Form report = Application.OpenForms.Cast<Form>().Single(f => f.Text == "main");
+                string name = AppState.Provider.Server.CurrentDatabase.Name;
+                Form report = Application.OpenForms.Cast<Form>().Single(f => f.Text == name);
                 string text = Find<TextBox>(report).Single().Text;
-                report.Dispose();
                 Assert.Matches(@"customer +2\b", text);
                 Assert.Matches(@"orders +2\b", text);
+
+                // With no printer, printing shows the error and leaves the report open.
+                Timer accept = new Timer { Interval = 200 };
+                accept.Tick += (s, e) =>
+                {
+                    accept.Stop();
+                    Application.OpenForms.Cast<Form>().Last().AcceptButton.PerformClick();
+                };
+                accept.Start();
+                Find<ToolStrip>(report).Single().Items.Cast<ToolStripItem>().Single(i => i.Text == "Print").PerformClick();
+                Assert.Contains("No printers are installed.", messages.Shown);
+                Assert.False(report.IsDisposed);
+                report.Dispose();
+            });
+        }
+
+        [Fact]
+        public void ToolsAreEnabledForTheConnectedProvider()
+        {
+            UiThread.Run(() =>
+            {
+                Connect(Tables);
+                Assert.Equal(new[] { "Export &SQL...", "Convert XML to XmlD&B...", "&Options..." }, EnabledTools());
+
+                ConnectMySql(Tables);
+                Assert.Equal(Tools().DropDownItems.OfType<ToolStripMenuItem>().Select(i => i.Text), EnabledTools());
             });
         }
 

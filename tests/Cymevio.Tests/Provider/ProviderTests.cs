@@ -1,4 +1,5 @@
 using System;
+using System.Data.Common;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -7,6 +8,7 @@ using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Data.Database;
 using Cymevio.Database.Query.DbConnection;
 using Cymevio.Framework.Data;
+using Cymevio.Framework.Dialogs;
 using Xunit;
 using Status = Cymevio.Database.Query.DbConnection.ApplicationManager.ConnectionStatus;
 
@@ -14,9 +16,9 @@ namespace Cymevio.Tests.Provider
 {
     public class ProviderTests
     {
-        private static readonly string MySql = Environment.GetEnvironmentVariable("CYMEVIO_MYSQL")
+        internal static readonly string MySql = Environment.GetEnvironmentVariable("CYMEVIO_MYSQL")
             ?? "Server=127.0.0.1;Port=3306;User ID=cymevio;Password=cymevio;Database=cymevio_test";
-        private static readonly string PgSql = Environment.GetEnvironmentVariable("CYMEVIO_PGSQL")
+        internal static readonly string PgSql = Environment.GetEnvironmentVariable("CYMEVIO_PGSQL")
             ?? "Host=127.0.0.1;Port=5432;Username=cymevio;Password=cymevio;Database=cymevio_test";
 
         private const string Tables = "CREATE TABLE customer (id INT PRIMARY KEY, name VARCHAR(20) NOT NULL);"
@@ -112,6 +114,34 @@ namespace Cymevio.Tests.Provider
             Assert.Equal(Status.Error, status);
             Assert.Contains(error, msg);
             Assert.False(cd.IsConnected);
+        }
+
+        [Fact]
+        public void MySqlConnectionFromTheDialogKeepsUserVariables()
+        {
+            var server = new DbConnectionStringBuilder { ConnectionString = MySql };
+            var cd = new ConnectionData
+            {
+                ProviderType = ProviderType.MySQL,
+                HostName = (string)server["Server"],
+                DefaultDatabase = (string)server["Database"],
+                ConnectionString = MySql
+            };
+            UiThread.Run(() =>
+            {
+                using (var form = new ConnectionSetupForm(null, null))
+                {
+                    form.EditData(cd, 0);
+                    form.Show();
+                    form.AcceptButton.PerformClick();
+                }
+            });
+
+            using (DatabaseProvider provider = ProviderFactory.CreateProvider(ProviderType.MySQL))
+            {
+                provider.Connect(cd.ConnectionString, true);
+                Assert.Equal("3", provider.ExecuteSelectAsDS("SET @n = 3; SELECT @n;").Tables[0].Rows[0][0].ToString());
+            }
         }
     }
 }

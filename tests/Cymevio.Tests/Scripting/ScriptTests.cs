@@ -68,11 +68,16 @@ namespace Cymevio.Tests.Scripting
             UiThread.Run(() =>
             {
                 using (var editor = Editor())
+                using (var form = new Form { Controls = { editor } })
                 {
-                    Run(editor, "var provider = (DatabaseProvider)Parameters[1];\nOutput(provider.ExecuteSelectAsDS(\"SELECT name FROM item ORDER BY id\"), \"items\");");
-                    DataGridView grid = All(editor).OfType<DataGridView>().Single();
-                    Assert.Equal("Output 1: items", grid.Parent.Text);
-                    Assert.Equal(new object[] { "a", "b" }, ((DataTable)grid.DataSource).Rows.Cast<DataRow>().Select(r => r[0]));
+                    form.Show();
+                    Run(editor, "var provider = (DatabaseProvider)Parameters[1];\nOutput(provider.ExecuteSelectAsDS(\"SELECT name FROM item ORDER BY id\"), \"items\");"
+                        + "\nOutput(new { A = 1, B = \"b\" });");
+                    DataGridView[] grids = All(editor).OfType<DataGridView>().ToArray();
+                    Assert.Equal("Output 1: items", grids[0].Parent.Text);
+                    Assert.Equal(new object[] { "a", "b" }, ((DataTable)grids[0].DataSource).Rows.Cast<DataRow>().Select(r => r[0]));
+                    Assert.Equal(new[] { "A", "B" }, grids[1].Columns.Cast<DataGridViewColumn>().Select(c => c.DataPropertyName));
+                    Assert.Equal("b", grids[1].Rows[0].Cells[1].Value);
                 }
             });
         }

@@ -56,8 +56,6 @@ namespace Cymevio.Database.Core.Linq
 
        public ScriptLanguageManager(DatabaseProvider provider,ScriptLanguage slang)
         {
-            // This constructor never sets lang, so Init passes the default ScriptLanguage value to
-            // the engine.
             if (provider.ProviderType == ProviderType.MongoDB)
                    lingEngine = LinqEngineFactory.CreateEngine(ScriptEngineType.LinqToMongoDB, slang);
             else
@@ -69,6 +67,7 @@ namespace Cymevio.Database.Core.Linq
             }
 
             this.provider = provider;
+            this.lang = slang;
         }
 
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Data;
 using System.Windows.Forms;
@@ -158,7 +159,20 @@ namespace Cymevio.Database.Query.Editor
             {
                 TabPage page = new TabPage(result.Description);
                 object data = result.Data;
-                page.Controls.Add(new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, DataSource = data is DataTable || data is IList ? data : new[] { data } });
+                if (data != null && !(data is DataTable) && !(data is IList))
+                {
+                    // One object is one row: a list of its own type gives the grid its properties as columns.
+                    Array row = Array.CreateInstance(data.GetType(), 1);
+                    row.SetValue(data, 0);
+                    data = row;
+                }
+                page.Controls.Add(new DataGridView
+                {
+                    Dock = DockStyle.Fill,
+                    ReadOnly = true,
+                    AllowUserToAddRows = false,
+                    DataSource = data
+                });
                 resultTabs.TabPages.Add(page);
             }
         }

@@ -311,6 +311,8 @@ namespace Cymevio.Database.Query.Editor
 
 			if (pbd != null)
 				pbd.CloseDialog();
+
+			ims.ShowErrorDialog(exp.Message, exp);
 		}
 		
 		private void AppManager_OnConnect(int step,

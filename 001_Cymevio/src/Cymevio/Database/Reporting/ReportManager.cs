@@ -4,11 +4,14 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
+using Cymevio.FileMaster.Main;
+using Cymevio.Framework.Services;
 
 namespace Cymevio.Database.Reporting
 {
     /// <summary>
-    /// Shows reports in a window from which they can be printed or saved as text.
+    /// Shows reports in a window from which they can be printed or saved as text. A failed print is
+    /// shown through the program's message service and leaves the window open.
     /// </summary>
     public class ReportManager
     {
@@ -62,7 +65,16 @@ namespace Cymevio.Database.Reporting
                     e.HasMorePages = next < lines.Length;
                 };
                 if (dialog.ShowDialog(owner) == DialogResult.OK)
-                    document.Print();
+                {
+                    try
+                    {
+                        document.Print();
+                    }
+                    catch (InvalidPrinterException ex)
+                    {
+                        AppState.GetService<IMessageService>().ShowErrorDialog(ex);
+                    }
+                }
             }
         }
     }

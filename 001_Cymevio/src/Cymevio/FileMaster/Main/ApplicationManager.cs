@@ -476,6 +476,8 @@ namespace Cymevio.FileMaster.Main
             switch (provider.ProviderType)
             {
                 case Cymevio.Database.Provider.ProviderType.SQLServerExpress:
+                case Cymevio.Database.Provider.ProviderType.MySQL:
+                case Cymevio.Database.Provider.ProviderType.PostgreSQL:
                         sups.Add(Support.Database, true);
                         sups.Add(Support.Reports, true);
                         sups.Add(Support.Maintenance, true);

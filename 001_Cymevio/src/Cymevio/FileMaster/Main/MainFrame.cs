@@ -364,6 +364,8 @@ namespace Cymevio.FileMaster.Main
             projectControl.projectOpenShield = true;
             projectControl.PopulateProject(ProjectManager.CurrentProject);
             projectControl.projectOpenShield = false;
+            if (connection != null)
+                projectControl.SetConnectedNode(connection);
         }
 
         public void SaveProject()

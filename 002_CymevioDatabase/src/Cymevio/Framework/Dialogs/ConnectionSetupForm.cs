@@ -74,6 +74,9 @@ namespace Cymevio.Framework.Dialogs
                 builder["Database"] = tbDatabase.Text;
                 builder[UserKey(type)] = tbUser.Text;
                 builder["Password"] = tbPassword.Text;
+                // Scripts may set and read @variables, which the MySQL client otherwise takes for parameters.
+                if (type == ProviderType.MySQL)
+                    builder["Allow User Variables"] = "true";
             }
             data.ConnectionName = tbName.Text;
             data.ProviderType = type;

@@ -63,7 +63,7 @@ namespace Cymevio.Database.Query.Engine.Linq
             // completion.
             backWorker.ReportProgress(10, "Initializing "+ lang.ToString() + " Scripting Engine...");
 
-            DoInit(tInfo.provider, lang, tInfo.appPath);
+            DoInit(tInfo.provider, tInfo.lang, tInfo.appPath);
             GenerateTempAssembly();
 
             if (backWorker.CancellationPending) e.Cancel = true;

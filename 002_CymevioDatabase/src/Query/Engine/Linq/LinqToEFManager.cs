@@ -91,7 +91,7 @@ namespace Cymevio.Database.Query.Engine.Linq {
                 throw (new Exception("Could not generate the object contect. Please connect to a data source."));
 
             backWorker.ReportProgress(10, "Generating Object Context. It can take seconds or minutes...");
-            this.DoInit(tinfo.provider, ScriptLanguage.CSharp, tinfo.appPath);
+            this.DoInit(tinfo.provider, tinfo.lang, tinfo.appPath);
             this.CheckMachineConfig(tinfo.provider);
             if (!backWorker.CancellationPending)
                 GenerateObjectLayerCode(tinfo.provider);

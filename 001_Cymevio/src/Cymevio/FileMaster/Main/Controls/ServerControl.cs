@@ -51,6 +51,7 @@ namespace Cymevio.FileMaster.Main.Controls
 			if (hostFolderNode == null)
 			{
 				hostFolderNode = new CustomTreeNode(Localized.DataSource, CustomTreeNode.NodeType.Host);
+				hostFolderNode.ContextMenu = cmsConn;
 				hostFolderNode.ImageIndex = 29;
 				mainTreeView.Nodes.Add(hostFolderNode);
 			}

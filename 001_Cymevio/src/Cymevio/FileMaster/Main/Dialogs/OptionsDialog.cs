@@ -77,7 +77,11 @@ namespace Cymevio.FileMaster.Main.Dialogs
         private void btnCancel_Click(object sender, EventArgs e)
         {
             if (settingsCloned != null)
+            {
                 AppState.appConfig = settingsCloned;
+                ApplicationManager appManager = AppState.GetService<ApplicationManager>();
+                RibbonPredefinedColorSchemes.ChangeOffice2007ColorTable(this, appManager.GetColorSchema());
+            }
             this.Close();
         }
 

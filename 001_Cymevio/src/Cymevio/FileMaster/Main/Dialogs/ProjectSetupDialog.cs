@@ -182,6 +182,7 @@ namespace Cymevio.FileMaster.Main.Dialogs {
                 foreach (ListViewItem item in lvConnections.SelectedItems) {
                     ConnectionData conData = item.Tag as ConnectionData;
                     projectData.Connections.Remove(conData);
+                    projectData.SubItems.Remove(conData);
                     lvConnections.Items.Remove(item);
                     // The connection is removed from the project, the list and the service in one
                     // step, so Cancel does not bring it back.

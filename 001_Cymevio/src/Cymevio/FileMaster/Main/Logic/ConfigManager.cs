@@ -22,12 +22,17 @@ namespace Cymevio.FileMaster.Main.Logic
         private static string SettingsFile => Path.Combine(SettingsFolder, "AppSettings.xml");
 
         /// <summary>
-        /// Loads the settings into AppState; missing files leave the defaults.
+        /// Loads the settings into AppState; missing files leave the defaults. With no SQL template
+        /// folder set, the snippets live in "Templates" under the settings folder.
         /// </summary>
         public static void ReadSettings()
         {
             AppState.appConfig = Read<AppConfig>(ConfigFile) ?? new AppConfig();
             AppState.appSettings = Read<AppSettings>(SettingsFile) ?? new AppSettings();
+            if (string.IsNullOrEmpty(AppState.appConfig.GeneralSettings.SqlTemplateFolder))
+            {
+                AppState.appConfig.GeneralSettings.SqlTemplateFolder = Path.Combine(SettingsFolder, "Templates");
+            }
         }
 
         public static void SaveSettings()

@@ -104,8 +104,8 @@ namespace Cymevio.Database.Main.Dialogs
 
         /// <summary>
         /// Inserts the rows of source into the table, its columns matched by name. Text values are
-        /// converted to the table's column types (an empty one is NULL, binary data is in base 64);
-        /// every value is a parameter.
+        /// converted to the table's column types (an empty one stays empty in a text column and is NULL
+        /// in any other, binary data is in base 64); every value is a parameter.
         /// </summary>
         protected void ImportRows(string table, DataTable source)
         {

@@ -88,6 +88,7 @@ namespace Cymevio.Database.Shared.Win.Editor
         {
             loading = true;
             textBox.Text = text ?? "";
+            textBox.ClearUndo();
             loading = false;
             ContentChanged = false;
         }
