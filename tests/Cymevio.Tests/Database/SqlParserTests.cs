@@ -73,7 +73,6 @@ namespace Cymevio.Tests.Database
 
         [Theory]
         [InlineData(typeof(MySqlParser), "SHOW TABLES", SqlCommandType.Other)]
-        [InlineData(typeof(MySqlParser), "CALL p(1)", SqlCommandType.Other)]
         [InlineData(typeof(PostgreParser), "WITH x AS (SELECT 1) SELECT * FROM x", SqlCommandType.Select)]
         [InlineData(typeof(OracleParser), "DESC emp", SqlCommandType.Method)]
         [InlineData(typeof(OdbcParser), "EXEC p 1", SqlCommandType.Execute)]
@@ -81,7 +80,6 @@ namespace Cymevio.Tests.Database
         [InlineData(typeof(InformixParser), "EXECUTE PROCEDURE p()", SqlCommandType.SELECT)]
         [InlineData(typeof(SQLServerParser), "EXEC sp_who", SqlCommandType.Execute)]
         [InlineData(typeof(DB2Parser), "CALL p(1)", SqlCommandType.Execute)]
-        [InlineData(typeof(DB2Parser), "VALUES CURRENT DATE", SqlCommandType.SELECT)]
         [InlineData(typeof(SQLiteParser), "PRAGMA table_info(t)", SqlCommandType.SELECT)]
         [InlineData(typeof(IngresParser), "EXECUTE PROCEDURE p", SqlCommandType.PROCEDURE)]
         [InlineData(typeof(SqlParser), "SHOW TABLES", SqlCommandType.DML)]

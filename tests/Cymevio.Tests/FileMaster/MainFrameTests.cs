@@ -14,6 +14,7 @@ using Cymevio.Database.Query.Editor;
 using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.FileMaster.Main;
 using Cymevio.FileMaster.Main.Logic;
+using DevComponents.DotNetBar;
 using Cymevio.Framework.Data;
 using Cymevio.Framework.Services;
 using Xunit;
@@ -133,25 +134,96 @@ namespace Cymevio.Tests.FileMaster
         }
 
         [Fact]
-        public void TableRowsOpenInADataTab()
+        public void RowEditedOnTheSecondPageOfADataTabIsSaved()
         {
             UiThread.Run(() =>
             {
                 Assert.True(frame.Connect(Connection(NewDatabase(Tables))));
+                frame.Show();
                 TableData customer = AppState.Provider.Server.CurrentDatabase.Tables.First(t => t.Name == "customer");
-
+                AppState.appConfig.GeneralSettings.SqlPagingCount = 1;
                 frame.SelectData("customer", DataViewType.Default, customer);
+                AppState.appConfig.GeneralSettings.SqlPagingCount = 100;
 
                 DefaultDataView view = Assert.IsType<DefaultDataView>(frame.workbench.mainBar.SelectedDockContainerItem.Control);
-                Assert.Equal(2, Find<DataGridView>(view).Single().Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+                DataGridView grid = Find<DataGridView>(view).Single();
+                ToolStripItem[] bar = Find<ToolStrip>(view).SelectMany(b => b.Items.Cast<ToolStripItem>()).ToArray();
+                Assert.Equal("a", grid.Rows[0].Cells[1].Value);
+                bar.Single(i => i.Text == ">").PerformClick();
+                Assert.Equal(new object[] { "b" }, grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[1].Value));
+                grid.Rows[0].Cells[1].Value = "z";
+                bar.Single(i => i.Text == "Save").PerformClick();
+
+                Assert.Equal("z", AppState.Provider.ExecuteSelectAsDS("SELECT name FROM customer WHERE id = 2").Tables[0].Rows[0][0]);
+                Assert.Empty(messages.Shown);
             });
         }
 
         [Fact]
-        public void FreeEditionGateStopsAnUnlicensedCopy()
+        public void SnippetFromTheTemplateFolderIsInsertedIntoTheSqlEditor()
         {
             UiThread.Run(() =>
             {
+                ConfigManager.SettingsFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+                ConfigManager.ReadSettings();
+                string folder = Path.Combine(ConfigManager.SettingsFolder, "Templates", "SQL");
+                Directory.CreateDirectory(folder);
+                System.IO.File.WriteAllText(Path.Combine(folder, "count.sql"), "SELECT COUNT(*) FROM customer;");
+                ClickMenu("&Query", "New &SQL Query");
+                frame.Show();
+                var editor = (SqlQueryControl)frame.workbench.mainBar.SelectedDockContainerItem.Control;
+                ToolStripItem snippets = Find<ToolStrip>(editor).SelectMany(b => b.Items.Cast<ToolStripItem>()).Single(i => i.Text == "Snippets");
+
+                Answer(snippets.PerformClick, f => Find<Button>(f).Single(b => b.Name == "btnOK").PerformClick());
+                Assert.Equal("SELECT COUNT(*) FROM customer;", editor.QueryText);
+            });
+        }
+
+        [Fact]
+        public void JsonTabSavesItsTextToAFile()
+        {
+            UiThread.Run(() =>
+            {
+                frame.Show();
+                ClickMenu("&Query", "New &JSON Query");
+                DockContainerItem item = frame.workbench.mainBar.SelectedDockContainerItem;
+                Find<RichTextBox>(item.Control).Single().Text = "{ \"a\": 1 }";
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+                bool keepOpen = true;
+
+                Answer(() => keepOpen = frame.workbench.SaveQueryDocument(item, item.Name),
+                    f => Find<Button>(f).Single(b => b.Text.Replace("&", "") == "Yes").PerformClick(),
+                    f =>
+                    {
+                        Find<ComboBox>(f).Single(c => c.GetType() == typeof(ComboBox) && !c.Text.Contains("*")).Text = file;
+                        Find<Button>(f).Single(b => b.Text == "Save").PerformClick();
+                    });
+                Assert.False(keepOpen);
+                Assert.Equal("{ \"a\": 1 }", System.IO.File.ReadAllText(file));
+            });
+        }
+
+        [Fact]
+        public void ActivationRefusesAKeyAndTheFreeEditionGateStopsAnUnlicensedCopy()
+        {
+            UiThread.Run(() =>
+            {
+                frame.Show();
+                string refusal = null;
+                Answer(() => ClickMenu("&Help", "&Activate Licence..."),
+                    f =>
+                    {
+                        Find<TextBox>(f).Single().Text = "AAAA-BBBB-CCCC-DDDD";
+                        f.AcceptButton.PerformClick();
+                    },
+                    f =>
+                    {
+                        refusal = f.Text;
+                        Find<Button>(f).Single(b => b.Text == "OK").PerformClick();
+                    },
+                    f => f.Close());
+                Assert.EndsWith("Activation", refusal);
+
                 Assert.True(LicenseHelper.CheckFreeVersion());
                 Assert.False(LicenseManager.IsLicensed);
                 Assert.True(AppState.TrialExpired);

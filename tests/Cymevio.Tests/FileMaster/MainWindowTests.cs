@@ -7,6 +7,7 @@ using Cymevio.Database.Provider;
 using Cymevio.FileMaster.Main;
 using Cymevio.Framework.Data;
 using Cymevio.Framework.Services;
+using Xunit;
 
 namespace Cymevio.Tests.FileMaster
 {
@@ -60,6 +61,44 @@ namespace Cymevio.Tests.FileMaster
 
         internal static ConnectionData Connection(string file) =>
             new ConnectionData { ConnectionName = "test", ProviderType = ProviderType.SQLite, DatabaseFile = file, ConnectionString = "Data Source=" + file };
+
+        /// <summary>
+        /// Calls open, which shows a window and waits for it, and hands each window that comes up
+        /// then to the next step. A step runs after the tick that found its window, so that the
+        /// windows it opens get their turn; a window that comes back to the top is handed on again.
+        /// </summary>
+        internal static void Answer(Action open, params Action<Form>[] steps)
+        {
+            Queue<Action<Form>> next = new Queue<Action<Form>>(steps);
+            List<Form> before = Application.OpenForms.Cast<Form>().ToList();
+            Form last = null;
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !before.Contains(f));
+                    if (top == null || top == last || next.Count == 0)
+                    {
+                        return;
+                    }
+                    last = top;
+                    Action<Form> step = next.Dequeue();
+                    top.BeginInvoke(new Action(() => step(top)));
+                };
+                timer.Start();
+                open();
+            }
+            Assert.Empty(next);
+        }
+
+        /// <summary>
+        /// Clicks the main menu's item with the text under the menu with the text.
+        /// </summary>
+        internal void ClickMenu(string menu, string item)
+        {
+            ToolStripMenuItem top = Find<MenuStrip>(frame).Single().Items.Cast<ToolStripMenuItem>().Single(i => i.Text == menu);
+            top.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
+        }
 
         internal static IEnumerable<T> Find<T>(Control parent) where T : Control =>
             parent.Controls.Cast<Control>().SelectMany(c => (c is T t ? new[] { t } : new T[0]).Concat(Find<T>(c)));

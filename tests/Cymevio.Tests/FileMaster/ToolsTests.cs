@@ -74,12 +74,19 @@ namespace Cymevio.Tests.FileMaster
         private void Run(Form dialog, string button, string file, string table = null)
         {
             dialog.Show();
-            Find<TextBox>(dialog).First().Text = file;
-            if (table != null)
-                Find<ComboBox>(dialog).Single().SelectedItem = table;
-            Find<Button>(dialog).Single(b => b.Text == button).PerformClick();
+            Fill(dialog, button, file, table);
             dialog.Dispose();
             Assert.Empty(messages.Shown);
+        }
+
+        private static void Fill(Form dialog, string button, string file, string table)
+        {
+            Find<TextBox>(dialog).First().Text = file;
+            if (table != null)
+            {
+                Find<ComboBox>(dialog).Single().SelectedItem = table;
+            }
+            Find<Button>(dialog).Single(b => b.Text == button).PerformClick();
         }
 
         private static string Rows(string table) => string.Join(";", AppState.Provider.ExecuteSelectAsDS("SELECT * FROM " + table + " ORDER BY id")
@@ -129,17 +136,6 @@ namespace Cymevio.Tests.FileMaster
         }
 
         [Fact]
-        public void CsvFileIsImported()
-        {
-            UiThread.Run(() =>
-            {
-                ConnectMySql(Tables);
-                Run(new DataImportDialog(AppState.Provider, messages), "Import", TempFile("id,name\n3,\"c, d\"\n"), "customer");
-                Assert.Equal("1,a;2,b;3,c, d", Rows("customer"));
-            });
-        }
-
-        [Fact]
         public void XmlFileIsImported()
         {
             UiThread.Run(() =>
@@ -151,13 +147,80 @@ namespace Cymevio.Tests.FileMaster
         }
 
         [Fact]
+        public void DataIsExportedToCsvHtmlAndXmlFiles()
+        {
+            UiThread.Run(() =>
+            {
+                ConnectMySql(Tables);
+                string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+                Directory.CreateDirectory(folder);
+                foreach (string format in new[] { "CSV", "HTML", "XML" })
+                {
+                    Answer(() => ClickMenu("&Tools", "Export &Data..."), f =>
+                    {
+                        Find<ComboBox>(f).Single().SelectedItem = format;
+                        Fill(f, "Export", folder, null);
+                    });
+                }
+
+                Assert.Equal("id,name\n1,a\n2,b\n", System.IO.File.ReadAllText(Path.Combine(folder, "customer.csv")).Replace("\r", ""));
+                Assert.Contains("<tr><td>2</td><td>b</td></tr>", System.IO.File.ReadAllText(Path.Combine(folder, "customer.html")));
+                DataSet data = new DataSet();
+                data.ReadXml(Path.Combine(folder, "orders.xml"));
+                Assert.Equal(typeof(int), data.Tables["orders"].Columns["customer_id"].DataType);
+                Assert.Equal(1, data.Tables["orders"].Rows[0]["customer_id"]);
+                Assert.Empty(messages.Shown);
+            });
+        }
+
+        [Fact]
+        public void CsvFilesAreImportedByBothImportTools()
+        {
+            UiThread.Run(() =>
+            {
+                ConnectMySql(Tables);
+                foreach (string tool in new[] { "Import &CSV...", "&Import Data..." })
+                {
+                    string file = TempFile(tool == "Import &CSV..." ? "id,name\n3,\"c, d\"\n" : "id,name\n4,e\n");
+                    Answer(() => ClickMenu("&Tools", tool), f =>
+                    {
+                        Fill(f, "Import", file, "customer");
+                    });
+                }
+                Assert.Equal("1,a;2,b;3,c, d;4,e", Rows("customer"));
+                Assert.Empty(messages.Shown);
+            });
+        }
+
+        [Fact]
+        public void XmlIsConvertedToXmlDB()
+        {
+            UiThread.Run(() =>
+            {
+                string source = TempFile("<rows><row><id>3</id><name>c</name></row></rows>");
+                string target = Path.GetTempFileName();
+                Answer(() => ClickMenu("&Tools", "Convert XML to XmlD&B..."), f =>
+                {
+                    TextBox[] paths = Find<TextBox>(f).ToArray();
+                    paths[0].Text = source;
+                    paths[1].Text = target;
+                    Find<Button>(f).Single(b => b.Text == "Convert").PerformClick();
+                });
+
+                DataSet data = new DataSet();
+                data.ReadXml(target);
+                Assert.Equal("c", data.Tables["row"].Rows.Cast<DataRow>().Single()["name"]);
+            });
+        }
+
+        [Fact]
         public void ReportOfTheTablesIsShown()
         {
             UiThread.Run(() =>
             {
                 ConnectMySql(Tables);
                 AppState.Provider.ExecuteNonQuery("INSERT INTO orders VALUES (2, 2)");
-                Tools().DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "&Report of the Tables").PerformClick();
+                ClickMenu("&Tools", "&Report of the Tables");
 
                 string name = AppState.Provider.Server.CurrentDatabase.Name;
                 Form report = Application.OpenForms.Cast<Form>().Single(f => f.Text == name);
@@ -166,14 +229,8 @@ namespace Cymevio.Tests.FileMaster
                 Assert.Matches(@"orders +2\b", text);
 
                 // With no printer, printing shows the error and leaves the report open.
-                Timer accept = new Timer { Interval = 200 };
-                accept.Tick += (s, e) =>
-                {
-                    accept.Stop();
-                    Application.OpenForms.Cast<Form>().Last().AcceptButton.PerformClick();
-                };
-                accept.Start();
-                Find<ToolStrip>(report).Single().Items.Cast<ToolStripItem>().Single(i => i.Text == "Print").PerformClick();
+                ToolStripItem print = Find<ToolStrip>(report).Single().Items.Cast<ToolStripItem>().Single(i => i.Text == "Print");
+                Answer(print.PerformClick, f => f.AcceptButton.PerformClick());
                 Assert.Contains("No printers are installed.", messages.Shown);
                 Assert.False(report.IsDisposed);
                 report.Dispose();

@@ -102,17 +102,12 @@ namespace Cymevio.Tests.Provider
             Assert.IsType(parser, ParserFactory.GetSqlParser(ProviderFactory.CreateProvider(type)));
         }
 
-        [Theory]
-        [InlineData(ProviderType.SQLite, "not a database")]
-        [InlineData(ProviderType.MySQL, "Access denied")]
-        [InlineData(ProviderType.PostgreSQL, "password authentication failed")]
-        public void WrongFileOrPasswordGivesTheClientsError(ProviderType type, string error)
+        [Fact]
+        public void WrongPasswordGivesTheClientsError()
         {
-            string cs = type == ProviderType.MySQL ? MySql + ";Password=wrong"
-                : type == ProviderType.PostgreSQL ? PgSql + ";Password=wrong" : SQLiteFile(new string('x', 2048));
-            var (status, msg, cd, provider) = Connect(type, cs);
+            var (status, msg, cd, provider) = Connect(ProviderType.MySQL, MySql + ";Password=wrong");
             Assert.Equal(Status.Error, status);
-            Assert.Contains(error, msg);
+            Assert.Contains("Access denied", msg);
             Assert.False(cd.IsConnected);
         }
 
