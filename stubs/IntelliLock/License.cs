@@ -10,20 +10,32 @@ namespace IntelliLock.Licensing
     {
         public static License CurrentLicense { get; } = new License();
 
-        public LicenseStatus LicenseStatus => LicenseStatus.EvaluationExpired;
+        public LicenseStatus LicenseStatus
+        {
+            get { return LicenseStatus.EvaluationExpired; }
+        }
 
         public SortedList LicenseInformation { get; } = new SortedList();
 
         /// <summary>
         /// The trial's allowed days; ExpirationDays_Current, the days used, is always past it.
         /// </summary>
-        public int ExpirationDays => 30;
+        public int ExpirationDays
+        {
+            get { return 30; }
+        }
 
-        public int ExpirationDays_Current => ExpirationDays + 1;
+        public int ExpirationDays_Current
+        {
+            get { return ExpirationDays + 1; }
+        }
 
         /// <summary>
         /// Asks for a licence key to be accepted for the program in folder; no key is accepted.
         /// </summary>
-        public bool Activate(string key, string folder) => false;
+        public bool Activate(string key, string folder)
+        {
+            return false;
+        }
     }
 }

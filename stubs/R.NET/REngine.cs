@@ -5,11 +5,20 @@ namespace RDotNet
 {
     public class REngine
     {
-        public bool IsRunning => false;
+        public bool IsRunning
+        {
+            get { return false; }
+        }
 
-        public bool IsInvalid => true;
+        public bool IsInvalid
+        {
+            get { return true; }
+        }
 
-        public bool IsClosed => true;
+        public bool IsClosed
+        {
+            get { return true; }
+        }
 
         public static REngine CreateInstance(string id)
         {

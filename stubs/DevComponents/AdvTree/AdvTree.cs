@@ -16,19 +16,32 @@ namespace DevComponents.AdvTree
 
     public class AdvTreeNodeEventArgs : EventArgs
     {
-        public AdvTreeNodeEventArgs(Node node) { Node = node; }
+        public AdvTreeNodeEventArgs(Node node)
+        {
+            Node = node;
+        }
+
         public Node Node { get; }
     }
 
     public class AdvTreeNodeCancelEventArgs : CancelEventArgs
     {
-        public AdvTreeNodeCancelEventArgs(Node node) { Node = node; }
+        public AdvTreeNodeCancelEventArgs(Node node)
+        {
+            Node = node;
+        }
+
         public Node Node { get; }
     }
 
     public class CellEditEventArgs : CancelEventArgs
     {
-        public CellEditEventArgs(Cell cell, string newText) { Cell = cell; NewText = newText; }
+        public CellEditEventArgs(Cell cell, string newText)
+        {
+            Cell = cell;
+            NewText = newText;
+        }
+
         public Cell Cell { get; }
         public string NewText { get; }
     }
@@ -36,7 +49,11 @@ namespace DevComponents.AdvTree
     /// <summary>The text cell of a node.</summary>
     public class Cell
     {
-        public Cell(Node parent) { Parent = parent; }
+        public Cell(Node parent)
+        {
+            Parent = parent;
+        }
+
         public Node Parent { get; }
     }
 
@@ -52,24 +69,43 @@ namespace DevComponents.AdvTree
 
         public event EventHandler NodeDoubleClick;
 
-        public new NodeCollection Nodes => new NodeCollection(base.Nodes);
-        public new Node Parent => base.Parent as Node;
+        public new NodeCollection Nodes
+        {
+            get { return new NodeCollection(base.Nodes); }
+        }
+
+        public new Node Parent
+        {
+            get { return base.Parent as Node; }
+        }
+
         /// <summary>A ContextMenuStrip shown on a right click on the node.</summary>
         public new object ContextMenu { get; set; }
 
         public new int ImageIndex
         {
-            get => imageIndex;
-            set { imageIndex = value; UpdateImage(); }
+            get { return imageIndex; }
+            set
+            {
+                imageIndex = value;
+                UpdateImage();
+            }
         }
 
         public int ImageExpandedIndex
         {
-            get => imageExpandedIndex;
-            set { imageExpandedIndex = value; UpdateImage(); }
+            get { return imageExpandedIndex; }
+            set
+            {
+                imageExpandedIndex = value;
+                UpdateImage();
+            }
         }
 
-        public void CollapseAll() => Collapse(false);
+        public void CollapseAll()
+        {
+            Collapse(false);
+        }
 
         public new void BeginEdit()
         {
@@ -83,17 +119,30 @@ namespace DevComponents.AdvTree
             base.ImageIndex = base.SelectedImageIndex = IsExpanded && imageExpandedIndex >= 0 ? imageExpandedIndex : imageIndex;
         }
 
-        internal void OnNodeDoubleClick() => NodeDoubleClick?.Invoke(this, EventArgs.Empty);
+        internal void OnNodeDoubleClick()
+        {
+            NodeDoubleClick?.Invoke(this, EventArgs.Empty);
+        }
     }
 
     public class NodeCollection : IEnumerable<Node>
     {
         readonly TreeNodeCollection nodes;
 
-        internal NodeCollection(TreeNodeCollection nodes) { this.nodes = nodes; }
+        internal NodeCollection(TreeNodeCollection nodes)
+        {
+            this.nodes = nodes;
+        }
 
-        public int Count => nodes.Count;
-        public Node this[int index] => (Node)nodes[index];
+        public int Count
+        {
+            get { return nodes.Count; }
+        }
+
+        public Node this[int index]
+        {
+            get { return (Node)nodes[index]; }
+        }
 
         /// <summary>Adds the node, taking it out of its current place first.</summary>
         public int Add(Node node)
@@ -102,10 +151,25 @@ namespace DevComponents.AdvTree
             return nodes.Add(node);
         }
 
-        public void Remove(Node node) => nodes.Remove(node);
-        public void Clear() => nodes.Clear();
-        public IEnumerator<Node> GetEnumerator() => nodes.Cast<Node>().GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+        public void Remove(Node node)
+        {
+            nodes.Remove(node);
+        }
+
+        public void Clear()
+        {
+            nodes.Clear();
+        }
+
+        public IEnumerator<Node> GetEnumerator()
+        {
+            return nodes.Cast<Node>().GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
     }
 
     /// <summary>The tree control: raises node select, expand, double-click, drag start and cell edit events.</summary>
@@ -122,18 +186,21 @@ namespace DevComponents.AdvTree
         /// <summary>Raised with the dragged node as sender.</summary>
         public event EventHandler NodeDragStart;
 
-        public new NodeCollection Nodes => new NodeCollection(base.Nodes);
+        public new NodeCollection Nodes
+        {
+            get { return new NodeCollection(base.Nodes); }
+        }
 
         public new Node SelectedNode
         {
-            get => base.SelectedNode as Node;
-            set => base.SelectedNode = value;
+            get { return base.SelectedNode as Node; }
+            set { base.SelectedNode = value; }
         }
 
         public new int ImageIndex
         {
-            get => base.ImageIndex;
-            set => base.ImageIndex = base.SelectedImageIndex = value;
+            get { return base.ImageIndex; }
+            set { base.ImageIndex = base.SelectedImageIndex = value; }
         }
 
         public bool AntiAlias { get; set; }
@@ -147,11 +214,23 @@ namespace DevComponents.AdvTree
         public ElementStyle NodeStyleSelected { get; set; }
         public List<ElementStyle> Styles { get; } = new List<ElementStyle>();
 
-        public new Node GetNodeAt(Point p) => base.GetNodeAt(p) as Node;
-        public new Node GetNodeAt(int x, int y) => base.GetNodeAt(x, y) as Node;
+        public new Node GetNodeAt(Point p)
+        {
+            return base.GetNodeAt(p) as Node;
+        }
 
-        public void BeginInit() { }
-        public void EndInit() { }
+        public new Node GetNodeAt(int x, int y)
+        {
+            return base.GetNodeAt(x, y) as Node;
+        }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
 
         protected override void OnAfterSelect(TreeViewEventArgs e)
         {

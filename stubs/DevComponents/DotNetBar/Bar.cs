@@ -29,7 +29,13 @@ namespace DevComponents.DotNetBar
         public event EventHandler<DockTabClosingEventArgs> DockTabClosing;
 
         public ItemCollection<BaseItem> Items { get; } = new ItemCollection<BaseItem>();
-        public DockContainerItem SelectedDockContainerItem { get => Current as DockContainerItem; set => SelectPage(value); }
+
+        public DockContainerItem SelectedDockContainerItem
+        {
+            get { return Current as DockContainerItem; }
+            set { SelectPage(value); }
+        }
+
         public bool AntiAlias { get; set; }
         public bool AutoSyncBarCaption { get; set; }
         public bool CloseSingleTab { get; set; }
@@ -38,15 +44,34 @@ namespace DevComponents.DotNetBar
         public bool Stretch { get; set; }
         public eDotNetBarStyle Style { get; set; }
 
-        internal virtual IEnumerable<BaseItem> Shown => Items;
-        internal virtual bool Closable => true;
-        IEnumerable<BaseItem> Pages => Shown.Where(i => i.IsPage);
+        internal virtual IEnumerable<BaseItem> Shown
+        {
+            get { return Items; }
+        }
+
+        internal virtual bool Closable
+        {
+            get { return true; }
+        }
+
+        IEnumerable<BaseItem> Pages
+        {
+            get { return Shown.Where(i => i.IsPage); }
+        }
 
         /// <summary>The selected tab, or the first visible one when the selected tab is hidden or gone.</summary>
-        internal BaseItem Current => Pages.Contains(selected) && selected.Visible ? selected : Pages.FirstOrDefault(p => p.Visible);
+        internal BaseItem Current
+        {
+            get { return Pages.Contains(selected) && selected.Visible ? selected : Pages.FirstOrDefault(p => p.Visible); }
+        }
 
-        public void BeginInit() { }
-        public void EndInit() { }
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
 
         /// <summary>Raises DockTabClosing; unless cancelled the tab is removed (RemoveDockTab) or hidden.</summary>
         public void CloseDockTab(DockContainerItem item)
@@ -108,8 +133,19 @@ namespace DevComponents.DotNetBar
         }
 
         public ItemCollection<TabItem> Tabs { get; } = new ItemCollection<TabItem>();
-        public TabItem SelectedTab { get => Current as TabItem; set => SelectPage(value); }
-        public int SelectedTabIndex { get => Tabs.IndexOf(SelectedTab); set => SelectPage(value >= 0 && value < Tabs.Count ? Tabs[value] : null); }
+
+        public TabItem SelectedTab
+        {
+            get { return Current as TabItem; }
+            set { SelectPage(value); }
+        }
+
+        public int SelectedTabIndex
+        {
+            get { return Tabs.IndexOf(SelectedTab); }
+            set { SelectPage(value >= 0 && value < Tabs.Count ? Tabs[value] : null); }
+        }
+
         public bool CanReorderTabs { get; set; }
         public Font SelectedTabFont { get; set; }
         public new eTabStripStyle Style { get; set; }
@@ -117,12 +153,19 @@ namespace DevComponents.DotNetBar
 
         public eTabStripAlignment TabAlignment
         {
-            get => strip.Dock == DockStyle.Bottom ? eTabStripAlignment.Bottom : 0;
-            set => strip.Dock = value == eTabStripAlignment.Bottom ? DockStyle.Bottom : DockStyle.Top;
+            get { return strip.Dock == DockStyle.Bottom ? eTabStripAlignment.Bottom : 0; }
+            set { strip.Dock = value == eTabStripAlignment.Bottom ? DockStyle.Bottom : DockStyle.Top; }
         }
 
-        internal override IEnumerable<BaseItem> Shown => Tabs;
-        internal override bool Closable => false;
+        internal override IEnumerable<BaseItem> Shown
+        {
+            get { return Tabs; }
+        }
+
+        internal override bool Closable
+        {
+            get { return false; }
+        }
     }
 
     /// <summary>A vertical bar of panels, each a title followed by its buttons.</summary>
@@ -139,7 +182,10 @@ namespace DevComponents.DotNetBar
         public SideBarPanelItem ExpandedPanel { get; set; }
         public eBorderType BorderStyle { get; set; }
 
-        internal override IEnumerable<BaseItem> Shown => Panels;
+        internal override IEnumerable<BaseItem> Shown
+        {
+            get { return Panels; }
+        }
     }
 
     public class StyleColor
@@ -177,13 +223,21 @@ namespace DevComponents.DotNetBar
     public class DocumentBarContainer : DocumentBaseContainer
     {
         /// <summary>The bar fills its dock site.</summary>
-        public DocumentBarContainer(Bar bar, int width, int height) { bar.Dock = DockStyle.Fill; }
+        public DocumentBarContainer(Bar bar, int width, int height)
+        {
+            bar.Dock = DockStyle.Fill;
+        }
     }
 
     public class DocumentDockContainer
     {
-        public DocumentDockContainer() { }
-        public DocumentDockContainer(DocumentBaseContainer[] containers, eOrientation orientation) { }
+        public DocumentDockContainer()
+        {
+        }
+
+        public DocumentDockContainer(DocumentBaseContainer[] containers, eOrientation orientation)
+        {
+        }
     }
 
     /// <summary>A panel at an edge of its parent; a bottom site can be resized by dragging its top edge.</summary>
@@ -222,7 +276,10 @@ namespace DevComponents.DotNetBar
 
     public class DotNetBarManager : Component
     {
-        public DotNetBarManager(IContainer container) { container.Add(this); }
+        public DotNetBarManager(IContainer container)
+        {
+            container.Add(this);
+        }
 
         public List<eShortcut> AutoDispatchShortcuts { get; } = new List<eShortcut>();
         public DockSite BottomDockSite { get; set; }

@@ -69,28 +69,46 @@ namespace DevComponents.DotNetBar
 
     public class AdvPropertyGrid : PropertyGrid, ISupportInitialize
     {
-        public Color GridLinesColor { get => LineColor; set => LineColor = value; }
+        public Color GridLinesColor
+        {
+            get { return LineColor; }
+            set { LineColor = value; }
+        }
 
-        public void BeginInit() { }
-        public void EndInit() { }
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
     }
 
     public static class MessageBoxEx
     {
-        public static DialogResult Show(string text, string caption) => MessageBox.Show(text, caption);
+        public static DialogResult Show(string text, string caption)
+        {
+            return MessageBox.Show(text, caption);
+        }
 
-        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) =>
-            MessageBox.Show(text, caption, buttons, icon);
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            return MessageBox.Show(text, caption, buttons, icon);
+        }
 
-        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) =>
-            MessageBox.Show(owner, text, caption, buttons, icon);
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            return MessageBox.Show(owner, text, caption, buttons, icon);
+        }
     }
 
     /// <summary>Switches the colour scheme that bars are painted with.</summary>
     public static class RibbonPredefinedColorSchemes
     {
-        public static void ChangeOffice2007ColorTable(Control control, eOffice2007ColorScheme scheme) =>
+        public static void ChangeOffice2007ColorTable(Control control, eOffice2007ColorScheme scheme)
+        {
             ChangeOffice2007ColorTable(control, scheme, Color.Empty);
+        }
 
         /// <summary>A non-empty colour tints the scheme.</summary>
         public static void ChangeOffice2007ColorTable(Control control, eOffice2007ColorScheme scheme, Color tint)

@@ -15,17 +15,38 @@ namespace DevComponents.DotNetBar
     {
         internal Action Changed;
 
-        public T this[string name] => this.FirstOrDefault(i => i.Name == name);
-        public bool Contains(string name) => this[name] != null;
+        public T this[string name]
+        {
+            get { return this.FirstOrDefault(i => i.Name == name); }
+        }
+
+        public bool Contains(string name)
+        {
+            return this[name] != null;
+        }
 
         public void AddRange(T[] items)
         {
             foreach (T item in items) Add(item);
         }
 
-        protected override void InsertItem(int index, T item) { base.InsertItem(index, item); Changed?.Invoke(); }
-        protected override void RemoveItem(int index) { base.RemoveItem(index); Changed?.Invoke(); }
-        protected override void ClearItems() { base.ClearItems(); Changed?.Invoke(); }
+        protected override void InsertItem(int index, T item)
+        {
+            base.InsertItem(index, item);
+            Changed?.Invoke();
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            base.RemoveItem(index);
+            Changed?.Invoke();
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            Changed?.Invoke();
+        }
     }
 
     /// <summary>Base of all items; keeps its state and mirrors it on its tool strip item.</summary>
@@ -43,18 +64,91 @@ namespace DevComponents.DotNetBar
         public event EventHandler Click;
 
         public string Name { get; set; }
-        public string Text { get => text; set { text = value; Sync(); } }
-        public bool Enabled { get => enabled; set { enabled = value; Sync(); } }
-        public bool Visible { get => visible; set { visible = value; Sync(); } }
-        public bool BeginGroup { get => beginGroup; set { beginGroup = value; Sync(); } }
-        public Image Image { get => image; set { image = value; Sync(); } }
-        public string Tooltip { get => tooltip; set { tooltip = value; Sync(); } }
-        public eItemAlignment ItemAlignment { get => alignment; set { alignment = value; Owner?.RecalcLayout(); } }
 
-        internal virtual bool IsPage => false;
-        internal virtual string DisplayText => text;
+        public string Text
+        {
+            get { return text; }
+            set
+            {
+                text = value;
+                Sync();
+            }
+        }
 
-        internal virtual ToolStripItem CreateView(bool menu) => menu ? new ToolStripMenuItem() : (ToolStripItem)new ToolStripButton();
+        public bool Enabled
+        {
+            get { return enabled; }
+            set
+            {
+                enabled = value;
+                Sync();
+            }
+        }
+
+        public bool Visible
+        {
+            get { return visible; }
+            set
+            {
+                visible = value;
+                Sync();
+            }
+        }
+
+        public bool BeginGroup
+        {
+            get { return beginGroup; }
+            set
+            {
+                beginGroup = value;
+                Sync();
+            }
+        }
+
+        public Image Image
+        {
+            get { return image; }
+            set
+            {
+                image = value;
+                Sync();
+            }
+        }
+
+        public string Tooltip
+        {
+            get { return tooltip; }
+            set
+            {
+                tooltip = value;
+                Sync();
+            }
+        }
+
+        public eItemAlignment ItemAlignment
+        {
+            get { return alignment; }
+            set
+            {
+                alignment = value;
+                Owner?.RecalcLayout();
+            }
+        }
+
+        internal virtual bool IsPage
+        {
+            get { return false; }
+        }
+
+        internal virtual string DisplayText
+        {
+            get { return text; }
+        }
+
+        internal virtual ToolStripItem CreateView(bool menu)
+        {
+            return menu ? new ToolStripMenuItem() : (ToolStripItem)new ToolStripButton();
+        }
 
         /// <summary>Adds the item (after its group separator) to a tool strip or menu.</summary>
         internal virtual void AddTo(ToolStripItemCollection items, bool menu)
@@ -110,7 +204,10 @@ namespace DevComponents.DotNetBar
     {
         public event EventHandler Executed;
 
-        internal void Execute(object source) => Executed?.Invoke(source, EventArgs.Empty);
+        internal void Execute(object source)
+        {
+            Executed?.Invoke(source, EventArgs.Empty);
+        }
     }
 
     public class ButtonItem : BaseItem, ICommandSource
@@ -119,15 +216,45 @@ namespace DevComponents.DotNetBar
         eButtonStyle buttonStyle;
         eImagePosition imagePosition;
 
-        public eButtonStyle ButtonStyle { get => buttonStyle; set { buttonStyle = value; Sync(); } }
-        public eImagePosition ImagePosition { get => imagePosition; set { imagePosition = value; Sync(); } }
-        public bool Checked { get => isChecked; set { isChecked = value; Sync(); } }
+        public eButtonStyle ButtonStyle
+        {
+            get { return buttonStyle; }
+            set
+            {
+                buttonStyle = value;
+                Sync();
+            }
+        }
+
+        public eImagePosition ImagePosition
+        {
+            get { return imagePosition; }
+            set
+            {
+                imagePosition = value;
+                Sync();
+            }
+        }
+
+        public bool Checked
+        {
+            get { return isChecked; }
+            set
+            {
+                isChecked = value;
+                Sync();
+            }
+        }
+
         public Command Command { get; set; }
         public object CommandParameter { get; set; }
         public bool GlobalItem { get; set; }
 
         /// <summary>The text without its markup tags.</summary>
-        internal override string DisplayText => Text == null ? null : Regex.Replace(Text, "<[^>]*>", "");
+        internal override string DisplayText
+        {
+            get { return Text == null ? null : Regex.Replace(Text, "<[^>]*>", ""); }
+        }
 
         protected override void OnClick()
         {
@@ -184,7 +311,10 @@ namespace DevComponents.DotNetBar
 
     public class LabelItem : BaseItem
     {
-        internal override ToolStripItem CreateView(bool menu) => new ToolStripLabel();
+        internal override ToolStripItem CreateView(bool menu)
+        {
+            return new ToolStripLabel();
+        }
     }
 
     public class TextBoxItem : BaseItem
@@ -193,7 +323,16 @@ namespace DevComponents.DotNetBar
 
         public event EventHandler TextChanged;
 
-        public int TextBoxWidth { get => width; set { width = value; Sync(); } }
+        public int TextBoxWidth
+        {
+            get { return width; }
+            set
+            {
+                width = value;
+                Sync();
+            }
+        }
+
         public Color WatermarkColor { get; set; }
 
         internal override ToolStripItem CreateView(bool menu)
@@ -219,16 +358,47 @@ namespace DevComponents.DotNetBar
         int value, step = 10, width = 100;
 
         public eProgressBarItemColor ColorTable { get; set; }
-        public int Step { get => step; set { step = value; Sync(); } }
-        public int Value { get => value; set { this.value = value; Sync(); } }
-        public int Width { get => width; set { width = value; Sync(); } }
+
+        public int Step
+        {
+            get { return step; }
+            set
+            {
+                step = value;
+                Sync();
+            }
+        }
+
+        public int Value
+        {
+            get { return value; }
+            set
+            {
+                this.value = value;
+                Sync();
+            }
+        }
+
+        public int Width
+        {
+            get { return width; }
+            set
+            {
+                width = value;
+                Sync();
+            }
+        }
+
         public ElementStyle BackStyle { get; } = new ElementStyle();
         public float ChunkGradientAngle { get; set; }
         public eMenuVisibility MenuVisibility { get; set; }
         public bool RecentlyUsed { get; set; }
         public bool TextVisible { get; set; }
 
-        internal override ToolStripItem CreateView(bool menu) => new ToolStripProgressBar();
+        internal override ToolStripItem CreateView(bool menu)
+        {
+            return new ToolStripProgressBar();
+        }
 
         internal override void Sync()
         {
@@ -243,7 +413,9 @@ namespace DevComponents.DotNetBar
     /// <summary>A document or panel tab of a bar, showing its Control while selected.</summary>
     public class DockContainerItem : BaseItem
     {
-        public DockContainerItem() { }
+        public DockContainerItem()
+        {
+        }
 
         public DockContainerItem(string name, string text)
         {
@@ -251,15 +423,30 @@ namespace DevComponents.DotNetBar
             Text = text;
         }
 
-        public Control Control { get => page; set { page = value; Owner?.ShowPage(); } }
+        public Control Control
+        {
+            get { return page; }
+            set
+            {
+                page = value;
+                Owner?.ShowPage();
+            }
+        }
+
         public AccessibleRole AccessibleRole { get; set; }
 
-        internal override bool IsPage => true;
+        internal override bool IsPage
+        {
+            get { return true; }
+        }
     }
 
     public class DockTabClosingEventArgs : CancelEventArgs
     {
-        public DockTabClosingEventArgs(DockContainerItem item) { DockContainerItem = item; }
+        public DockTabClosingEventArgs(DockContainerItem item)
+        {
+            DockContainerItem = item;
+        }
 
         public DockContainerItem DockContainerItem { get; }
         /// <summary>Set to take the item out of the bar; otherwise a closed tab is only hidden.</summary>
@@ -269,12 +456,29 @@ namespace DevComponents.DotNetBar
     /// <summary>A tab of a TabControl, showing its AttachedControl while selected.</summary>
     public class TabItem : BaseItem
     {
-        public TabItem() { }
-        public TabItem(IContainer container) { container.Add(this); }
+        public TabItem()
+        {
+        }
 
-        public Control AttachedControl { get => page; set { page = value; Owner?.ShowPage(); } }
+        public TabItem(IContainer container)
+        {
+            container.Add(this);
+        }
 
-        internal override bool IsPage => true;
+        public Control AttachedControl
+        {
+            get { return page; }
+            set
+            {
+                page = value;
+                Owner?.ShowPage();
+            }
+        }
+
+        internal override bool IsPage
+        {
+            get { return true; }
+        }
     }
 
     /// <summary>A titled group of a SideBar, followed by its sub items.</summary>
@@ -282,12 +486,27 @@ namespace DevComponents.DotNetBar
     {
         bool fontBold;
 
-        public SideBarPanelItem() { SubItems.Changed = () => Owner?.RecalcLayout(); }
+        public SideBarPanelItem()
+        {
+            SubItems.Changed = () => Owner?.RecalcLayout();
+        }
 
         public ItemCollection<BaseItem> SubItems { get; } = new ItemCollection<BaseItem>();
-        public bool FontBold { get => fontBold; set { fontBold = value; Sync(); } }
 
-        internal override ToolStripItem CreateView(bool menu) => new ToolStripLabel();
+        public bool FontBold
+        {
+            get { return fontBold; }
+            set
+            {
+                fontBold = value;
+                Sync();
+            }
+        }
+
+        internal override ToolStripItem CreateView(bool menu)
+        {
+            return new ToolStripLabel();
+        }
 
         internal override void AddTo(ToolStripItemCollection items, bool menu)
         {

@@ -19,11 +19,28 @@ namespace Cymevio.Tests.Diagram
         private class Messages : IMessageService
         {
             public Exception Error;
-            public void ShowErrorDialog(string msg) { }
-            public void ShowErrorDialog(string msg, Exception exp) { }
-            public void ShowErrorDialog(Exception exp) => Error = exp;
-            public DialogResult ShowQuestionDialog(string msg) => DialogResult.OK;
-            public void ShowWarningDialog(string msg) { }
+
+            public void ShowErrorDialog(string msg)
+            {
+            }
+
+            public void ShowErrorDialog(string msg, Exception exp)
+            {
+            }
+
+            public void ShowErrorDialog(Exception exp)
+            {
+                Error = exp;
+            }
+
+            public DialogResult ShowQuestionDialog(string msg)
+            {
+                return DialogResult.OK;
+            }
+
+            public void ShowWarningDialog(string msg)
+            {
+            }
         }
 
         /// <summary>

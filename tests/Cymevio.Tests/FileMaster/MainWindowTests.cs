@@ -20,11 +20,31 @@ namespace Cymevio.Tests.FileMaster
         public class Messages : IMessageService
         {
             public List<string> Shown = new List<string>();
-            public void ShowErrorDialog(string msg) => Shown.Add(msg);
-            public void ShowErrorDialog(string msg, Exception exp) => Shown.Add(msg);
-            public void ShowErrorDialog(Exception exp) => Shown.Add(exp.Message);
-            public DialogResult ShowQuestionDialog(string msg) => DialogResult.No;
-            public void ShowWarningDialog(string msg) => Shown.Add(msg);
+
+            public void ShowErrorDialog(string msg)
+            {
+                Shown.Add(msg);
+            }
+
+            public void ShowErrorDialog(string msg, Exception exp)
+            {
+                Shown.Add(msg);
+            }
+
+            public void ShowErrorDialog(Exception exp)
+            {
+                Shown.Add(exp.Message);
+            }
+
+            public DialogResult ShowQuestionDialog(string msg)
+            {
+                return DialogResult.No;
+            }
+
+            public void ShowWarningDialog(string msg)
+            {
+                Shown.Add(msg);
+            }
         }
 
         protected MainFrame frame;
@@ -59,8 +79,10 @@ namespace Cymevio.Tests.FileMaster
             return file;
         }
 
-        internal static ConnectionData Connection(string file) =>
-            new ConnectionData { ConnectionName = "test", ProviderType = ProviderType.SQLite, DatabaseFile = file, ConnectionString = "Data Source=" + file };
+        internal static ConnectionData Connection(string file)
+        {
+            return new ConnectionData { ConnectionName = "test", ProviderType = ProviderType.SQLite, DatabaseFile = file, ConnectionString = "Data Source=" + file };
+        }
 
         /// <summary>
         /// Calls open, which shows a window and waits for it, and hands each window that comes up
@@ -100,7 +122,9 @@ namespace Cymevio.Tests.FileMaster
             top.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
         }
 
-        internal static IEnumerable<T> Find<T>(Control parent) where T : Control =>
-            parent.Controls.Cast<Control>().SelectMany(c => (c is T t ? new[] { t } : new T[0]).Concat(Find<T>(c)));
+        internal static IEnumerable<T> Find<T>(Control parent) where T : Control
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => (c is T t ? new[] { t } : new T[0]).Concat(Find<T>(c)));
+        }
     }
 }

@@ -89,8 +89,11 @@ namespace Cymevio.Tests.FileMaster
             Find<Button>(dialog).Single(b => b.Text == button).PerformClick();
         }
 
-        private static string Rows(string table) => string.Join(";", AppState.Provider.ExecuteSelectAsDS("SELECT * FROM " + table + " ORDER BY id")
-            .Tables[0].Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)));
+        private static string Rows(string table)
+        {
+            return string.Join(";", AppState.Provider.ExecuteSelectAsDS("SELECT * FROM " + table + " ORDER BY id")
+                .Tables[0].Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)));
+        }
 
         private static string TempFile(string text)
         {

@@ -24,9 +24,15 @@ namespace Cymevio.Tests.Scripting
         {
             public EditorSettings EditorSettings { get; } = new EditorSettings();
 
-            public T GetService<T>() => default(T);
+            public T GetService<T>()
+            {
+                return default(T);
+            }
 
-            public string GetSnippetPath(QueryType qtype, string name) => null;
+            public string GetSnippetPath(QueryType qtype, string name)
+            {
+                return null;
+            }
         }
 
         private static DatabaseProvider SQLite()
@@ -37,8 +43,10 @@ namespace Cymevio.Tests.Scripting
             return provider;
         }
 
-        private static IEnumerable<Control> All(Control control) =>
-            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        private static IEnumerable<Control> All(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
 
         /// <summary>
         /// Opens a C# script tab as the workbench does and waits until its engine is ready.

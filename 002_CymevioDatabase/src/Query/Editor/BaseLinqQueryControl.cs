@@ -43,9 +43,15 @@ namespace Cymevio.Database.Query.Editor
             Controls.Add(bar);
         }
 
-        public string FileFilter { set { textEditor.Filter = value; } }
+        public string FileFilter
+        {
+            set { textEditor.Filter = value; }
+        }
 
-        public string FileExtension { set { textEditor.FileExtension = value; } }
+        public string FileExtension
+        {
+            set { textEditor.FileExtension = value; }
+        }
 
         /// <summary>
         /// The script language's name and file extension, as the snippet folders are named.
@@ -54,9 +60,15 @@ namespace Cymevio.Database.Query.Editor
 
         public string ScriptExtension { get; set; }
 
-        public bool ContentChanged => textEditor.ContentChanged;
+        public bool ContentChanged
+        {
+            get { return textEditor.ContentChanged; }
+        }
 
-        public string QueryText => textEditor.QueryText;
+        public string QueryText
+        {
+            get { return textEditor.QueryText; }
+        }
 
         public override void Init(Form parent, DatabaseProvider provider, IEditorService editorService, DevComponents.DotNetBar.DockContainerItem docItem, IFrameworkServiceProvider serviceProvider, string filePath, string content)
         {

@@ -27,11 +27,20 @@ namespace Cymevio.Database.Query.Editor
             textEditor.SetContent(content);
         }
 
-        public bool ContentChanged => textEditor.ContentChanged;
+        public bool ContentChanged
+        {
+            get { return textEditor.ContentChanged; }
+        }
 
-        public string CurrentFile => textEditor.CurrentFile;
+        public string CurrentFile
+        {
+            get { return textEditor.CurrentFile; }
+        }
 
-        public string QueryText => textEditor.QueryText;
+        public string QueryText
+        {
+            get { return textEditor.QueryText; }
+        }
 
         public void OnConnection(DatabaseProvider provider)
         {

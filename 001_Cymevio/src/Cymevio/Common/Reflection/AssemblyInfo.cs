@@ -15,11 +15,20 @@ namespace Cymevio.Common.Reflection
             this.assembly = assembly;
         }
 
-        public string AssemblyProduct => Get<AssemblyProductAttribute>()?.Product;
+        public string AssemblyProduct
+        {
+            get { return Get<AssemblyProductAttribute>()?.Product; }
+        }
 
-        public string AssemblyVersion => assembly.GetName().Version.ToString();
+        public string AssemblyVersion
+        {
+            get { return assembly.GetName().Version.ToString(); }
+        }
 
-        public string AssemblyCopyright => Get<AssemblyCopyrightAttribute>()?.Copyright;
+        public string AssemblyCopyright
+        {
+            get { return Get<AssemblyCopyrightAttribute>()?.Copyright; }
+        }
 
         private T Get<T>() where T : Attribute
         {

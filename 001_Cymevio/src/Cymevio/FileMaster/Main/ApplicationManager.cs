@@ -40,8 +40,17 @@ namespace Cymevio.FileMaster.Main
         public Form mainFrame;
         public ProjectManager projectManager;
         public WorkbenchManager editorManager;
-        public static Data.Settings.AppSettings appSettings => AppState.appSettings;
-        public static Data.Settings.AppConfig genSettings => AppState.appConfig;
+
+        public static Data.Settings.AppSettings appSettings
+        {
+            get { return AppState.appSettings; }
+        }
+
+        public static Data.Settings.AppConfig genSettings
+        {
+            get { return AppState.appConfig; }
+        }
+
         public static string CodeTemplatePath = string.Empty;
         
         public void ReStart()

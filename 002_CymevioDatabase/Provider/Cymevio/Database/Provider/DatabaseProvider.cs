@@ -42,37 +42,64 @@ namespace Cymevio.Database.Provider
         /// <summary>
         /// The SQL expression for the schema that the information_schema queries read.
         /// </summary>
-        protected virtual string CurrentSchema => "current_schema()";
+        protected virtual string CurrentSchema
+        {
+            get { return "current_schema()"; }
+        }
 
         /// <summary>
         /// The SQL expression for the full type name of column c of information_schema.columns.
         /// </summary>
-        protected virtual string ColumnType => "c.data_type";
+        protected virtual string ColumnType
+        {
+            get { return "c.data_type"; }
+        }
 
         protected abstract string DatabasesSql { get; }
 
-        protected virtual string TablesSql => Schema("SELECT table_name FROM information_schema.tables WHERE table_schema = {0} AND table_type = 'BASE TABLE' ORDER BY 1");
+        protected virtual string TablesSql
+        {
+            get
+            {
+                return Schema("SELECT table_name FROM information_schema.tables WHERE table_schema = {0} AND table_type = 'BASE TABLE' ORDER BY 1");
+            }
+        }
 
         /// <summary>
         /// One value: the bytes that table @name takes.
         /// </summary>
         protected abstract string TableSizeSql { get; }
 
-        protected virtual string ViewsSql => Schema("SELECT table_name FROM information_schema.views WHERE table_schema = {0} ORDER BY 1");
+        protected virtual string ViewsSql
+        {
+            get { return Schema("SELECT table_name FROM information_schema.views WHERE table_schema = {0} ORDER BY 1"); }
+        }
 
         /// <summary>
         /// Name, type, not null, primary key and foreign key of each column of table or view @name.
         /// </summary>
-        protected virtual string ColumnsSql => Schema("SELECT c.column_name AS name, {1} AS type, c.is_nullable = 'NO' AS not_null, "
-            + string.Format(KeyExists, "PRIMARY KEY") + " AS primary_key, " + string.Format(KeyExists, "FOREIGN KEY") + " AS foreign_key "
-            + "FROM information_schema.columns c WHERE c.table_schema = {0} AND c.table_name = @name ORDER BY c.ordinal_position");
+        protected virtual string ColumnsSql
+        {
+            get
+            {
+                return Schema("SELECT c.column_name AS name, {1} AS type, c.is_nullable = 'NO' AS not_null, "
+                    + string.Format(KeyExists, "PRIMARY KEY") + " AS primary_key, " + string.Format(KeyExists, "FOREIGN KEY") + " AS foreign_key "
+                    + "FROM information_schema.columns c WHERE c.table_schema = {0} AND c.table_name = @name ORDER BY c.ordinal_position");
+            }
+        }
 
         /// <summary>
         /// Name and primary key flag of each index of table @name.
         /// </summary>
         protected abstract string IndexesSql { get; }
 
-        protected virtual string TriggersSql => Schema("SELECT DISTINCT trigger_name FROM information_schema.triggers WHERE event_object_schema = {0} AND event_object_table = @name ORDER BY 1");
+        protected virtual string TriggersSql
+        {
+            get
+            {
+                return Schema("SELECT DISTINCT trigger_name FROM information_schema.triggers WHERE event_object_schema = {0} AND event_object_table = @name ORDER BY 1");
+            }
+        }
 
         /// <summary>
         /// Name, table, column, referenced table and referenced column: a row for each column of a
@@ -80,9 +107,15 @@ namespace Cymevio.Database.Provider
         /// </summary>
         protected abstract string RelationsSql { get; }
 
-        protected virtual string ConstraintsSql => Schema("SELECT t.constraint_name, t.constraint_type, k.column_name FROM information_schema.table_constraints t "
-            + "LEFT JOIN information_schema.key_column_usage k ON k.constraint_schema = t.constraint_schema AND k.constraint_name = t.constraint_name "
-            + "AND k.table_name = t.table_name WHERE t.table_schema = {0} AND t.table_name = @name ORDER BY 1, k.ordinal_position");
+        protected virtual string ConstraintsSql
+        {
+            get
+            {
+                return Schema("SELECT t.constraint_name, t.constraint_type, k.column_name FROM information_schema.table_constraints t "
+                    + "LEFT JOIN information_schema.key_column_usage k ON k.constraint_schema = t.constraint_schema AND k.constraint_name = t.constraint_name "
+                    + "AND k.table_name = t.table_name WHERE t.table_schema = {0} AND t.table_name = @name ORDER BY 1, k.ordinal_position");
+            }
+        }
 
         public ServerData Server { get; private set; } = new ServerData();
 
@@ -99,15 +132,30 @@ namespace Cymevio.Database.Provider
         /// <summary>
         /// Whether scripts can use LINQ to Entities on this provider.
         /// </summary>
-        public virtual bool SupportsLINQ => false;
+        public virtual bool SupportsLINQ
+        {
+            get { return false; }
+        }
 
-        public virtual bool SupportIndexes => true;
+        public virtual bool SupportIndexes
+        {
+            get { return true; }
+        }
 
-        public virtual bool SupportEditTable => true;
+        public virtual bool SupportEditTable
+        {
+            get { return true; }
+        }
 
-        public string CurrentDatabaseName => connection.Database;
+        public string CurrentDatabaseName
+        {
+            get { return connection.Database; }
+        }
 
-        public virtual List<DbObjectType> DatabaseObjects() => new List<DbObjectType> { DbObjectType.Table, DbObjectType.View };
+        public virtual List<DbObjectType> DatabaseObjects()
+        {
+            return new List<DbObjectType> { DbObjectType.Table, DbObjectType.View };
+        }
 
         /// <summary>
         /// Opens a new connection, which stays open when keepOpen is set; the client's error is thrown
@@ -162,27 +210,45 @@ namespace Cymevio.Database.Provider
         /// <summary>
         /// The host (or file) the connection reaches.
         /// </summary>
-        public string GetHostInformation() => connection.DataSource;
+        public string GetHostInformation()
+        {
+            return connection.DataSource;
+        }
 
-        public string GetConnecttionString() => connectionString;
+        public string GetConnecttionString()
+        {
+            return connectionString;
+        }
 
         /// <summary>
         /// The DbProviderFactories entry that registers the client library.
         /// </summary>
-        public string GetProviderString() => string.Format("<add name=\"{0}\" invariant=\"{0}\" description=\"{0}\" type=\"{1}\" />",
-            DriverName, Factory.GetType().AssemblyQualifiedName);
+        public string GetProviderString()
+        {
+            return string.Format("<add name=\"{0}\" invariant=\"{0}\" description=\"{0}\" type=\"{1}\" />",
+                DriverName, Factory.GetType().AssemblyQualifiedName);
+        }
 
-        public virtual string GetExplainCommand(string sql) => "EXPLAIN " + sql;
+        public virtual string GetExplainCommand(string sql)
+        {
+            return "EXPLAIN " + sql;
+        }
 
         /// <summary>
         /// The name as a quoted identifier of this dialect.
         /// </summary>
-        public virtual string QuoteName(string name) => "\"" + name.Replace("\"", "\"\"") + "\"";
+        public virtual string QuoteName(string name)
+        {
+            return "\"" + name.Replace("\"", "\"\"") + "\"";
+        }
 
         /// <summary>
         /// A SELECT of one page of the table's rows: @p0 rows after the first @p1.
         /// </summary>
-        public virtual string GetPagingSql(string tableName) => "SELECT * FROM " + QuoteName(tableName) + " LIMIT @p0 OFFSET @p1";
+        public virtual string GetPagingSql(string tableName)
+        {
+            return "SELECT * FROM " + QuoteName(tableName) + " LIMIT @p0 OFFSET @p1";
+        }
 
         /// <summary>
         /// Fills Server.Databases and picks the connection's database as Server.CurrentDatabase (else
@@ -280,9 +346,15 @@ namespace Cymevio.Database.Provider
         /// <summary>
         /// The columns of a table or view as the catalog gives them (see ColumnsSql).
         /// </summary>
-        public DataTable GetTableColumnInfo(string tableName) => Fill(ColumnsSql, tableName).Tables[0];
+        public DataTable GetTableColumnInfo(string tableName)
+        {
+            return Fill(ColumnsSql, tableName).Tables[0];
+        }
 
-        public DataTable GetTableConstraints(TableData table) => Fill(ConstraintsSql, table.Name).Tables[0];
+        public DataTable GetTableConstraints(TableData table)
+        {
+            return Fill(ConstraintsSql, table.Name).Tables[0];
+        }
 
         /// <summary>
         /// A CREATE TABLE statement built from the table's columns and primary key.
@@ -310,14 +382,23 @@ namespace Cymevio.Database.Provider
         /// <summary>
         /// Runs SQL and returns each result set as a table.
         /// </summary>
-        public DataSet ExecuteSelectAsDS(string sql) => Fill(sql, null);
+        public DataSet ExecuteSelectAsDS(string sql)
+        {
+            return Fill(sql, null);
+        }
 
         /// <summary>
         /// Runs SQL with the values as its parameters @p0, @p1, ... and returns each result set as a table.
         /// </summary>
-        public DataSet ExecuteSelectAsDS(string sql, params object[] values) => Fill(sql, null, values);
+        public DataSet ExecuteSelectAsDS(string sql, params object[] values)
+        {
+            return Fill(sql, null, values);
+        }
 
-        public XDocument ExecuteSelectAsXDocument(string sql) => XDocument.Parse(ExecuteSelectAsDS(sql).GetXml());
+        public XDocument ExecuteSelectAsXDocument(string sql)
+        {
+            return XDocument.Parse(ExecuteSelectAsDS(sql).GetXml());
+        }
 
         public XmlDocument ExecuteSelectAsXmlDocument(string sql)
         {
@@ -329,14 +410,23 @@ namespace Cymevio.Database.Provider
         /// <summary>
         /// Runs a statement that returns no rows; gives the number of rows it changed.
         /// </summary>
-        public int ExecuteNonQuery(string sql) => Run(sql, null, cmd => cmd.ExecuteNonQuery());
+        public int ExecuteNonQuery(string sql)
+        {
+            return Run(sql, null, cmd => cmd.ExecuteNonQuery());
+        }
 
         /// <summary>
         /// Runs a statement that returns no rows with the values as its parameters @p0, @p1, ...
         /// </summary>
-        public int ExecuteNonQuery(string sql, params object[] values) => Run(sql, null, cmd => cmd.ExecuteNonQuery(), values);
+        public int ExecuteNonQuery(string sql, params object[] values)
+        {
+            return Run(sql, null, cmd => cmd.ExecuteNonQuery(), values);
+        }
 
-        private string Schema(string sql) => string.Format(sql, CurrentSchema, ColumnType);
+        private string Schema(string sql)
+        {
+            return string.Format(sql, CurrentSchema, ColumnType);
+        }
 
         private List<ColumnData> ReadColumns(string name)
         {
@@ -344,9 +434,15 @@ namespace Cymevio.Database.Provider
                 NotNull = Convert.ToBoolean(r[2]), IsPrimaryKey = Convert.ToBoolean(r[3]), IsForeignKey = Convert.ToBoolean(r[4]) }).ToList();
         }
 
-        private IEnumerable<DataRow> Rows(string sql, string name) => Fill(sql, name).Tables[0].Rows.Cast<DataRow>();
+        private IEnumerable<DataRow> Rows(string sql, string name)
+        {
+            return Fill(sql, name).Tables[0].Rows.Cast<DataRow>();
+        }
 
-        private IEnumerable<string> Names(string sql, string name) => Rows(sql, name).Select(r => r[0].ToString());
+        private IEnumerable<string> Names(string sql, string name)
+        {
+            return Rows(sql, name).Select(r => r[0].ToString());
+        }
 
         private DataSet Fill(string sql, string name, object[] values = null)
         {

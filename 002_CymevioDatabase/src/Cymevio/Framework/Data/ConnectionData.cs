@@ -10,7 +10,10 @@ namespace Cymevio.Framework.Data
     [Serializable]
     public class ConnectionData : BaseProjectItem
     {
-        public override ProjectItemType ItemType => ProjectItemType.Connection;
+        public override ProjectItemType ItemType
+        {
+            get { return ProjectItemType.Connection; }
+        }
 
         /// <summary>
         /// Tells this connection apart from any other; a copy keeps it.

@@ -37,7 +37,10 @@ namespace Cymevio.Framework.Dialogs
             ClientSize = new Size(420, 440);
         }
 
-        public ConnectionData ConnectionData => data;
+        public ConnectionData ConnectionData
+        {
+            get { return data; }
+        }
 
         /// <summary>
         /// Shows the connection; a server type it does not have yet is the one at lastItem.

@@ -25,7 +25,10 @@ namespace Cymevio.Database.Diagramming.Editor
         /// <summary>
         /// The height of one text line of a shape.
         /// </summary>
-        public int RowHeight => Font.Height + 2;
+        public int RowHeight
+        {
+            get { return Font.Height + 2; }
+        }
 
         protected override void OnPaint(PaintEventArgs e)
         {

@@ -17,6 +17,9 @@ namespace Cymevio.Database.Diagramming.Editor
         /// <summary>
         /// The box's text: the table name, then a line per column with its type.
         /// </summary>
-        public IEnumerable<string> Lines => new[] { Table.Name }.Concat(Table.Columns.Items.Select(c => c.Name + " " + c.ColumnTypeName));
+        public IEnumerable<string> Lines
+        {
+            get { return new[] { Table.Name }.Concat(Table.Columns.Items.Select(c => c.Name + " " + c.ColumnTypeName)); }
+        }
     }
 }

@@ -17,9 +17,15 @@ namespace Cymevio.FileMaster.Main.Logic
 
         public static string reportSettingsPath = Path.Combine(SettingsFolder, "Reports");
 
-        private static string ConfigFile => Path.Combine(SettingsFolder, "AppConfig.xml");
+        private static string ConfigFile
+        {
+            get { return Path.Combine(SettingsFolder, "AppConfig.xml"); }
+        }
 
-        private static string SettingsFile => Path.Combine(SettingsFolder, "AppSettings.xml");
+        private static string SettingsFile
+        {
+            get { return Path.Combine(SettingsFolder, "AppSettings.xml"); }
+        }
 
         /// <summary>
         /// Loads the settings into AppState; missing files leave the defaults. With no SQL template

@@ -7,7 +7,10 @@ namespace Cymevio.Database.Main.Data.Project
     /// </summary>
     public class FileData : BaseProjectItem
     {
-        public override ProjectItemType ItemType => ProjectItemType.File;
+        public override ProjectItemType ItemType
+        {
+            get { return ProjectItemType.File; }
+        }
 
         public string FileName { get; set; }
     }

@@ -8,7 +8,10 @@ namespace Cymevio.Database.Main.Data.Project
     /// </summary>
     public class FolderData : BaseProjectItem
     {
-        public override ProjectItemType ItemType => ProjectItemType.Folder;
+        public override ProjectItemType ItemType
+        {
+            get { return ProjectItemType.Folder; }
+        }
 
         public string FolderName { get; set; }
 

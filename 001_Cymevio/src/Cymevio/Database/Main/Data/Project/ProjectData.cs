@@ -13,7 +13,10 @@ namespace Cymevio.Database.Main.Data.Project
     [XmlInclude(typeof(FolderData)), XmlInclude(typeof(SQLFileData)), XmlInclude(typeof(ConnectionData))]
     public class ProjectData : BaseProjectItem
     {
-        public override ProjectItemType ItemType => ProjectItemType.Project;
+        public override ProjectItemType ItemType
+        {
+            get { return ProjectItemType.Project; }
+        }
 
         public string ProjectName { get; set; }
 

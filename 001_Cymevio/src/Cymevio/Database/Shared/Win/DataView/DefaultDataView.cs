@@ -38,7 +38,10 @@ namespace Cymevio.Database.Shared.Win.DataView
         /// </summary>
         public Guid DataAdapterId { get; set; }
 
-        protected override string TableName => dbdata?.Name;
+        protected override string TableName
+        {
+            get { return dbdata?.Name; }
+        }
 
         protected override void ShowData(DataTable table)
         {

@@ -25,7 +25,10 @@ namespace Cymevio.Database.Shared.Win.DataView
             tree.BringToFront();
         }
 
-        protected override string TableName => message;
+        protected override string TableName
+        {
+            get { return message; }
+        }
 
         protected override void ShowData(DataTable table)
         {

@@ -42,7 +42,10 @@ namespace Cymevio.Database.Shared.Win.Editor
 
         public string FileExtension { get; set; }
 
-        public string QueryText => textBox.Text;
+        public string QueryText
+        {
+            get { return textBox.Text; }
+        }
 
         public string Content
         {
@@ -52,9 +55,15 @@ namespace Cymevio.Database.Shared.Win.Editor
         /// <summary>
         /// The selected text, or the whole text when nothing is selected.
         /// </summary>
-        public string Selection => textBox.SelectionLength > 0 ? textBox.SelectedText : textBox.Text;
+        public string Selection
+        {
+            get { return textBox.SelectionLength > 0 ? textBox.SelectedText : textBox.Text; }
+        }
 
-        public string SelectedText => textBox.SelectedText;
+        public string SelectedText
+        {
+            get { return textBox.SelectedText; }
+        }
 
         public void InitEditor(Form parent, IApplicationService iapp, DatabaseProvider provider, EditorSettings settings, IQueryEditor owner)
         {
@@ -133,17 +142,35 @@ namespace Cymevio.Database.Shared.Win.Editor
             else if (keyData == (Keys.Control | Keys.F)) Find();
         }
 
-        public void Paste() => textBox.Paste();
+        public void Paste()
+        {
+            textBox.Paste();
+        }
 
-        public void Copy() => textBox.Copy();
+        public void Copy()
+        {
+            textBox.Copy();
+        }
 
-        public void Cut() => textBox.Cut();
+        public void Cut()
+        {
+            textBox.Cut();
+        }
 
-        public void Undo() => textBox.Undo();
+        public void Undo()
+        {
+            textBox.Undo();
+        }
 
-        public void Redo() => textBox.Redo();
+        public void Redo()
+        {
+            textBox.Redo();
+        }
 
-        public void SelectAll() => textBox.SelectAll();
+        public void SelectAll()
+        {
+            textBox.SelectAll();
+        }
 
         /// <summary>
         /// Asks for the text to find and selects its next occurrence.
