@@ -20,7 +20,14 @@ namespace Cymevio.Tests
 
         static UiThread()
         {
-            Thread thread = new Thread(() => { foreach (Action action in work.GetConsumingEnumerable()) action(); }) { IsBackground = true };
+            Thread thread = new Thread(() =>
+            {
+                foreach (Action action in work.GetConsumingEnumerable())
+                {
+                    action();
+                }
+            });
+            thread.IsBackground = true;
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
         }
@@ -32,9 +39,18 @@ namespace Cymevio.Tests
             {
                 work.Add(() =>
                 {
-                    try { action(); }
-                    catch (Exception e) { error = e; }
-                    finally { done.Set(); }
+                    try
+                    {
+                        action();
+                    }
+                    catch (Exception e)
+                    {
+                        error = e;
+                    }
+                    finally
+                    {
+                        done.Set();
+                    }
                 });
                 done.Wait();
             }

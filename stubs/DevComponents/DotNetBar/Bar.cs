@@ -218,7 +218,9 @@ namespace DevComponents.DotNetBar
         public PanelStyle Style { get; } = new PanelStyle();
     }
 
-    public abstract class DocumentBaseContainer { }
+    public abstract class DocumentBaseContainer
+    {
+    }
 
     public class DocumentBarContainer : DocumentBaseContainer
     {

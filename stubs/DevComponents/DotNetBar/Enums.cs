@@ -9,7 +9,16 @@ namespace DevComponents.DotNetBar
     public enum eButtonColor { OrangeWithBackground, BlueWithBackground }
     /// <summary>0 shows the image alone when there is one.</summary>
     public enum eButtonStyle { ImageAndText = 1 }
-    public enum eColorSchemePart { PanelBorder, PanelBackground, ItemText, BarBackground, BarDockedBorder, ItemPressedBackground, ItemPressedBackground2 }
+    public enum eColorSchemePart
+    {
+        PanelBorder,
+        PanelBackground,
+        ItemText,
+        BarBackground,
+        BarDockedBorder,
+        ItemPressedBackground,
+        ItemPressedBackground2
+    }
     public enum eCornerType { Square }
     public enum eDotNetBarStyle { StyleManagerControlled, Office2007, Metro }
     public enum eGrabHandleStyle { Caption }

@@ -168,7 +168,8 @@ namespace DevComponents.DotNetBar
         internal static void Fill(ToolStripItemCollection target, IEnumerable<BaseItem> items, Bar owner, bool menu)
         {
             target.Clear();
-            foreach (BaseItem item in items.Where(i => i.alignment != eItemAlignment.Far).Concat(items.Where(i => i.alignment == eItemAlignment.Far).Reverse()))
+            IEnumerable<BaseItem> far = items.Where(i => i.alignment == eItemAlignment.Far).Reverse();
+            foreach (BaseItem item in items.Where(i => i.alignment != eItemAlignment.Far).Concat(far))
             {
                 item.Owner = owner;
                 item.AddTo(target, menu);
@@ -266,7 +267,9 @@ namespace DevComponents.DotNetBar
         {
             base.Sync();
             if (view == null) return;
-            view.DisplayStyle = buttonStyle == eButtonStyle.ImageAndText || Image == null ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
+            view.DisplayStyle = buttonStyle == eButtonStyle.ImageAndText || Image == null
+                ? ToolStripItemDisplayStyle.ImageAndText
+                : ToolStripItemDisplayStyle.Image;
             view.TextImageRelation = imagePosition == eImagePosition.Top ? TextImageRelation.ImageAboveText : TextImageRelation.ImageBeforeText;
             if (view is ToolStripButton b) b.Checked = isChecked;
             if (view is ToolStripMenuItem m) m.Checked = isChecked;

@@ -16,7 +16,8 @@ namespace Cymevio.Tests.Database
         [Fact]
         public void SplitsScriptIntoTypedStatements()
         {
-            var list = new SqlParser().ParseQuery("CREATE TABLE t (a int);\nINSERT INTO t VALUES (1);\nSELECT * FROM t;", ProviderType.NotInitialized);
+            var list = new SqlParser().ParseQuery("CREATE TABLE t (a int);\nINSERT INTO t VALUES (1);\nSELECT * FROM t;",
+                ProviderType.NotInitialized);
             Assert.Equal(new[] { "CREATE TABLE t (a int)", "INSERT INTO t VALUES (1)", "SELECT * FROM t" }, list.Select(q => q.Query.Trim()));
             Assert.Equal(new[] { SqlCommandType.DML, SqlCommandType.DML, SqlCommandType.SELECT }, list.Select(q => q.QueryType).ToArray());
         }

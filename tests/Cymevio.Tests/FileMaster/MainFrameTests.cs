@@ -66,7 +66,8 @@ namespace Cymevio.Tests.FileMaster
                 Assert.True(frame.Connect(cd));
 
                 Assert.True(cd.IsConnected);
-                Assert.Equal(new[] { "customer", "orders", "Views" }, frame.serverControl.ConnectedTreeNode.Nodes.Cast<DevComponents.AdvTree.Node>().Select(n => n.Text));
+                Assert.Equal(new[] { "customer", "orders", "Views" },
+                    frame.serverControl.ConnectedTreeNode.Nodes.Cast<DevComponents.AdvTree.Node>().Select(n => n.Text));
                 Assert.Equal(new[] { "customer", "orders" }, Find<ListView>(frame.tableList).Single().Items.Cast<ListViewItem>().Select(i => i.Text));
 
                 frame.Disconnect();
@@ -239,7 +240,8 @@ namespace Cymevio.Tests.FileMaster
                 string file = NewDatabase(Tables);
                 Assert.True(frame.Connect(Connection(file)));
                 string script = Path.GetTempFileName();
-                System.IO.File.WriteAllText(script, "SELECT * FROM customer;\nSELECT * FROM nosuch;\nUPDATE customer SET name = 'c';\nSELECT name FROM customer;");
+                System.IO.File.WriteAllText(script, "SELECT * FROM customer;\nSELECT * FROM nosuch;\n"
+                    + "UPDATE customer SET name = 'c';\nSELECT name FROM customer;");
                 frame.OpenSQLFile(script);
                 frame.Show();
                 var editor = Assert.IsType<SqlQueryControl>(frame.workbench.mainBar.SelectedDockContainerItem.Control);
@@ -247,7 +249,8 @@ namespace Cymevio.Tests.FileMaster
                 editor.ExecuteQuery(editor.QueryText);
                 DataGridView log = Find<DataGridView>(editor).First(g => !(g.Parent is Cymevio.Database.Shared.Win.DataView.OutputDataView));
                 UiThread.WaitFor(() => log.Rows.Count == 5);
-                string logText = string.Join("\n", log.Rows.Cast<DataGridViewRow>().Select(r => string.Join(" ", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))));
+                string logText = string.Join("\n", log.Rows.Cast<DataGridViewRow>()
+                    .Select(r => string.Join(" ", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))));
                 Assert.Contains("no such table: nosuch", logText);
                 var grids = Find<OutputDataView>(editor).ToList();
                 Assert.Equal(2, grids.Count);

@@ -81,7 +81,13 @@ namespace Cymevio.Tests.FileMaster
 
         internal static ConnectionData Connection(string file)
         {
-            return new ConnectionData { ConnectionName = "test", ProviderType = ProviderType.SQLite, DatabaseFile = file, ConnectionString = "Data Source=" + file };
+            return new ConnectionData
+            {
+                ConnectionName = "test",
+                ProviderType = ProviderType.SQLite,
+                DatabaseFile = file,
+                ConnectionString = "Data Source=" + file
+            };
         }
 
         /// <summary>

@@ -144,7 +144,8 @@ namespace Cymevio.Tests.FileMaster
             UiThread.Run(() =>
             {
                 ConnectMySql(Tables);
-                Run(new XmlImportDialog(AppState.Provider, messages), "Import", TempFile("<rows><row><id>3</id><name>c</name></row></rows>"), "customer");
+                string file = TempFile("<rows><row><id>3</id><name>c</name></row></rows>");
+                Run(new XmlImportDialog(AppState.Provider, messages), "Import", file, "customer");
                 Assert.Equal("1,a;2,b;3,c", Rows("customer"));
             });
         }

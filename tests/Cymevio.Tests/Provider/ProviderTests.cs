@@ -22,7 +22,8 @@ namespace Cymevio.Tests.Provider
             ?? "Host=127.0.0.1;Port=5432;Username=cymevio;Password=cymevio;Database=cymevio_test";
 
         private const string Tables = "CREATE TABLE customer (id INT PRIMARY KEY, name VARCHAR(20) NOT NULL);"
-            + "CREATE TABLE orders (id INT PRIMARY KEY, customer_id INT, total DECIMAL(8,2) NOT NULL, FOREIGN KEY (customer_id) REFERENCES customer (id));"
+            + "CREATE TABLE orders (id INT PRIMARY KEY, customer_id INT, total DECIMAL(8,2) NOT NULL, "
+            + "FOREIGN KEY (customer_id) REFERENCES customer (id));"
             + "CREATE INDEX ix_total ON orders (total); CREATE VIEW big_orders AS SELECT id, total FROM orders WHERE total > 10;";
         private const string Rows = "INSERT INTO customer VALUES (1, 'a'); INSERT INTO orders VALUES (1, 1, 20), (2, 1, 5);";
 

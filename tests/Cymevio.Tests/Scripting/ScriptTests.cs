@@ -79,7 +79,8 @@ namespace Cymevio.Tests.Scripting
                 using (var form = new Form { Controls = { editor } })
                 {
                     form.Show();
-                    Run(editor, "var provider = (DatabaseProvider)Parameters[1];\nOutput(provider.ExecuteSelectAsDS(\"SELECT name FROM item ORDER BY id\"), \"items\");"
+                    Run(editor, "var provider = (DatabaseProvider)Parameters[1];\n"
+                        + "Output(provider.ExecuteSelectAsDS(\"SELECT name FROM item ORDER BY id\"), \"items\");"
                         + "\nOutput(new { A = 1, B = \"b\" });");
                     DataGridView[] grids = All(editor).OfType<DataGridView>().ToArray();
                     Assert.Equal("Output 1: items", grids[0].Parent.Text);

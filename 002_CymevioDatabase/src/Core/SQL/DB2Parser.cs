@@ -12,7 +12,8 @@ namespace Cymevio.Database.Core.SQL
         private const string call = "CALL";
         private const string values = "VALUES";
 
-        protected override bool CustomCommands(string[] sqlToken, string firstToken, string sqlText, string sqlCmd, List<SqlQueryData> queryList, SqlQueryData qdata, ref int tempstart, ref int start, ref int count, int end)
+        protected override bool CustomCommands(string[] sqlToken, string firstToken, string sqlText, string sqlCmd,
+            List<SqlQueryData> queryList, SqlQueryData qdata, ref int tempstart, ref int start, ref int count, int end)
         {
             bool isCall = firstToken.Equals(call, StringComparison.OrdinalIgnoreCase);
             if (isCall || firstToken.Equals(values, StringComparison.OrdinalIgnoreCase))

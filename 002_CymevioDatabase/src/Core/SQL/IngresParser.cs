@@ -17,7 +17,8 @@ namespace Cymevio.Database.Core.SQL
             return sqlText.Replace(@"\p\g", ";").Replace(@"\g", ";");
         }
 
-        protected override bool CustomCommands(string[] sqlToken, string firstToken, string sqlText, string sqlCmd, List<SqlQueryData> queryList, SqlQueryData qdata, ref int tempstart, ref int start, ref int count, int end)
+        protected override bool CustomCommands(string[] sqlToken, string firstToken, string sqlText, string sqlCmd,
+            List<SqlQueryData> queryList, SqlQueryData qdata, ref int tempstart, ref int start, ref int count, int end)
         {
             if (firstToken.Equals(execute, StringComparison.OrdinalIgnoreCase))
             {

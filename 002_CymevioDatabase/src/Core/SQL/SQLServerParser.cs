@@ -20,7 +20,8 @@ namespace Cymevio.Database.Core.SQL
             return goLine.Replace(sqlText, ";");
         }
 
-        protected override bool CustomCommands(string[] sqlToken, string firstToken, string sqlText, string sqlCmd, List<SqlQueryData> queryList, SqlQueryData qdata, ref int tempstart, ref int start, ref int count, int end)
+        protected override bool CustomCommands(string[] sqlToken, string firstToken, string sqlText, string sqlCmd,
+            List<SqlQueryData> queryList, SqlQueryData qdata, ref int tempstart, ref int start, ref int count, int end)
         {
             if (firstToken.StartsWith(exec, StringComparison.OrdinalIgnoreCase))
             {

@@ -12,7 +12,8 @@ namespace Cymevio.Database.Core.SQL
         private const string pragma = "PRAGMA";
         private const string with = "WITH";
 
-        protected override bool CustomCommands(string[] sqlToken, string firstToken, string sqlText, string sqlCmd, List<SqlQueryData> queryList, SqlQueryData qdata, ref int tempstart, ref int start, ref int count, int end)
+        protected override bool CustomCommands(string[] sqlToken, string firstToken, string sqlText, string sqlCmd,
+            List<SqlQueryData> queryList, SqlQueryData qdata, ref int tempstart, ref int start, ref int count, int end)
         {
             if (firstToken.Equals(pragma, StringComparison.OrdinalIgnoreCase) ||
                 firstToken.Equals(with, StringComparison.OrdinalIgnoreCase))

@@ -70,7 +70,8 @@ namespace Cymevio.Database.Query.Editor
             get { return textEditor.QueryText; }
         }
 
-        public override void Init(Form parent, DatabaseProvider provider, IEditorService editorService, DevComponents.DotNetBar.DockContainerItem docItem, IFrameworkServiceProvider serviceProvider, string filePath, string content)
+        public override void Init(Form parent, DatabaseProvider provider, IEditorService editorService,
+            DevComponents.DotNetBar.DockContainerItem docItem, IFrameworkServiceProvider serviceProvider, string filePath, string content)
         {
             base.Init(parent, provider, editorService, docItem, serviceProvider, filePath, content);
             textEditor.InitEditor(parent, iapp, provider, editorService.EditorSettings, this);

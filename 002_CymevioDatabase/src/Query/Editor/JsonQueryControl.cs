@@ -12,14 +12,20 @@ namespace Cymevio.Database.Query.Editor
     /// </summary>
     public class JsonQueryControl : BaseWorkControl, IQueryEditor
     {
-        private readonly AdvancedQueryTextEditor textEditor = new AdvancedQueryTextEditor { Dock = DockStyle.Fill, Filter = "JSON File (*.json)|*.json", FileExtension = "*.json" };
+        private readonly AdvancedQueryTextEditor textEditor = new AdvancedQueryTextEditor
+        {
+            Dock = DockStyle.Fill,
+            Filter = "JSON File (*.json)|*.json",
+            FileExtension = "*.json"
+        };
 
         public JsonQueryControl()
         {
             Controls.Add(textEditor);
         }
 
-        public override void Init(Form parent, DatabaseProvider provider, IEditorService editorService, DockContainerItem docItem, IFrameworkServiceProvider serviceProvider, string filePath, string content)
+        public override void Init(Form parent, DatabaseProvider provider, IEditorService editorService, DockContainerItem docItem,
+            IFrameworkServiceProvider serviceProvider, string filePath, string content)
         {
             base.Init(parent, provider, editorService, docItem, serviceProvider, filePath, content);
             textEditor.InitEditor(parent, iapp, provider, editorService.EditorSettings, this);

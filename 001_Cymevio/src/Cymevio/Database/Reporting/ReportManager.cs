@@ -43,7 +43,12 @@ namespace Cymevio.Database.Reporting
         private void Save(string text, Form owner)
         {
             Directory.CreateDirectory(reportFolder);
-            using (SaveFileDialog dialog = new SaveFileDialog { Filter = "Text files (*.txt)|*.txt", InitialDirectory = reportFolder, FileName = owner.Text + ".txt" })
+            using (SaveFileDialog dialog = new SaveFileDialog
+            {
+                Filter = "Text files (*.txt)|*.txt",
+                InitialDirectory = reportFolder,
+                FileName = owner.Text + ".txt"
+            })
             {
                 if (dialog.ShowDialog(owner) == DialogResult.OK)
                     System.IO.File.WriteAllText(dialog.FileName, text);

@@ -54,7 +54,14 @@ namespace Cymevio.FileMaster.Main
 
             appManager = new ApplicationManager { mainFrame = this };
             MessageService = appManager;
-            workbench = new WorkbenchManager { AppManager = appManager, iapp = this, serviceProvider = this, MainForm = this, messageService = appManager };
+            workbench = new WorkbenchManager
+            {
+                AppManager = appManager,
+                iapp = this,
+                serviceProvider = this,
+                MainForm = this,
+                messageService = appManager
+            };
             workbench.mainBar = new Bar { Dock = DockStyle.Fill };
             workbench.mainBar.DockTabClosing += workbench.workBench_DockTabClosing;
             appManager.editorManager = workbench;
@@ -110,9 +117,14 @@ namespace Cymevio.FileMaster.Main
                 Tool("&Import Data...", Support.ImportData, appManager.ImportData),
                 Tool("Import &XML...", Support.XmlImport, appManager.XmlImport),
                 new ToolStripMenuItem("Convert XML to XmlD&B...", null, (s, e) => appManager.XmlToXmlDBConverter()),
-                Tool("&Report of the Tables", Support.Reports, f => appManager.ShowReport(ReportFactory.GetReport(AppState.Provider.ProviderType, "Database"), AppState.Provider.Server.CurrentDatabase.Name)),
+                Tool("&Report of the Tables", Support.Reports, f => appManager.ShowReport(
+                    ReportFactory.GetReport(AppState.Provider.ProviderType, "Database"), AppState.Provider.Server.CurrentDatabase.Name)),
                 new ToolStripSeparator(),
-                new ToolStripMenuItem("&Options...", null, (s, e) => { using (OptionsDialog dialog = new OptionsDialog()) dialog.ShowDialog(this); })));
+                new ToolStripMenuItem("&Options...", null, (s, e) =>
+                {
+                    using (OptionsDialog dialog = new OptionsDialog())
+                        dialog.ShowDialog(this);
+                })));
             menu.Items.Add(new ToolStripMenuItem("&Help", null,
                 new ToolStripMenuItem("&Contents", null, (s, e) => appManager.HelpContent()),
                 new ToolStripMenuItem("Check for &Updates...", null, (s, e) => appManager.UpdateCheck()),
@@ -147,7 +159,8 @@ namespace Cymevio.FileMaster.Main
         /// </summary>
         private void OpenTableList()
         {
-            tableList = (TableManagerControl)workbench.CreateEditor(typeof(TableManagerControl), this, Images.DataView_16, Names.Tables.ToString(), Names.Tables.ToString(), false, null);
+            tableList = (TableManagerControl)workbench.CreateEditor(typeof(TableManagerControl), this, Images.DataView_16,
+                Names.Tables.ToString(), Names.Tables.ToString(), false, null);
             tableList.AddItems();
         }
 

@@ -45,11 +45,29 @@ namespace Cymevio.Framework.Query
             switch (type)
             {
                 case EditorType.JSON:
-                    return new SqlEditorComponentDefinition { Name = Names.JsonEditorName, Title = "Json", FileFilter = "JSON Files (*.json)|*.json", ControlType = typeof(JsonQueryControl) };
+                    return new SqlEditorComponentDefinition
+                    {
+                        Name = Names.JsonEditorName,
+                        Title = "Json",
+                        FileFilter = "JSON Files (*.json)|*.json",
+                        ControlType = typeof(JsonQueryControl)
+                    };
                 case EditorType.LinqtoEF:
-                    return new SqlEditorComponentDefinition { Name = Names.LinqToEFEditorName, Title = "Linq", FileFilter = "LINQ Scripts (*.cslefscript)|*.cslefscript", ControlType = typeof(LinqToEFQueryControl) };
+                    return new SqlEditorComponentDefinition
+                    {
+                        Name = Names.LinqToEFEditorName,
+                        Title = "Linq",
+                        FileFilter = "LINQ Scripts (*.cslefscript)|*.cslefscript",
+                        ControlType = typeof(LinqToEFQueryControl)
+                    };
                 default:
-                    return new SqlEditorComponentDefinition { Name = Names.SqlEditorName, Title = "Query", FileFilter = "SQL Files (*.sql)|*.sql", ControlType = typeof(SqlQueryControl) };
+                    return new SqlEditorComponentDefinition
+                    {
+                        Name = Names.SqlEditorName,
+                        Title = "Query",
+                        FileFilter = "SQL Files (*.sql)|*.sql",
+                        ControlType = typeof(SqlQueryControl)
+                    };
             }
         }
     }

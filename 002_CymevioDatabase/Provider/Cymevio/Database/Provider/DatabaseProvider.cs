@@ -61,7 +61,8 @@ namespace Cymevio.Database.Provider
         {
             get
             {
-                return Schema("SELECT table_name FROM information_schema.tables WHERE table_schema = {0} AND table_type = 'BASE TABLE' ORDER BY 1");
+                return Schema("SELECT table_name FROM information_schema.tables "
+                    + "WHERE table_schema = {0} AND table_type = 'BASE TABLE' ORDER BY 1");
             }
         }
 
@@ -97,7 +98,8 @@ namespace Cymevio.Database.Provider
         {
             get
             {
-                return Schema("SELECT DISTINCT trigger_name FROM information_schema.triggers WHERE event_object_schema = {0} AND event_object_table = @name ORDER BY 1");
+                return Schema("SELECT DISTINCT trigger_name FROM information_schema.triggers "
+                    + "WHERE event_object_schema = {0} AND event_object_table = @name ORDER BY 1");
             }
         }
 
@@ -112,7 +114,8 @@ namespace Cymevio.Database.Provider
             get
             {
                 return Schema("SELECT t.constraint_name, t.constraint_type, k.column_name FROM information_schema.table_constraints t "
-                    + "LEFT JOIN information_schema.key_column_usage k ON k.constraint_schema = t.constraint_schema AND k.constraint_name = t.constraint_name "
+                    + "LEFT JOIN information_schema.key_column_usage k ON k.constraint_schema = t.constraint_schema "
+                    + "AND k.constraint_name = t.constraint_name "
                     + "AND k.table_name = t.table_name WHERE t.table_schema = {0} AND t.table_name = @name ORDER BY 1, k.ordinal_position");
             }
         }
@@ -260,7 +263,9 @@ namespace Cymevio.Database.Provider
                 return;
             List<DatabaseData> old = Server.Databases;
             Server.Databases = Names(DatabasesSql, null).Select(n => old.Find(d => d.Name == n) ?? new DatabaseData { Name = n }).ToList();
-            Server.CurrentDatabase = Server.Databases.Find(d => d.Name == CurrentDatabaseName) ?? Server.Databases.FirstOrDefault() ?? new DatabaseData();
+            Server.CurrentDatabase = Server.Databases.Find(d => d.Name == CurrentDatabaseName)
+                ?? Server.Databases.FirstOrDefault()
+                ?? new DatabaseData();
         }
 
         public void RefreshDatabaseList()
@@ -304,7 +309,9 @@ namespace Cymevio.Database.Provider
         public void LoadIndexList(DbBaseData data)
         {
             TableData table = (TableData)data;
-            table.Indexes = Rows(IndexesSql, table.Name).Select(r => new IndexData { Name = r[0].ToString(), PrimaryKey = Convert.ToBoolean(r[1]) }).ToList();
+            table.Indexes = Rows(IndexesSql, table.Name)
+                .Select(r => new IndexData { Name = r[0].ToString(), PrimaryKey = Convert.ToBoolean(r[1]) })
+                .ToList();
         }
 
         public void LoadTriggerList(TableData table)
@@ -430,8 +437,14 @@ namespace Cymevio.Database.Provider
 
         private List<ColumnData> ReadColumns(string name)
         {
-            return GetTableColumnInfo(name).Rows.Cast<DataRow>().Select(r => new ColumnData { Name = r[0].ToString(), ColumnTypeName = r[1].ToString(),
-                NotNull = Convert.ToBoolean(r[2]), IsPrimaryKey = Convert.ToBoolean(r[3]), IsForeignKey = Convert.ToBoolean(r[4]) }).ToList();
+            return GetTableColumnInfo(name).Rows.Cast<DataRow>().Select(r => new ColumnData
+            {
+                Name = r[0].ToString(),
+                ColumnTypeName = r[1].ToString(),
+                NotNull = Convert.ToBoolean(r[2]),
+                IsPrimaryKey = Convert.ToBoolean(r[3]),
+                IsForeignKey = Convert.ToBoolean(r[4])
+            }).ToList();
         }
 
         private IEnumerable<DataRow> Rows(string sql, string name)

@@ -50,7 +50,8 @@ namespace Cymevio.Database.Core.Database.Table
 
         public bool AddColumn(TableData table, ColumnData column)
         {
-            return Execute(Alter(table) + "ADD COLUMN " + provider.QuoteName(column.Name) + " " + column.ColumnTypeName + (column.NotNull ? " NOT NULL" : ""));
+            return Execute(Alter(table) + "ADD COLUMN " + provider.QuoteName(column.Name) + " " + column.ColumnTypeName
+                + (column.NotNull ? " NOT NULL" : ""));
         }
 
         public bool DropColumn(TableData table, string column)

@@ -15,7 +15,8 @@ namespace Cymevio.Common.Framework.Dialogs
         {
             if (exp != null && exp.Message != msg)
                 msg += Environment.NewLine + exp.Message;
-            MessageBox.Show(owner, msg + Environment.NewLine + Environment.NewLine + info, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBox.Show(owner, msg + Environment.NewLine + Environment.NewLine + info, Application.ProductName,
+                MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
 }

@@ -10,7 +10,12 @@ namespace Cymevio.Database.Logic.Win
     /// </summary>
     public class TableDialog : Form
     {
-        private readonly FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
+        private readonly FlowLayoutPanel buttons = new FlowLayoutPanel
+        {
+            Dock = DockStyle.Bottom,
+            FlowDirection = FlowDirection.RightToLeft,
+            AutoSize = true
+        };
 
         public TableDialog(string title, bool apply)
         {

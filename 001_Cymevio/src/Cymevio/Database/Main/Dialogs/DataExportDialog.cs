@@ -77,7 +77,8 @@ namespace Cymevio.Database.Main.Dialogs
         private static string ToHtml(DataTable table)
         {
             Func<object, string> encode = v => WebUtility.HtmlEncode(ToText(v));
-            StringBuilder html = new StringBuilder("<html><head><meta charset=\"utf-8\"><title>" + encode(table.TableName) + "</title></head><body><table border=\"1\">");
+            StringBuilder html = new StringBuilder("<html><head><meta charset=\"utf-8\"><title>" + encode(table.TableName)
+                + "</title></head><body><table border=\"1\">");
             html.AppendLine("<tr>" + string.Concat(table.Columns.Cast<DataColumn>().Select(c => "<th>" + encode(c.ColumnName) + "</th>")) + "</tr>");
             foreach (DataRow row in table.Rows)
                 html.AppendLine("<tr>" + string.Concat(row.ItemArray.Select(v => "<td>" + encode(v) + "</td>")) + "</tr>");

@@ -47,7 +47,8 @@ namespace Cymevio.Database.Provider.PostgreSql
             get
             {
                 return "SELECT i.relname, x.indisprimary FROM pg_index x JOIN pg_class i ON i.oid = x.indexrelid "
-                    + "JOIN pg_class t ON t.oid = x.indrelid WHERE t.relname = @name AND t.relnamespace = to_regnamespace(current_schema()) ORDER BY 1";
+                    + "JOIN pg_class t ON t.oid = x.indrelid "
+                    + "WHERE t.relname = @name AND t.relnamespace = to_regnamespace(current_schema()) ORDER BY 1";
             }
         }
 
@@ -58,7 +59,8 @@ namespace Cymevio.Database.Provider.PostgreSql
                 return "SELECT c.conname, t.relname, a.attname, r.relname, b.attname FROM pg_constraint c "
                     + "JOIN pg_class t ON t.oid = c.conrelid JOIN pg_class r ON r.oid = c.confrelid "
                     + "CROSS JOIN LATERAL unnest(c.conkey, c.confkey) WITH ORDINALITY AS k(col, ref, n) "
-                    + "JOIN pg_attribute a ON a.attrelid = c.conrelid AND a.attnum = k.col JOIN pg_attribute b ON b.attrelid = c.confrelid AND b.attnum = k.ref "
+                    + "JOIN pg_attribute a ON a.attrelid = c.conrelid AND a.attnum = k.col "
+                    + "JOIN pg_attribute b ON b.attrelid = c.confrelid AND b.attnum = k.ref "
                     + "WHERE c.contype = 'f' AND c.connamespace = to_regnamespace(current_schema()) ORDER BY 2, 1, k.n";
             }
         }

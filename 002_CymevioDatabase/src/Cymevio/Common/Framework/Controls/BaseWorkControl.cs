@@ -26,7 +26,8 @@ namespace Cymevio.Common.Framework.Controls
         /// <summary>
         /// Sets up an editor tab that the workbench opens for a file or a new query.
         /// </summary>
-        public virtual void Init(Form parent, DatabaseProvider provider, IEditorService editorService, DockContainerItem docItem, IFrameworkServiceProvider serviceProvider, string filePath, string content)
+        public virtual void Init(Form parent, DatabaseProvider provider, IEditorService editorService, DockContainerItem docItem,
+            IFrameworkServiceProvider serviceProvider, string filePath, string content)
         {
             this.docItem = docItem;
             this.editorService = editorService;

@@ -101,7 +101,11 @@ namespace Cymevio.Database.Engine.Query
 
         private void Total(QueryProcessStatus status, int total, int success, int error, string msg)
         {
-            OnQueryResult?.Invoke(this, new QueryInfo { dataType = DataType.TotalEvent, totalInfo = new TotalEventArgs(status, total, success, error, msg) });
+            OnQueryResult?.Invoke(this, new QueryInfo
+            {
+                dataType = DataType.TotalEvent,
+                totalInfo = new TotalEventArgs(status, total, success, error, msg)
+            });
         }
     }
 }

@@ -17,7 +17,13 @@ namespace Cymevio.Database.Main.Dialogs
     /// </summary>
     public abstract class ToolDialog : Form
     {
-        private readonly FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, Padding = new Padding(8) };
+        private readonly FlowLayoutPanel panel = new FlowLayoutPanel
+        {
+            Dock = DockStyle.Fill,
+            FlowDirection = FlowDirection.TopDown,
+            WrapContents = false,
+            Padding = new Padding(8)
+        };
         protected readonly DatabaseProvider provider;
         protected readonly IMessageService ims;
 

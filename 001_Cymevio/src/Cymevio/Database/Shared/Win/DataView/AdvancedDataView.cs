@@ -19,7 +19,8 @@ namespace Cymevio.Database.Shared.Win.DataView
         private readonly ListView record = new ListView { Name = "record", Dock = DockStyle.Right, View = View.Details, FullRowSelect = true };
 
         public AdvancedDataView(IApplicationService iapp, DatabaseProvider provider, DockContainerItem docItem, IFrameworkServiceProvider ifsp,
-            VisSettings settings, int pagingCount, eDotNetBarStyle style, bool supportsPaging, int dockWidth, DbBaseData dbdata, List<DbBaseData> items)
+            VisSettings settings, int pagingCount, eDotNetBarStyle style, bool supportsPaging, int dockWidth, DbBaseData dbdata,
+            List<DbBaseData> items)
             : base(iapp, provider, docItem, ifsp, supportsPaging, pagingCount, dbdata, items)
         {
             bar.Style = style;

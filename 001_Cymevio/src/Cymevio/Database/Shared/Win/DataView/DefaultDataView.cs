@@ -80,7 +80,8 @@ namespace Cymevio.Database.Shared.Win.DataView
                     else if (row.RowState == DataRowState.Deleted)
                         sql = "DELETE FROM " + name + Where(row, keys, values);
                     else
-                        sql = "UPDATE " + name + " SET " + string.Join(", ", columns.Select(c => provider.QuoteName(c) + " = " + Value(values, row[c])))
+                        sql = "UPDATE " + name + " SET "
+                            + string.Join(", ", columns.Select(c => provider.QuoteName(c) + " = " + Value(values, row[c])))
                             + Where(row, keys, values);
                     provider.ExecuteNonQuery(sql, values.ToArray());
                     row.AcceptChanges();

@@ -10,12 +10,25 @@ namespace Cymevio.FileMaster.Main.UI.Settings
     /// </summary>
     public class SettingsPage : UserControl
     {
-        private readonly FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, Padding = new Padding(6) };
+        private readonly FlowLayoutPanel panel = new FlowLayoutPanel
+        {
+            Dock = DockStyle.Fill,
+            FlowDirection = FlowDirection.TopDown,
+            WrapContents = false,
+            Padding = new Padding(6)
+        };
 
         protected SettingsPage(string title)
         {
             BackColor = SystemColors.Window;
-            panel.Controls.Add(new Label { Text = title, AutoSize = true, ForeColor = SystemColors.ActiveCaption, Font = new Font("Microsoft Sans Serif", 9.75F, FontStyle.Bold), Margin = new Padding(0, 3, 0, 12) });
+            panel.Controls.Add(new Label
+            {
+                Text = title,
+                AutoSize = true,
+                ForeColor = SystemColors.ActiveCaption,
+                Font = new Font("Microsoft Sans Serif", 9.75F, FontStyle.Bold),
+                Margin = new Padding(0, 3, 0, 12)
+            });
             Controls.Add(panel);
         }
 

@@ -27,7 +27,9 @@ namespace Cymevio.Database.Provider.Data.Linq
                 table.Columns.Add(p.Name, Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType);
 
             foreach (object item in query)
-                table.Rows.Add(props.Length == 0 ? new[] { item ?? DBNull.Value } : props.Select(p => p.GetValue(item, null) ?? DBNull.Value).ToArray());
+                table.Rows.Add(props.Length == 0
+                    ? new[] { item ?? DBNull.Value }
+                    : props.Select(p => p.GetValue(item, null) ?? DBNull.Value).ToArray());
             return table;
         }
     }

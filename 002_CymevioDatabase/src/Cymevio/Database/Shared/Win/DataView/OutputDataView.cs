@@ -10,7 +10,13 @@ namespace Cymevio.Database.Shared.Win.DataView
     /// </summary>
     public class OutputDataView : UserControl
     {
-        private readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false };
+        private readonly DataGridView grid = new DataGridView
+        {
+            Dock = DockStyle.Fill,
+            ReadOnly = true,
+            AllowUserToAddRows = false,
+            AllowUserToDeleteRows = false
+        };
         private readonly Label message = new Label { Dock = DockStyle.Top, AutoEllipsis = true };
 
         public OutputDataView()

@@ -23,7 +23,14 @@ namespace Cymevio.Database.Shared.Win.Editor
 
         public AdvancedQueryTextEditor()
         {
-            textBox = new RichTextBox { Dock = DockStyle.Fill, AcceptsTab = true, DetectUrls = false, WordWrap = false, Font = new Font(FontFamily.GenericMonospace, 10f) };
+            textBox = new RichTextBox
+            {
+                Dock = DockStyle.Fill,
+                AcceptsTab = true,
+                DetectUrls = false,
+                WordWrap = false,
+                Font = new Font(FontFamily.GenericMonospace, 10f)
+            };
             textBox.TextChanged += (s, e) =>
             {
                 if (loading) return;
@@ -177,9 +184,21 @@ namespace Cymevio.Database.Shared.Win.Editor
         /// </summary>
         public void Find()
         {
-            using (Form form = new Form { Text = "Find", FormBorderStyle = FormBorderStyle.FixedDialog, ClientSize = new Size(300, 34), StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false })
+            using (Form form = new Form
             {
-                TextBox input = new TextBox { Text = textBox.SelectionLength > 0 ? textBox.SelectedText : findText, Bounds = new Rectangle(6, 6, 208, 22) };
+                Text = "Find",
+                FormBorderStyle = FormBorderStyle.FixedDialog,
+                ClientSize = new Size(300, 34),
+                StartPosition = FormStartPosition.CenterParent,
+                MinimizeBox = false,
+                MaximizeBox = false
+            })
+            {
+                TextBox input = new TextBox
+                {
+                    Text = textBox.SelectionLength > 0 ? textBox.SelectedText : findText,
+                    Bounds = new Rectangle(6, 6, 208, 22)
+                };
                 Button ok = new Button { Text = "Find", DialogResult = DialogResult.OK, Bounds = new Rectangle(220, 5, 74, 24) };
                 form.Controls.AddRange(new Control[] { input, ok });
                 form.AcceptButton = ok;

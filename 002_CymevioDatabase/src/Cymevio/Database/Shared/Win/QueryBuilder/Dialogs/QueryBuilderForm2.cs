@@ -17,8 +17,20 @@ namespace Cymevio.Database.Shared.Win.QueryBuilder.Dialogs
         private readonly DatabaseProvider provider;
         private readonly string select;
         private readonly ListBox tables = new ListBox { Dock = DockStyle.Left, Width = 180, DisplayMember = "Name" };
-        private readonly ListBox columns = new ListBox { Dock = DockStyle.Left, Width = 180, DisplayMember = "Name", SelectionMode = SelectionMode.MultiExtended };
-        private readonly TextBox query = new TextBox { Dock = DockStyle.Fill, Multiline = true, ScrollBars = ScrollBars.Both, Font = new Font(FontFamily.GenericMonospace, 10f) };
+        private readonly ListBox columns = new ListBox
+        {
+            Dock = DockStyle.Left,
+            Width = 180,
+            DisplayMember = "Name",
+            SelectionMode = SelectionMode.MultiExtended
+        };
+        private readonly TextBox query = new TextBox
+        {
+            Dock = DockStyle.Fill,
+            Multiline = true,
+            ScrollBars = ScrollBars.Both,
+            Font = new Font(FontFamily.GenericMonospace, 10f)
+        };
 
         public QueryBuilderForm2(IFrameworkServiceProvider ifsp, DatabaseProvider provider, string select)
         {
@@ -57,7 +69,9 @@ namespace Cymevio.Database.Shared.Win.QueryBuilder.Dialogs
         private void BuildQuery()
         {
             TableData table = (TableData)tables.SelectedItem;
-            string list = columns.SelectedItems.Count == 0 ? "*" : string.Join(", ", columns.SelectedItems.Cast<ColumnData>().Select(c => provider.QuoteName(c.Name)));
+            string list = columns.SelectedItems.Count == 0
+                ? "*"
+                : string.Join(", ", columns.SelectedItems.Cast<ColumnData>().Select(c => provider.QuoteName(c.Name)));
             query.Text = select + list + " FROM " + provider.QuoteName(table.Name);
         }
     }
