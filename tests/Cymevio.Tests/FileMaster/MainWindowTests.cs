@@ -120,12 +120,19 @@ namespace Cymevio.Tests.FileMaster
         }
 
         /// <summary>
+        /// The main menu's menu with the text.
+        /// </summary>
+        internal ToolStripMenuItem Menu(string menu)
+        {
+            return Find<MenuStrip>(frame).Single().Items.Cast<ToolStripMenuItem>().Single(i => i.Text == menu);
+        }
+
+        /// <summary>
         /// Clicks the main menu's item with the text under the menu with the text.
         /// </summary>
         internal void ClickMenu(string menu, string item)
         {
-            ToolStripMenuItem top = Find<MenuStrip>(frame).Single().Items.Cast<ToolStripMenuItem>().Single(i => i.Text == menu);
-            top.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
+            Menu(menu).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
         }
 
         internal static IEnumerable<T> Find<T>(Control parent) where T : Control

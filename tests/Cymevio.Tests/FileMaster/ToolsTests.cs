@@ -56,15 +56,9 @@ namespace Cymevio.Tests.FileMaster
             Assert.True(frame.Connect(cd));
         }
 
-        private ToolStripMenuItem Tools()
-        {
-            MenuStrip menu = Find<MenuStrip>(frame).Single();
-            return menu.Items.Cast<ToolStripMenuItem>().Single(i => i.Text == "&Tools");
-        }
-
         private string[] EnabledTools()
         {
-            return Tools().DropDownItems.OfType<ToolStripMenuItem>().Where(i => i.Enabled).Select(i => i.Text).ToArray();
+            return Menu("&Tools").DropDownItems.OfType<ToolStripMenuItem>().Where(i => i.Enabled).Select(i => i.Text).ToArray();
         }
 
         /// <summary>
@@ -250,7 +244,7 @@ namespace Cymevio.Tests.FileMaster
                 Assert.Equal(new[] { "Export &SQL...", "Convert XML to XmlD&B...", "&Options..." }, EnabledTools());
 
                 ConnectMySql(Tables);
-                Assert.Equal(Tools().DropDownItems.OfType<ToolStripMenuItem>().Select(i => i.Text), EnabledTools());
+                Assert.Equal(Menu("&Tools").DropDownItems.OfType<ToolStripMenuItem>().Select(i => i.Text), EnabledTools());
             });
         }
 
