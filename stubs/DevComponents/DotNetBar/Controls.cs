@@ -114,8 +114,21 @@ namespace DevComponents.DotNetBar
         public static void ChangeOffice2007ColorTable(Control control, eOffice2007ColorScheme scheme, Color tint)
         {
             GlobalManager.Renderer.ColorTable = new Office2007ColorTable(scheme, tint);
-            foreach (Form form in Application.OpenForms) form.Refresh();
+            foreach (Form form in Application.OpenForms)
+            {
+                Repaint(form);
+            }
             control.TopLevelControl?.Refresh();
+        }
+
+        /// <summary>Under Mono a form's Refresh leaves the tool strips nested in its panels unpainted.</summary>
+        private static void Repaint(Control control)
+        {
+            control.Refresh();
+            foreach (Control child in control.Controls)
+            {
+                Repaint(child);
+            }
         }
     }
 

@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Cymevio.Database.Main.Data.Settings;
 using Cymevio.Database.Main.Dialogs;
 using Cymevio.Database.Provider;
@@ -208,6 +210,10 @@ namespace Cymevio.Tests.FileMaster
                 DataSet data = new DataSet();
                 data.ReadXml(target);
                 Assert.Equal("c", data.Tables["row"].Rows.Cast<DataRow>().Single()["name"]);
+                // The file carries its schema, which describes the table's columns.
+                XNamespace xs = "http://www.w3.org/2001/XMLSchema";
+                IEnumerable<XElement> schema = XDocument.Load(target).Root.Elements(xs + "schema");
+                Assert.Contains(schema.Descendants(xs + "element"), e => (string)e.Attribute("name") == "name");
             });
         }
 

@@ -81,12 +81,16 @@ namespace Cymevio.Tests.Scripting
                     form.Show();
                     Run(editor, "var provider = (DatabaseProvider)Parameters[1];\n"
                         + "Output(provider.ExecuteSelectAsDS(\"SELECT name FROM item ORDER BY id\"), \"items\");"
-                        + "\nOutput(new { A = 1, B = \"b\" });");
+                        + "\nOutput(new { A = 1, B = \"b\" });"
+                        + "\nOutput(new[] { new { N = 1, Old = false }, new { N = 2, Old = true }, new { N = 3, Old = false } }"
+                        + ".Where(r => !r.Old));");
                     DataGridView[] grids = All(editor).OfType<DataGridView>().ToArray();
                     Assert.Equal("Output 1: items", grids[0].Parent.Text);
                     Assert.Equal(new object[] { "a", "b" }, ((DataTable)grids[0].DataSource).Rows.Cast<DataRow>().Select(r => r[0]));
                     Assert.Equal(new[] { "A", "B" }, grids[1].Columns.Cast<DataGridViewColumn>().Select(c => c.DataPropertyName));
                     Assert.Equal("b", grids[1].Rows[0].Cells[1].Value);
+                    Assert.Equal(new[] { "N", "Old" }, grids[2].Columns.Cast<DataGridViewColumn>().Select(c => c.DataPropertyName));
+                    Assert.Equal(new object[] { 1, 3 }, grids[2].Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
                 }
             });
         }

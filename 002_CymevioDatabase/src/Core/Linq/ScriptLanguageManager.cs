@@ -6,6 +6,7 @@ using Cymevio.Database.Query;
 using Cymevio.Database.Query.Engine;
 using Cymevio.Database.Query.Engine.Linq;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
@@ -464,6 +465,14 @@ namespace Cymevio.Database.Core.Linq
                 dt.Rows.Add(newRow);
 
                 resultData.Result = dt;
+            }
+            else if (!(obj is IList) && obj.GetType().GetInterface("IEnumerable`1") != null)
+            {
+                // Any other sequence (a LINQ to objects query) gives one row per element, as a query does.
+                DataTable converted = converter.ConvertToDataTable(((IEnumerable)obj).AsQueryable());
+                converted.TableName = "Result";
+
+                resultData.Result = converted;
             }
             else
             {

@@ -10,7 +10,7 @@ using Cymevio.Framework.Services;
 namespace Cymevio.Database.Reporting
 {
     /// <summary>
-    /// Shows reports in a window from which they can be printed or saved as text. A failed print is
+    /// Shows reports in a window from which they can be printed or saved as text. A failed print or save is
     /// shown through the program's message service and leaves the window open.
     /// </summary>
     public class ReportManager
@@ -51,7 +51,16 @@ namespace Cymevio.Database.Reporting
             })
             {
                 if (dialog.ShowDialog(owner) == DialogResult.OK)
-                    System.IO.File.WriteAllText(dialog.FileName, text);
+                {
+                    try
+                    {
+                        System.IO.File.WriteAllText(dialog.FileName, text);
+                    }
+                    catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                    {
+                        AppState.GetService<IMessageService>().ShowErrorDialog(ex);
+                    }
+                }
             }
         }
 
