@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Cymevio.Common.Framework.Settings;
 using Cymevio.Database.Core.Linq;
 using Cymevio.Database.Provider;
+using Cymevio.Database.Provider.Data;
 using Cymevio.Database.Query.Editor;
 using Cymevio.Database.Query.Engine;
 using Cymevio.Database.Query.Engine.Linq;
@@ -139,6 +140,17 @@ namespace Cymevio.Tests.Scripting
                 manager.ExecuteQuery("Output(Query(\"SELECT * FROM item\").Tables[0].AsEnumerable().Where(r => (string)r[\"name\"] == \"b\"));");
                 Assert.Equal(QueryStatus.Success, results.Single().QResult);
                 Assert.Equal("b", ((DataTable)results.Single().Data).Rows.Cast<DataRow>().Single()["name"]);
+
+                results.Clear();
+                manager.ExecuteQuery("Output(Query(\"SELECT * FROM item\").Tables[0].AsEnumerable().Where(r => false));");
+                Assert.Empty(((DataTable)results.Single().Data).Rows);
+
+                // Cancelled once it has started, a script run without a connection stops at its output.
+                results.Clear();
+                manager.provider = null;
+                manager.OnQueryResult += (s, info) => manager.Cancel();
+                manager.ExecuteQuery(new SqlQueryData { Query = "Output(1);" });
+                Assert.Equal(QueryStatus.Error, results.Single().QResult);
                 manager.Dispose();
             });
         }

@@ -180,12 +180,9 @@ namespace Cymevio.Database.Core.Linq
         }
 
 
-        /// <summary>
-        /// Unlike the string overload, this one does not check for a null provider.
-        /// </summary>
         public void ExecuteQuery(SqlQueryData qd)
         {
-            BatchSqlExecuter(qd.Query); 
+            ExecuteQuery(qd.Query); 
         
         }
 
@@ -371,15 +368,15 @@ namespace Cymevio.Database.Core.Linq
         }
 
         /// <summary>
-        /// Sets cancelQuery only after the provider was asked to cancel. Without a provider, this
-        /// does nothing.
+        /// Asks the provider, where there is one, and the engine to cancel; the running script
+        /// stops at its next Output.
         /// </summary>
         public void Cancel()
         {
-            if (provider == null)
-                return;
+            if (provider != null)
+                provider.CancelProcess();
 
-            provider.CancelProcess();
+            lingEngine.Cancel();
             cancelQuery = true;
         }
 
@@ -412,6 +409,8 @@ namespace Cymevio.Database.Core.Linq
 
         public void Output(object obj, string message)
         {
+            if (cancelQuery)
+                throw new OperationCanceledException();
 
             LinqQueryResult resultData = new LinqQueryResult();
             resultData.Message = message;

@@ -96,9 +96,9 @@ namespace Cymevio.Database.Core.SQL
                 end = CustomCommand(sqlText, start);
             } while (end != -1);
 
-            // Text after the last ';' is the final command. For "SELECT 1; SELECT 2" it is "
-            // SELECT 2", kept untrimmed.
-            if (start < sqlText.Length)
+            // Unless parsing was cancelled, text after the last ';' is the final command. For
+            // "SELECT 1; SELECT 2" it is " SELECT 2", kept untrimmed.
+            if (!canceParsing && start < sqlText.Length)
             {
                 string sqlCmd = sqlText.Substring(start, sqlText.Length - start);
                 if (sqlCmd.Length > 0)
