@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Cymevio.Database.Diagramming.Editor;
@@ -54,6 +55,55 @@ namespace Cymevio.Tests.FileMaster
                 Assert.Equal("/tmp/a.sql", readFolder.SubItems.OfType<SQLFileData>().Single().FullPath);
                 Assert.Equal("Data Source=/tmp/x.db", read.Connections.Single().ConnectionString);
                 Assert.Empty(messages.Shown);
+            });
+        }
+
+        [Fact]
+        public void DraggedFileMovesIntoAFolderOfTheProject()
+        {
+            UiThread.Run(() =>
+            {
+                ProjectData project = ProjectManager.CurrentProject;
+                FolderData folder = new FolderData { FolderName = "scripts" };
+                SQLFileData file = new SQLFileData { FileName = "a.sql", FullPath = "/tmp/a.sql" };
+                SQLFileData other = new SQLFileData { FileName = "b.sql", FullPath = "/tmp/b.sql" };
+                project.SubItems.Add(folder);
+                project.SubItems.Add(file);
+                project.SubItems.Add(other);
+                frame.projectControl.PopulateProject(project);
+                frame.Show();
+                var tree = Find<DevComponents.AdvTree.AdvTree>(frame.projectControl).Single();
+                var root = tree.Nodes[0];
+                var fileNode = root.Nodes[1];
+                var otherNode = root.Nodes[2];
+                Func<System.Drawing.Point, DataObject, DragDropEffects> drop = (at, data) =>
+                {
+                    System.Drawing.Point p = tree.PointToScreen(at);
+                    var e = new DragEventArgs(data, 0, p.X + 1, p.Y + 1, DragDropEffects.All, DragDropEffects.None);
+                    foreach (string step in new[] { "OnDragEnter", "OnDragDrop" })
+                        typeof(Control).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { e });
+                    return e.Effect;
+                };
+
+                var dragStart = (EventHandler)typeof(DevComponents.AdvTree.AdvTree).GetField("NodeDragStart", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tree);
+                dragStart(fileNode, EventArgs.Empty);
+                Assert.Equal(DragDropEffects.Move, drop(root.Nodes[0].Bounds.Location, new DataObject(fileNode)));
+                Assert.Same(root.Nodes[0], fileNode.Parent);
+                Assert.Equal(new[] { file }, folder.SubItems);
+                Assert.True(project.IsChanged);
+
+                // Files dragged in from another program move nothing.
+                Assert.Equal(DragDropEffects.None, drop(root.Bounds.Location, new DataObject(DataFormats.FileDrop, new[] { "/tmp/b.sql" })));
+                // Nor do the root, a drop on blank space and a drop on a file.
+                dragStart(root, EventArgs.Empty);
+                drop(root.Nodes[0].Bounds.Location, new DataObject(root));
+                dragStart(otherNode, EventArgs.Empty);
+                drop(new System.Drawing.Point(1, tree.ClientSize.Height - 2), new DataObject(otherNode));
+                drop(fileNode.Bounds.Location, new DataObject(otherNode));
+                Assert.Same(root, otherNode.Parent);
+                Assert.Same(root.Nodes[0], fileNode.Parent);
+                Assert.Equal(new BaseProjectItem[] { folder, other }, project.SubItems);
+                Assert.Equal(new[] { file }, folder.SubItems);
             });
         }
 
@@ -201,6 +251,11 @@ namespace Cymevio.Tests.FileMaster
                     });
                 Assert.False(keepOpen);
                 Assert.Equal("{ \"a\": 1 }", System.IO.File.ReadAllText(file));
+
+                Find<RichTextBox>(item.Control).Single().SelectedText = " ";
+                Answer(() => keepOpen = frame.workbench.CloseAllItemsOnAppClosing(),
+                    f => Find<Button>(f).Single(b => b.Text.Replace("&", "") == "Cancel").PerformClick());
+                Assert.True(keepOpen);
             });
         }
 
@@ -261,6 +316,15 @@ namespace Cymevio.Tests.FileMaster
                 editor.Undo();
                 editor.SaveFile(script);
                 Assert.Equal("SELECT 1;", System.IO.File.ReadAllText(script));
+
+                // A save that fails while the program closes is shown and keeps the program open.
+                Find<RichTextBox>(editor).Single().SelectedText = "-- more\n";
+                editor.CurrentFile = Path.Combine(script, "x.sql");
+                bool keepOpen = false;
+                Answer(() => keepOpen = frame.workbench.CloseAllItemsOnAppClosing(),
+                    f => Find<Button>(f).Single(b => b.Text.Replace("&", "") == "Yes").PerformClick());
+                Assert.True(keepOpen);
+                Assert.Single(messages.Shown);
             });
         }
 

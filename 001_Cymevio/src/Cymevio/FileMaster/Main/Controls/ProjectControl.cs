@@ -750,8 +750,9 @@ namespace Cymevio.FileMaster.Main.Controls
 
         /// <summary>
         /// Drop coordinates arrive in screen space and go through PointToClient before GetNodeAt.
-        /// Only a folder or the project, outside the dragged node, takes it: the item then leaves
-        /// its old parent's SubItems and joins the target's. Any other drop moves nothing.
+        /// Only the node dragged out of this tree is taken, and only a folder or the project,
+        /// outside the dragged node, takes it: the item then leaves its old parent's SubItems and
+        /// joins the target's. Any other drop moves nothing.
         /// </summary>
         void projectTreeView1_DragDrop(object sender, DragEventArgs e)
         {
@@ -760,7 +761,8 @@ namespace Cymevio.FileMaster.Main.Controls
             Point p = new Point(e.X, e.Y);
             p = tree.PointToClient(p);
             Node target = tree.GetNodeAt(p);
-            if (target == null || itemToMove == null || nodeToMove.Parent == null || !(target.Tag is FolderData || target.Tag is ProjectData))
+            if (target == null || itemToMove == null || e.Data.GetData(nodeToMove.GetType()) != nodeToMove
+                || nodeToMove.Parent == null || !(target.Tag is FolderData || target.Tag is ProjectData))
                 return;
             for (Node node = target; node != null; node = node.Parent)
                 if (node == nodeToMove) return;
@@ -776,12 +778,16 @@ namespace Cymevio.FileMaster.Main.Controls
                 projectData.SubItems.Add(itemToMove);
             }
             target.Nodes.Add(nodeToMove);
+            ProjectStatusChanged();
         }
 
         void projectTreeView1_DragEnter(object sender, DragEventArgs e)
         {
-            // Every drag over the tree is accepted as a move.
-            e.Effect = DragDropEffects.Move;
+            // Only the node dragged out of this tree is accepted, as a move.
+            if (nodeToMove != null && e.Data.GetData(nodeToMove.GetType()) == nodeToMove)
+                e.Effect = DragDropEffects.Move;
+            else
+                e.Effect = DragDropEffects.None;
         }
 
         /// <summary>

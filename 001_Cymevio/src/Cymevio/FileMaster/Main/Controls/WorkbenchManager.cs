@@ -649,9 +649,9 @@ namespace Cymevio.FileMaster.Main.Controls
         }
 
         /// <summary>
-        /// Stops at the first editor whose save prompt asks to stay open and returns true, so the
-        /// remaining editors are not asked. Tabs are collected into a separate list first because
-        /// mainBar.Items may change while they close.
+        /// Stops at the first editor whose save prompt asks to stay open, or whose save fails, and
+        /// returns true, so the remaining editors are not asked. Tabs are collected into a separate
+        /// list first because mainBar.Items may change while they close.
         /// </summary>
         private bool CloseAllSQLItems()
         {
@@ -664,8 +664,10 @@ namespace Cymevio.FileMaster.Main.Controls
                     bool cl = SaveQueryDocument(item, item.Name); 
                     if (cl) return cl;
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    messageService.ShowErrorDialog(ex);
+                    return true;
                 }
             }
             return false;
@@ -692,7 +694,8 @@ namespace Cymevio.FileMaster.Main.Controls
 
             List<DockContainerItem> items = new List<DockContainerItem>();
             foreach (DockContainerItem item in mainBar.Items)
-                if (item.Name == Framework.Query.Names.SqlEditorName || item.Name == Framework.Query.Names.TextEditorName)
+                if (item.Name == Framework.Query.Names.SqlEditorName || item.Name == Framework.Query.Names.TextEditorName
+                    || item.Name == Framework.Query.Names.JsonEditorName || item.Name == Framework.Query.Names.LinqToEFEditorName)
                     items.Add(item);
 
 
