@@ -368,15 +368,14 @@ namespace Cymevio.Database.Core.Linq
         }
 
         /// <summary>
-        /// Asks the provider, where there is one, and the engine to cancel; the running script
-        /// stops at its next Output.
+        /// Asks the provider, where there is one, to cancel; the running script stops at its next
+        /// Output.
         /// </summary>
         public void Cancel()
         {
             if (provider != null)
                 provider.CancelProcess();
 
-            lingEngine.Cancel();
             cancelQuery = true;
         }
 
