@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Cymevio.Database.Diagramming.Editor;
+using Cymevio.Database.Logic.Gui.Snippet.Dialogs;
 using Cymevio.Database.Main.Data.Project;
 using Cymevio.Database.Main.Data.Project.SQL;
 using Cymevio.Database.Main.Visualizer;
@@ -227,6 +228,11 @@ namespace Cymevio.Tests.FileMaster
 
                 Answer(snippets.PerformClick, f => Find<Button>(f).Single(b => b.Name == "btnOK").PerformClick());
                 Assert.Equal("SELECT COUNT(*) FROM customer;", editor.QueryText);
+
+                using (var dialog = new TemplateSelectionDialog(folder, true, "Templates", "*.sql"))
+                {
+                    Assert.Equal(new[] { "Empty", "count.sql" }, Find<ListView>(dialog).Single().Items.Cast<ListViewItem>().Select(i => i.Text));
+                }
             });
         }
 
@@ -345,6 +351,14 @@ namespace Cymevio.Tests.FileMaster
                 DataGridView log = Find<DataGridView>(editor).First(g => !(g.Parent is OutputDataView));
                 UiThread.WaitFor(() => !stop.Enabled);
                 Assert.True(log.Rows.Count < 21);
+
+                editor.ExecuteQuery("UPDATE customer SET name = 'e';");
+                Thread.Sleep(500);
+                frame.workbench.CloseItem(frame.workbench.mainBar.SelectedDockContainerItem);
+                Assert.True(editor.IsDisposed);
+                DateTime closed = DateTime.Now.AddSeconds(1);
+                UiThread.WaitFor(() => DateTime.Now > closed);
+                Assert.Equal(0, log.Rows.Count);
             });
         }
 

@@ -130,6 +130,9 @@ namespace Cymevio.Database.Query.Editor
             }
             if (queryWorker != null)
             {
+                // A run still going when the editor closes ends without reporting to its controls.
+                queryWorker.ProgressChanged -= new ProgressChangedEventHandler(backWorker_ProgressChanged);
+                queryWorker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(backWorker_RunWorkerCompleted);
                 queryWorker.Dispose();
             }
 

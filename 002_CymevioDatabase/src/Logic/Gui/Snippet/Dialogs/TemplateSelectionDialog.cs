@@ -114,13 +114,15 @@ namespace Cymevio.Database.Logic.Gui.Snippet.Dialogs
         }
 
         /// <summary>
-        /// Rebuilds the whole list on every call; the "Empty" entry is not re-added, so typing a
-        /// filter removes it.
+        /// Rebuilds the whole list on every call; the "Empty" entry leads it while no filter is
+        /// typed.
         /// </summary>
         private void AddItems(string filter)
         {
             listView1.BeginUpdate();
             listView1.Items.Clear();
+            if (emptyItem && filter.Length == 0)
+                AddEmptyItem();
 
             var files=snipManager.FindSnippets(snippetFolder, ext);
             // An empty filter shows every file; otherwise the match is a case-insensitive
