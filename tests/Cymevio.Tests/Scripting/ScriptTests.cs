@@ -152,6 +152,10 @@ namespace Cymevio.Tests.Scripting
                 manager.ExecuteQuery(new SqlQueryData { Query = "Output(1);" });
                 Assert.Equal(QueryStatus.Error, results.Single().QResult);
                 manager.Dispose();
+
+                BaseScriptBuilder entities = new CSharpLinqToEFQueryBuilder();
+                entities.SetQuery("Output(db.Orders);");
+                Assert.Contains("Output(db.Orders);", entities.ToString());
             });
         }
     }

@@ -13,10 +13,10 @@ namespace Cymevio.Database.Query.Editor
             this.InitScriptEngine(Cymevio.Database.Query.Engine.Linq.ScriptEngineType.LinqToEF, Cymevio.Database.Query.Engine.Linq.ScriptLanguage.VBNet, true);
         }
 
-        string qtext = @"//The following example shows a LINQ to Entity Framework query. Use 'db' or 'context' keyword to access database entities.
-//var result = from myorder in db.Orders
-//select myorder;
-//Output the results
-//Output(result, ""My Output"");";
+        string qtext = @"'The following example shows a LINQ to Entity Framework query. Use 'db' or 'context' keyword to access database entities.
+'Dim result = From myorder In db.Orders
+'             Select myorder
+'Output the results
+'Output(result, ""My Output"")";
     }
 }

@@ -47,11 +47,13 @@ namespace Cymevio.Database.Query.Engine
 
                 foreach (string asItem in assList)
                 {
-                    // A cancel stops adding references, and compilation then runs with only the
-                    // references added so far.
+                    // A cancel stops adding references, and the script is then neither compiled
+                    // nor run.
                     if (backWorker != null && backWorker.CancellationPending) break;
                     compParams.ReferencedAssemblies.Add(asItem);
                 }
+                if (backWorker != null && backWorker.CancellationPending)
+                    throw new OperationCanceledException();
 
                 int spaceCount = 4;
                 string spaceText = new String(' ', spaceCount);
@@ -78,6 +80,8 @@ namespace Cymevio.Database.Query.Engine
                     // The compiled code must define this nested type with a Main method, or the
                     // invocation fails.
                     evaluatorType = assembly.GetType("Cymevio.Scripting+DynamicScriptEngine");
+                    if (evaluatorType == null)
+                        throw new Exception("The script does not define the type Cymevio.Scripting+DynamicScriptEngine.");
 
                     this.linqEngine = Activator.CreateInstance(evaluatorType);
 

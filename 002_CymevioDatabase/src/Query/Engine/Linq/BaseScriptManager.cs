@@ -176,20 +176,18 @@ namespace Cymevio.Database.Query.Engine.Linq
                     backWorker.Dispose();
                 }
 
-                // The compiler is released only when a temp assembly path was recorded. With an
-                // empty path it is left in place.
                 if (AssemblyPath != string.Empty)
                 {
                     // The file may still be locked or already gone. Failures are ignored so that
                     // disposal always completes.
                     try { File.Delete(AssemblyPath); }
                     catch (System.Exception) { }
+                }
 
-                    if (compiler != null)
-                    {
-                        compiler.Dispose();
-                        compiler = null;
-                    }
+                if (compiler != null)
+                {
+                    compiler.Dispose();
+                    compiler = null;
                 }
             }
         }
@@ -443,6 +441,7 @@ namespace Cymevio.Database.Query.Engine.Linq
                 compParams.IncludeDebugInformation = false;
             }
 
+            if (compiler != null) compiler.Dispose();
             if (lang != ScriptLanguage.FSharp) compiler = GetCodeProvider();
             //Init assemblies
             List<string> assList = InitAssemblies(provider, appPath);

@@ -82,7 +82,7 @@ return this.provider.ExecuteSelectAsXmlDocument(sqlQuery);
         }
 
 
-        public void SetQuery(string query)
+        public override void SetQuery(string query)
         {
             Query = query;
 

@@ -162,15 +162,15 @@ namespace Cymevio.Database.Query.Engine.Linq {
             // Embedded double quotes are backslash-escaped so the connection string stays a single
             // quoted argument. A null connection string becomes empty.
             arguments.Append(String.Format("/c:\"{0}\" ", (provider.GetConnecttionString() ?? string.Empty).Replace("\"", "\\\"")));
-            arguments.Append(String.Format("/project:{0} ", ModelName));
+            arguments.Append(String.Format("/project:\"{0}\" ", ModelName));
             arguments.Append(String.Format("/entitycontainer:DatabaseEntities ", ModelName));
             arguments.Append(String.Format("/namespace:Cymevio.Database.Objects ", ModelName));
             arguments.Append(String.Format("/provider:{0} ", provider.DriverName));
             arguments.Append("/language:CSharp ");
 
             backWorker.ReportProgress(30, "");
-            // EdmGen is expected in the framework directory. Only stdout is read asynchronously
-            // and relayed as progress, and the call blocks until the tool exits.
+            // EdmGen is expected in the framework directory. Its output and error lines are read
+            // asynchronously and relayed as progress, and the call blocks until the tool exits.
             string exePath = Path.Combine(GetFrameworkDirectory(), "EdmGen.exe");
             string stdErr = "";
             using (process = new Process()) {
@@ -184,9 +184,11 @@ namespace Cymevio.Database.Query.Engine.Linq {
                 process.EnableRaisingEvents = true;
                 process.StartInfo = ProcessInfo;
                 process.OutputDataReceived += new DataReceivedEventHandler(process_OutputDataReceived);
+                process.ErrorDataReceived += new DataReceivedEventHandler(process_OutputDataReceived);
                 process.Start();
 
                 process.BeginOutputReadLine();
+                process.BeginErrorReadLine();
                 process.WaitForExit();
             }
 
@@ -202,15 +204,16 @@ namespace Cymevio.Database.Query.Engine.Linq {
 
             try {
                 // The .cs files are deleted once cached, but the csdl, ssdl and msl files stay on
-                // disk for the entity connection metadata.
+                // disk for the entity connection metadata. A file that cannot be deleted stays in
+                // the work directory until CleanResources removes it.
                 if (File.Exists(filename))
                     File.Delete(filename);
                 if (File.Exists(viewsFilename))
                     File.Delete(viewsFilename);
-
-                this.GenerateTempAssembly();
             } catch (Exception) {
             }
+
+            this.GenerateTempAssembly();
 
             // Lines in the header plus the body, less 2. For example, a 10-line header and a
             // 20-line body give 28.
