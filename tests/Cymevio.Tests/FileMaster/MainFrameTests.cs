@@ -55,6 +55,21 @@ namespace Cymevio.Tests.FileMaster
                 Assert.Equal("scripts", readFolder.FolderName);
                 Assert.Equal("/tmp/a.sql", readFolder.SubItems.OfType<SQLFileData>().Single().FullPath);
                 Assert.Equal("Data Source=/tmp/x.db", read.Connections.Single().ConnectionString);
+
+                // A project file that is plain XML rather than a zip archive is read as well.
+                string plain = Path.GetTempFileName();
+                using (FileStream stream = System.IO.File.Create(plain))
+                    Cymevio.Common.Serialization.SerializationUtility.Serialize(read, stream);
+                frame.OpenProject(plain);
+                Assert.Equal("scripts", ProjectManager.CurrentProject.SubItems.OfType<FolderData>().Single().FolderName);
+                Assert.Equal(plain, ProjectManager.CurrentProject.ProjectFullPath);
+
+                // New Project saves a changed project when its question is answered Yes.
+                ProjectManager.CurrentProject.SubItems.Add(new FolderData { FolderName = "more" });
+                ProjectManager.CurrentProject.IsChanged = true;
+                Answer(frame.projectManager.CreateNewProject, f => f.AcceptButton.PerformClick());
+                frame.OpenProject(plain);
+                Assert.Equal(2, ProjectManager.CurrentProject.SubItems.OfType<FolderData>().Count());
                 Assert.Empty(messages.Shown);
             });
         }

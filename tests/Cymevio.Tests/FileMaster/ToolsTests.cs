@@ -287,6 +287,16 @@ namespace Cymevio.Tests.FileMaster
 
                 ConfigManager.ReadSettings();
                 Assert.Equal(42, AppState.appConfig.GeneralSettings.SqlPagingCount);
+
+                // The side bar shows the SQL editor's settings, and Cancel puts back what was changed.
+                dialog = new OptionsDialog();
+                dialog.Show();
+                Find<ToolStrip>(dialog).SelectMany(t => t.Items.Cast<ToolStripItem>()).Single(i => i.Text == "SQL Editor").PerformClick();
+                SqlSettingsEditor sql = Find<SqlSettingsEditor>(dialog).Single();
+                Assert.Same(sql, sql.Parent.Controls[0]);
+                Find<NumericUpDown>(Find<GeneralSettingsEditor>(dialog).Single()).Single().Value = 7;
+                Find<ButtonX>(dialog).Single(b => b.Text == "Cancel").PerformClick();
+                Assert.Equal(42, AppState.appConfig.GeneralSettings.SqlPagingCount);
             });
         }
     }

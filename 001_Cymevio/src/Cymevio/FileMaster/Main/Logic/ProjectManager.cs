@@ -197,9 +197,15 @@ namespace Cymevio.FileMaster.Main.Logic
                 // The archive is rebuilt from scratch on every save. readme.txt is written beside
                 // the encrypted data for anyone who opens the zip by hand.
                 c.CreateZipFile(CurrentProject.ProjectFullPath, "");
-                c.AddFileToZip(tempFile, "Project.dat");
-                c.AddFileToZip(tempFile2, "readme.txt");
-                c.CloseZipFile();
+                try
+                {
+                    c.AddFileToZip(tempFile, "Project.dat");
+                    c.AddFileToZip(tempFile2, "readme.txt");
+                }
+                finally
+                {
+                    c.CloseZipFile();
+                }
                 c = null;
             }
             catch (Exception ex)
