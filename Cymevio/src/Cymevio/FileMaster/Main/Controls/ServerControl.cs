@@ -303,8 +303,6 @@ namespace Cymevio.FileMaster.Main.Controls
 		public bool PopulateDatabases(ConnectionData data)
 		{
 			provider = AppState.Provider;
-			// hostNode and hostFolderNode are the same node.
-			CustomTreeNode hostNode = hostFolderNode; 
 			// Until host information is read, the node shows the plain connection name. After that
 			// it is replaced with the name built from the host information.
 			hostFolderNode.Text = data.ConnectionName;
@@ -317,8 +315,8 @@ namespace Cymevio.FileMaster.Main.Controls
 				string hostInfo = provider.GetHostInformation();
 				hostFolderNode.Text = data.GetConnectionName(hostInfo);
 				projectService.PopulateTables(true);
-                hostNode.Expand();
-                ConnectedTreeNode = hostNode;
+                hostFolderNode.Expand();
+                ConnectedTreeNode = hostFolderNode;
 				IsConnected = true;
 				return true;
 			
