@@ -388,7 +388,6 @@ namespace Cymevio.FileMaster.Main.Controls
 				CustomTreeNode node = new CustomTreeNode();
 				SetNodeProperty(dbo, node);
 				node.ImageIndex = 4;
-				node.ImageIndex = 4;
 				node.Tag = dbo;
 				rootNode.Nodes.Add(node);
 				AddDummyNode(node);
@@ -572,7 +571,6 @@ namespace Cymevio.FileMaster.Main.Controls
 			CustomTreeNode node = new CustomTreeNode(tableData.Name, CustomTreeNode.NodeType.Table);
 			node.Tag = tableData;
 			node.ImageIndex = 8;
-			node.ImageIndex = 8;
 			AddTableSubFolder(node);
 			hostFolderNode.Nodes.Add(node);
 		}
@@ -580,7 +578,6 @@ namespace Cymevio.FileMaster.Main.Controls
 		private void AddIndexSubFolder(Node tableNode)
 		{
 			CustomTreeNode iNode = new CustomTreeNode(Localized.Indexes, CustomTreeNode.NodeType.Indexes);
-			iNode.ImageIndex = 4;
 			iNode.ImageIndex = 4;
 			AddDummyNode(iNode);
 			tableNode.Nodes.Add(iNode);
@@ -593,7 +590,6 @@ namespace Cymevio.FileMaster.Main.Controls
 
 			CustomTreeNode cNode = new CustomTreeNode(Localized.Columns, CustomTreeNode.NodeType.Columns);
 			cNode.ImageIndex = 4;
-			cNode.ImageIndex = 4;
 			AddDummyNode(cNode);
 			tableNode.Nodes.Add(cNode);
 
@@ -605,7 +601,6 @@ namespace Cymevio.FileMaster.Main.Controls
 			AddIndexSubFolder(tableNode);
 
 			CustomTreeNode tNode = new CustomTreeNode(Localized.Triggers, CustomTreeNode.NodeType.Triggers);
-			tNode.ImageIndex = 4;
 			tNode.ImageIndex = 4;
 			AddDummyNode(tNode);
 			tableNode.Nodes.Add(tNode);
@@ -708,7 +703,6 @@ namespace Cymevio.FileMaster.Main.Controls
 				triggerNode.Tag = td;
 				triggerNode.Name = td.Name;
 				triggerNode.ImageIndex = 26;
-				triggerNode.ImageIndex = 26;
 				parentNode.Nodes.Add(triggerNode);
 			}
 			parentNode.IsTriggerDataRetrieved = true;
@@ -797,7 +791,6 @@ namespace Cymevio.FileMaster.Main.Controls
 			node.Tag = vi;
 			node.Name = vi.Name;
 			node.ImageIndex = 10;
-			node.ImageIndex = 10;
 			AddDummyNode(node);
 			viewsFolderNode.Nodes.Add(node);
 		}
@@ -810,7 +803,6 @@ namespace Cymevio.FileMaster.Main.Controls
 
 			node.Tag = dbData;
 			node.Name = dbData.Name;
-			node.ImageIndex = imgIndex;
 			node.ImageIndex = imgIndex;
 			parentNode.Nodes.Add(node);
 		}
