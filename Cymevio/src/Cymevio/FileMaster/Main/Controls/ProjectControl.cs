@@ -268,10 +268,10 @@ namespace Cymevio.FileMaster.Main.Controls
         /// </summary>
         public void SetConnectedNode(ConnectionData data)
         {
-            GetNode(this.projectNode, data);
+            SetConnectedNode(this.projectNode, data);
         }
 
-        void GetNode(DevComponents.AdvTree.Node parentNode, ConnectionData data)
+        void SetConnectedNode(DevComponents.AdvTree.Node parentNode, ConnectionData data)
         {
             foreach (DevComponents.AdvTree.Node childNode in parentNode.Nodes)
             {
@@ -300,7 +300,7 @@ namespace Cymevio.FileMaster.Main.Controls
                 }
                 // Recursion runs on every child, folder or not, until the break above ends this
                 // level.
-                GetNode(childNode, data);
+                SetConnectedNode(childNode, data);
             }
         }
 
