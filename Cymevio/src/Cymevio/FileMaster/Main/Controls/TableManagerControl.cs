@@ -133,7 +133,7 @@ namespace Cymevio.FileMaster.Main.Controls
       item.Tag = tableData;
       // Sub-item order is fixed: index 1 holds the row count and index 2 the data size.
       // updateTableInfoToolStripMenuItem_Click writes to these same indexes.
-      item.SubItems.Add(tableData.Count.ToString());
+      item.SubItems.Add(tableData.Count);
       item.SubItems.Add(tableData.DataSize);
       listView.Items.Add(item);
     }
