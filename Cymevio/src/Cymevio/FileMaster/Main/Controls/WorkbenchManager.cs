@@ -279,15 +279,13 @@ namespace Cymevio.FileMaster.Main.Controls
                     dt = (DataTable)data;
                 }
 
-                // In the super grid the row-count argument is taken from the dock-width setting,
-                // and the paging size from SqlPagingCount.
-                int numberOfRows = AppState.appConfig.GeneralSettings.SuperDataViewDockWidth;
-                int pagingCount2 = AppState.appConfig.GeneralSettings.SqlPagingCount;
+                int dockWidth = AppState.appConfig.GeneralSettings.SuperDataViewDockWidth;
+                int numberOfRows = AppState.appConfig.GeneralSettings.SqlPagingCount;
 
 
                 AdvancedDataView dataView = new AdvancedDataView(iapp, AppState.Provider, dataGridBarItem, 
-                    serviceProvider, AppState.appSettings.VisSettings, pagingCount2, MainFrame.AppGuiStyle, 
-                    supportsPaging, numberOfRows, dbdata, items);
+                    serviceProvider, AppState.appSettings.VisSettings, numberOfRows, MainFrame.AppGuiStyle, 
+                    supportsPaging, dockWidth, dbdata, items);
 
                 dataView.DataAdapterId = dataid;
                 dataView.PopulateData(dt, msg, dataEdit, 1, pagingCount);
