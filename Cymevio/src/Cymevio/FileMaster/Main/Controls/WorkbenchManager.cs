@@ -88,8 +88,7 @@ namespace Cymevio.FileMaster.Main.Controls
                 return baseEditor;
             }
 
-            // The cast throws if the type does not derive from BaseWorkControl.
-            baseEditor = (BaseWorkControl)CreateEditor(type, parentForm, hint);      
+            baseEditor = CreateEditor(type, parentForm, hint);
             AddControl(baseEditor, parentForm, img, name,title, canAddMore);
 
             return baseEditor;
@@ -126,7 +125,7 @@ namespace Cymevio.FileMaster.Main.Controls
             dci = new DockContainerItem(name, title);
             dci.AccessibleRole = AccessibleRole.Document;
 
-            dci.Image = (Image)img;
+            dci.Image = img;
             dci.Control = baseEditor;
             // The back-reference lets the editor reach its own tab.
             baseEditor.docItem = dci;
@@ -164,7 +163,7 @@ namespace Cymevio.FileMaster.Main.Controls
             // The tab name is queryType, so several editors can share one name; the close handler
             // and OnConnection find editors by this name.
             DockContainerItem dockContainerItem = new DockContainerItem(queryType, menuText);
-            dockContainerItem.Image = (Image)img;
+            dockContainerItem.Image = img;
 
             dockContainerItem.AccessibleRole = AccessibleRole.Document;
 
