@@ -17,7 +17,7 @@ namespace Cymevio.FileMaster.Main.Dialogs {
         #region Fields
         EventHandler idleHandler = null;
         IConnectionService service = null;
-        Form babaForm = null;
+        Form parentForm = null;
         bool newProject = false;
         ProjectData projectData = new ProjectData();
         IMessageService ims = null;
@@ -55,7 +55,7 @@ namespace Cymevio.FileMaster.Main.Dialogs {
         #region Constructor
         public ProjectSetupDialog(Form parent, IConnectionService conservice, IMessageService ims, bool newProject, int lastItem) {
             InitializeComponent();
-            this.babaForm = parent;
+            this.parentForm = parent;
             btnRemove.Enabled = false;
             this.service = conservice;
             this.ims = ims;
@@ -121,7 +121,7 @@ namespace Cymevio.FileMaster.Main.Dialogs {
             this.connectionData = new ConnectionData();
             using (ConnectionSetupForm c = new ConnectionSetupForm(this, null)) {
                 c.EditData(this.connectionData, lastSelectedItem);
-                if (c.ShowDialog(this.babaForm) == DialogResult.OK) {
+                if (c.ShowDialog(this.parentForm) == DialogResult.OK) {
                     AddListViewItem(this.connectionData);
                     projectData.Connections.AddItem(this.connectionData);
                     // Only a new project also records the connection in SubItems. For an existing
@@ -161,7 +161,7 @@ namespace Cymevio.FileMaster.Main.Dialogs {
                     // The provider index is always 0 here, unlike Add, which uses
                     // lastSelectedItem.
                     c.EditData(conData, 0);
-                    if (c.ShowDialog(this.babaForm) == DialogResult.Cancel) conData = backup; else {
+                    if (c.ShowDialog(this.parentForm) == DialogResult.Cancel) conData = backup; else {
                         item.Text = conData.ConnectionName;
                         item.Tag = conData;
                         // Column order follows AddListViewItem. Index 0 is the item text (name), 1
