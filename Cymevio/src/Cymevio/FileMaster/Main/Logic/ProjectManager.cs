@@ -23,7 +23,7 @@ namespace Cymevio.FileMaster.Main.Logic
         /// This key encrypts saved projects and decrypts opened ones. Changing it makes previously
         /// saved files unreadable by the primary path.
         /// </summary>
-        string sfr = "PROJECT_FILE_KEY_PLACEHOLDER";
+        string projectFileKey = "PROJECT_FILE_KEY_PLACEHOLDER";
         private MainFrame mainFrame;
         private RijndaelHelper encHelper = RijndaelHelper.Create();
         private Cymevio.Framework.Services.IMessageService ims;
@@ -114,7 +114,7 @@ namespace Cymevio.FileMaster.Main.Logic
         
         public void ReadProject(string fileName)
         {
-            if ((object)ims == null)
+            if (ims == null)
                 ims = AppState.GetService<Cymevio.Framework.Services.IMessageService>();
 
             // The shield stays set while the project control is repopulated. It is cleared only at
@@ -137,7 +137,7 @@ namespace Cymevio.FileMaster.Main.Logic
                     // The project is read as an encrypted file stored under the entry
                     // "Project.dat" inside a zip archive. This must stay in step with the entry
                     // name and key that SaveProject uses.
-                    project = encHelper.DeserializeAndDecryptFile<ProjectData>(tempFile, sfr);
+                    project = encHelper.DeserializeAndDecryptFile<ProjectData>(tempFile, projectFileKey);
                     project.ProjectFullPath = fileName;
                     AppState.appConfig.NoteRecentFiles(fileName);
                 }
@@ -177,7 +177,7 @@ namespace Cymevio.FileMaster.Main.Logic
 
         public void SaveProject()
         {
-            if ((object)ims == null)
+            if (ims == null)
                 ims = AppState.GetService<Cymevio.Framework.Services.IMessageService>();
 
             // If the project has no path yet, nothing is written.
@@ -187,7 +187,7 @@ namespace Cymevio.FileMaster.Main.Logic
             string tempFile2 = Path.GetTempFileName();
             try
             {
-                encHelper.SerializeAndEncryptFile(currentProject, tempFile, sfr);
+                encHelper.SerializeAndEncryptFile(currentProject, tempFile, projectFileKey);
                 using (TextWriter tw = new StreamWriter(tempFile2, false, System.Text.Encoding.UTF8))
                 {
                     tw.WriteLine("Фаил явлеется не читаемым! Для правильной работы программы используйте FileMaster.");
