@@ -15,11 +15,11 @@ namespace Cymevio.FileMaster.Main.Data.Settings
     [Serializable()]
     public class GeneralSettings
     {         
-        private string cc;
+        private string lastUsedPath;
         public string LastUsedPath
         {
-            get { return cc; }
-            set { cc = value; }
+            get { return lastUsedPath; }
+            set { lastUsedPath = value; }
         }
 
         public int LastSelectedDatabaseEngine;
