@@ -73,7 +73,7 @@ namespace Cymevio.FileMaster.Main.UI.Settings
         /// </summary>
         private void AppCommandTheme_Executed(object sender, EventArgs e)
         {            
-            Control      control = (Control)this;
+            Control control = this;
             ICommandSource command   = sender as ICommandSource;
             if (command.CommandParameter is String)
             {
@@ -85,7 +85,7 @@ namespace Cymevio.FileMaster.Main.UI.Settings
                 eOffice2007ColorScheme colorScheme = (eOffice2007ColorScheme)Enum.Parse(typeof(eOffice2007ColorScheme),command.CommandParameter.ToString());
                 AppColorScheme = colorScheme;
                 RibbonPredefinedColorSchemes.ChangeOffice2007ColorTable(control, AppColorScheme);                
-                gs.AppColorSchema = ((eOffice2007ColorScheme)AppColorScheme).ToString();
+                gs.AppColorSchema = AppColorScheme.ToString();
 
                 // A preset resets the custom tint to Silver.
                 gs.AppColor = gs.ToColor("Silver");
@@ -109,7 +109,7 @@ namespace Cymevio.FileMaster.Main.UI.Settings
 
         private void buttonStyleCustom_ExpandChange(object sender, EventArgs e)
         {
-            Control control = (Control)this;
+            Control control = this;
             // Opening the picker clears the selection flag and previews the selected color over
             // the renderer's initial scheme. Closing without a pick restores the untinted scheme.
             if (buttonStyleCustom.Expanded)
@@ -128,7 +128,7 @@ namespace Cymevio.FileMaster.Main.UI.Settings
         private void buttonStyleCustom_ColorPreview(object sender, ColorPreviewEventArgs e)
         {
             // Preview only; gs is not changed.
-            RibbonPredefinedColorSchemes.ChangeOffice2007ColorTable((Control)this, AppColorScheme, e.Color);
+            RibbonPredefinedColorSchemes.ChangeOffice2007ColorTable(this, AppColorScheme, e.Color);
         }
 
         private void buttonStyleCustom_SelectedColorChanged(object sender, EventArgs e)
@@ -138,7 +138,7 @@ namespace Cymevio.FileMaster.Main.UI.Settings
             m_ColorSelected = true;
             buttonStyleCustom.CommandParameter = buttonStyleCustom.SelectedColor;
             gs.AppColor = buttonStyleCustom.SelectedColor;
-            RibbonPredefinedColorSchemes.ChangeOffice2007ColorTable((Control)this, AppColorScheme, buttonStyleCustom.SelectedColor);         
+            RibbonPredefinedColorSchemes.ChangeOffice2007ColorTable(this, AppColorScheme, buttonStyleCustom.SelectedColor);         
         }
         #endregion
 
