@@ -40,8 +40,6 @@ namespace Cymevio.FileMaster.Main.Dialogs
             lbInfo.Text = lbVersion.Text = labelError.Text = "";
             progressBarX1.Value = 5;  
 
-            new Cymevio.Common.Web.WebFetch(); 
-
             progressBarX1.Value = 10;  
             
             try 
