@@ -539,8 +539,7 @@ namespace Cymevio.Database.Query.Editor
 
 			node.Name			= dbi.Name;
 			node.Text			= dbi.Name;
-			node.ImageIndex		= 16;;
-			node.ImageIndex		= 16;;
+			node.ImageIndex		= 16;
 			node.Tag			= dbi;
 
 			rootNode.Nodes.Add(node);
@@ -557,7 +556,6 @@ namespace Cymevio.Database.Query.Editor
 				CustomTreeNode node = new CustomTreeNode();
 				
 				node.ImageIndex         = 4;
-				node.ImageIndex = 4;
 				node.Tag                = dbo;
 				
 				SetNodeProperty(dbo, node);
@@ -718,7 +716,6 @@ namespace Cymevio.Database.Query.Editor
 			CustomTreeNode node = new CustomTreeNode( tableData.Name, CustomTreeNode.NodeType.Table);
 			node.Tag = tableData;
 			node.ImageIndex         = 8;
-			node.ImageIndex = 8;
 			
 			AddTableSubFolder(node);
 			tablesFolderNode.Nodes.Add(node);
@@ -739,7 +736,6 @@ namespace Cymevio.Database.Query.Editor
 		{
 			CustomTreeNode node = new CustomTreeNode("Indexes", CustomTreeNode.NodeType.Indexes);
 			node.ImageIndex         = 4;
-			node.ImageIndex = 4;
 			AddDummyNode(node);
 			
 			tableNode.Nodes.Add(node);
@@ -750,7 +746,6 @@ namespace Cymevio.Database.Query.Editor
 			
 			CustomTreeNode node = new CustomTreeNode("Columns", CustomTreeNode.NodeType.Columns);
 			node.ImageIndex         = 4;
-			node.ImageIndex = 4;
 			AddDummyNode(node);
 			
 			tableNode.Nodes.Add(node);
@@ -764,7 +759,6 @@ namespace Cymevio.Database.Query.Editor
 				
 			CustomTreeNode node1 = new CustomTreeNode("Triggers", CustomTreeNode.NodeType.Triggers);
 			node1.ImageIndex         = 4;
-			node1.ImageIndex = 4;
 			AddDummyNode(node1);
 				
 			tableNode.Nodes.Add(node1);
@@ -907,7 +901,6 @@ namespace Cymevio.Database.Query.Editor
 				node.Name = triggerData.Name;
 				
 				node.ImageIndex         = 26;
-				node.ImageIndex = 26;
 				
 				parentNode.Nodes.Add(node);
 			}
@@ -997,7 +990,6 @@ namespace Cymevio.Database.Query.Editor
 			node.Tag            = vi;
 			node.Name           = vi.Name;
 			node.ImageIndex     = 10;
-			node.ImageIndex     = 10;
 			
 			AddDummyNode(node);
 			
@@ -1049,7 +1041,6 @@ namespace Cymevio.Database.Query.Editor
 			node.Tag            = proData;
 			node.Name           = proData.Name;
 			node.ImageIndex     = 11;
-			node.ImageIndex = 11;
 			
 			proceduresFolderNode.Nodes.Add(node);
 		}
