@@ -161,7 +161,7 @@ namespace Cymevio.Database.Query.Editor
             this.queryEngine.OnQueryResult += new SqlQueryEngine.QueryResult<QueryInfo>(this.sqe_OnResult);
             InitBackWorker();
 
-            this.textEditor.InitEditor(parent, iapp, provider, editorSettings, (IQueryEditor)this);
+            this.textEditor.InitEditor(parent, iapp, provider, editorSettings, this);
             this.textEditor.InitLanguage(QueryEditorType.SQL);
 
             #region ProgressBar Initialisieren
@@ -361,8 +361,7 @@ namespace Cymevio.Database.Query.Editor
             ButtonEnabler(true);
            // After cleanup the last tab is either the newest result or, when no result arrived,
            // the log tab. There is always at least the log tab, so the index is never negative.
-           TabItem tmp = resultTabControl.Tabs[resultTabControl.Tabs.Count - 1];
-           resultTabControl.SelectedTab = tmp;
+           resultTabControl.SelectedTab = resultTabControl.Tabs[resultTabControl.Tabs.Count - 1];
 
             resultTabControl.Refresh();
         }
@@ -536,7 +535,7 @@ namespace Cymevio.Database.Query.Editor
             {
                     // The as-cast yields null for anything that is not a DataTable, and that null
                     // is passed on to PopulateData.
-                    DataTable dt = (DataTable)(resultData as DataTable);
+                    DataTable dt = resultData as DataTable;
 
                     int countTabs = resultTabControl.Tabs.Count;
                     // Result tabs start at index 1 because index 0 is the log tab. An existing tab
