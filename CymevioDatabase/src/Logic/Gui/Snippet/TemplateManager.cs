@@ -50,9 +50,6 @@ namespace Cymevio.Database.Logic.Gui.Snippet
             {
                 if (dialog.ShowDialog(parent) == DialogResult.OK)
                 {
-                    string file = dialog.SelectedFilePath;
-                    string name= dialog.TemplateName;
-
                         return dialog.TemplateContent;
                 }
             }
@@ -71,8 +68,6 @@ namespace Cymevio.Database.Logic.Gui.Snippet
             {
                 if (dialog.ShowDialog(parent) == DialogResult.OK)
                 {
-                    string file = dialog.SelectedFilePath;
-                    string name = dialog.TemplateName;
                     return dialog.TemplateContent;
                 }
                 cancel = true;
