@@ -236,11 +236,11 @@ namespace Cymevio.Database.Logic.Gui.Snippet.Dialogs
         }
 
         /// <summary>
-        /// Both operands test Keys.Return, so only Enter triggers the OK path.
+        /// Only Enter triggers the OK path.
         /// </summary>
         private void TemplateSelectionDialog_KeyDown(object sender, KeyEventArgs e)
         {
-            if ((e.KeyCode == Keys.Return)||e.KeyCode==Keys.Return)
+            if (e.KeyCode == Keys.Return)
             {
                 btnOK_Click(sender,e);
             }
