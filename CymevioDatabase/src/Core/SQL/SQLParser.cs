@@ -249,9 +249,7 @@ namespace Cymevio.Database.Core.SQL
                     while (ch == ' ')
                         ch = str[i++];
 
-                    char ch3 = ch;
-
-                    if ((ch3 == ',' || ch3 == ')') && ch2 != '\\' && ch2 != '(')
+                    if ((ch == ',' || ch == ')') && ch2 != '\\' && ch2 != '(')
                         return true;
                 }
                 else
@@ -380,8 +378,7 @@ namespace Cymevio.Database.Core.SQL
             // joined.
             if (indext != -1)
             {
-                int num3 = indext - tempstart;
-                sqlCmd = sqlCmd + sqlText.Substring(tempstart, num3).Trim();  //adding insert ... to the end with ';'
+                sqlCmd = sqlCmd + sqlText.Substring(tempstart, indext - tempstart).Trim();  //adding insert ... to the end with ';'
             }
             newstart = start;
             return sqlCmd;
