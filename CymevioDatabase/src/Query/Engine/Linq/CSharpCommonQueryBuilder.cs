@@ -91,14 +91,12 @@ private IOutputService iout;
         /// </summary>
         public override string GetHeaderCode()
         {
-            string res = Header + Body;
-            return res;
+            return Header + Body;
         }
 
         public override string GetFooterCode()
         {
-            string res = BodyEnd + CSharpQueryBuilder.DumpContent + Footer;
-            return res;
+            return BodyEnd + CSharpQueryBuilder.DumpContent + Footer;
         }
      
         #endregion

@@ -109,8 +109,7 @@ return this.provider.ExecuteSelectAsXmlDocument(sqlQuery);
 
         public override string GetHeaderCode()
         {
-            string v = Header + Body;
-            return v;
+            return Header + Body;
         }
 
         /// <summary>
@@ -119,8 +118,7 @@ return this.provider.ExecuteSelectAsXmlDocument(sqlQuery);
         /// </summary>
         public override string GetFooterCode()
         {
-            string v = BodyEnd + CSharpQueryBuilder.DumpContent + Footer;
-            return v;
+            return BodyEnd + CSharpQueryBuilder.DumpContent + Footer;
         }
 
         #endregion

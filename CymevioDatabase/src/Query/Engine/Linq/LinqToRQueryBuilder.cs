@@ -145,8 +145,7 @@ private bool isClosed = false;
 
         public string GetHeaderCode()
         {
-            string v = Header + Body;
-            return v;
+            return Header + Body;
         }
 
         /// <summary>
@@ -155,8 +154,7 @@ private bool isClosed = false;
         /// </summary>
         public string GetFooterCode()
         {
-            string v = BodyEnd + CSharpQueryBuilder.DumpContent + Footer;
-            return v;
+            return BodyEnd + CSharpQueryBuilder.DumpContent + Footer;
         }
 
         #endregion

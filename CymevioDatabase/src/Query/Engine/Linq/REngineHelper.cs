@@ -32,8 +32,7 @@ namespace Cymevio.Database.Query.Engine.LINQ
         }
         public static REngine GetREngine()
         {
-            REngine r2 = REngine.GetInstanceFromID("RDotNet");
-            return r2;
+            return REngine.GetInstanceFromID("RDotNet");
         }
 
         public static void DisposeREngine()
