@@ -29,8 +29,8 @@ namespace Cymevio.Database.Logic.Gui.Drawing {
                 try {
                     provider.ForceOpenConnection();
 
-                    Cymevio.Database.Provider.Data.Database.DatabaseData db = provider.Server.CurrentDatabase;
-                    foreach (Cymevio.Database.Provider.Data.Database.TableData table in db.Tables) {
+                    DatabaseData db = provider.Server.CurrentDatabase;
+                    foreach (TableData table in db.Tables) {
                         // Every table is loaded before InitRelations runs, and every table shape
                         // is added before any connection.
                         provider.LoadTableData(table);
@@ -38,11 +38,11 @@ namespace Cymevio.Database.Logic.Gui.Drawing {
 
                     provider.InitRelations();
 
-                    foreach (Cymevio.Database.Provider.Data.Database.TableData table in db.Tables) {
+                    foreach (TableData table in db.Tables) {
                         drawingManager.AddTableShape(table);
                     }
 
-                    foreach (Cymevio.Database.Provider.Data.Database.RelationData rel in db.Relations) {
+                    foreach (RelationData rel in db.Relations) {
                         drawingManager.AddConnection(rel);
                     }
 
