@@ -59,7 +59,7 @@ namespace Cymevio.Database.Core.SQL
         /// </summary>
         /// <param name="sqlText">The SQL text.</param>
         /// <returns></returns>
-        public List<SqlQueryData> ParseQuery(string sqlText, ProviderType dt)
+        public List<SqlQueryData> ParseQuery(string sqlText, ProviderType providerType)
         {
             canceParsing = false;
             queryList = new List<SqlQueryData>();

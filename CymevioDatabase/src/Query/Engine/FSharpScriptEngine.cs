@@ -58,11 +58,11 @@ namespace Cymevio.Database.Query.Engine
                 int spaceCount = 4;
                 string spaceText = new String(' ', spaceCount);
                 // Tabs are replaced by four spaces because F# treats indentation as syntax.
-                string kodum = code.Replace("\t", spaceText);
+                string spacedCode = code.Replace("\t", spaceText);
 
                 // Any sources passed in are discarded; only the user's code is compiled.
                 sourceFiles.Clear();
-                sourceFiles.Add(kodum);
+                sourceFiles.Add(spacedCode);
                 var results = xcompiler.CompileAssemblyFromSource(compParams,sourceFiles.ToArray());
                
                 var errorList = new List<CompilerErrorData>(results.Errors.Count);

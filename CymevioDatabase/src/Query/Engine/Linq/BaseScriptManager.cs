@@ -461,24 +461,24 @@ namespace Cymevio.Database.Query.Engine.Linq
         public string Compress(string value)
         {
             // The buffer is sized by character count, which matches one byte per character.
-            byte[] bTKNData = new byte[value.Length];
+            byte[] bytes = new byte[value.Length];
             int count = 0;
             foreach (char c in value.ToCharArray())
             {
-                bTKNData[count++] = (byte)c;
+                bytes[count++] = (byte)c;
             }
 
             MemoryStream memstr = new MemoryStream();
             GZipStream gzipstr = new GZipStream(memstr, CompressionMode.Compress);
 
-            gzipstr.Write(bTKNData, 0, bTKNData.Length);
+            gzipstr.Write(bytes, 0, bytes.Length);
             // Close must come before ToArray so that the gzip footer is flushed into the memory
             // stream.
             gzipstr.Close();
-            bTKNData = memstr.ToArray();
+            bytes = memstr.ToArray();
 
-            StringBuilder sb = new StringBuilder(bTKNData.Length);
-            foreach (byte b in bTKNData)
+            StringBuilder sb = new StringBuilder(bytes.Length);
+            foreach (byte b in bytes)
             {
                 sb.Append((char)b);
             }
@@ -566,8 +566,8 @@ namespace Cymevio.Database.Query.Engine.Linq
 
             AddCustomAssemblies(ref assList);
 
-            Assembly[] assMech = AppDomain.CurrentDomain.GetAssemblies();
-            foreach (Assembly assm in assMech)
+            Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
+            foreach (Assembly assm in assemblies)
             {
                 if (backWorker != null && backWorker.CancellationPending == true) break;
                 try
@@ -620,8 +620,8 @@ namespace Cymevio.Database.Query.Engine.Linq
             else
                 path = relativeReference;
 
-            Assembly[] assMech = AppDomain.CurrentDomain.GetAssemblies();
-            foreach (Assembly assm in assMech)
+            Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
+            foreach (Assembly assm in assemblies)
             {
                 if (string.Compare(assm.GetName().Name, path, true) == 0)
                 {
