@@ -757,11 +757,11 @@ namespace Cymevio.Database.Query.Editor
 			
 			AddIndexSubFolder(tableNode);
 				
-			CustomTreeNode node1 = new CustomTreeNode("Triggers", CustomTreeNode.NodeType.Triggers);
-			node1.ImageIndex         = 4;
-			AddDummyNode(node1);
+			CustomTreeNode triggersNode = new CustomTreeNode("Triggers", CustomTreeNode.NodeType.Triggers);
+			triggersNode.ImageIndex         = 4;
+			AddDummyNode(triggersNode);
 				
-			tableNode.Nodes.Add(node1);
+			tableNode.Nodes.Add(triggersNode);
 		}
 
 		private void RetrieveTableColumns(CustomTreeNode parentNode, TableData tableData)

@@ -381,9 +381,9 @@ namespace Cymevio.FileMaster.Main.Controls
 		/// </summary>
 		private void RetrieveDbObjects(Node rootNode)
 		{
-			List<DbObjectType> plugins = provider.DatabaseObjects();
+			List<DbObjectType> objectTypes = provider.DatabaseObjects();
 			int count = 0;
-			foreach (DbObjectType dbo in plugins)
+			foreach (DbObjectType dbo in objectTypes)
 			{
 				CustomTreeNode node = new CustomTreeNode();
 				SetNodeProperty(dbo, node);
