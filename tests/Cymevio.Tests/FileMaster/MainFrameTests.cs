@@ -136,6 +136,11 @@ namespace Cymevio.Tests.FileMaster
                     frame.serverControl.ConnectedTreeNode.Nodes.Cast<DevComponents.AdvTree.Node>().Select(n => n.Text));
                 Assert.Equal(new[] { "customer", "orders" }, Find<ListView>(frame.tableList).Single().Items.Cast<ListViewItem>().Select(i => i.Text));
 
+                var host = frame.serverControl.ConnectedTreeNode;
+                host.Nodes[0].Expand();
+                ((ContextMenuStrip)host.ContextMenu).Items.Cast<ToolStripItem>().First(i => i.Text == "Collapse all").PerformClick();
+                Assert.False(host.IsExpanded);
+
                 frame.Disconnect();
                 Assert.Null(AppState.Provider);
                 Assert.False(cd.IsConnected);

@@ -146,8 +146,7 @@ namespace Cymevio.FileMaster.Main.Controls
 		#region OnClick btnCollpaseAll_Click
 		private void btnCollpaseAll_Click(object sender, EventArgs e)
 		{
-			if (currentTreeNode != null)
-				currentTreeNode.Collapse();
+			CollapseAll();
 		}
 		#endregion
 		#region OnClick collapseAllToolStripMenuItem1_Click
