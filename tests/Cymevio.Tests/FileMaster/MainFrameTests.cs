@@ -138,6 +138,7 @@ namespace Cymevio.Tests.FileMaster
 
                 var host = frame.serverControl.ConnectedTreeNode;
                 host.Nodes[0].Expand();
+                Assert.True(host.IsExpanded);
                 ((ContextMenuStrip)host.ContextMenu).Items.Cast<ToolStripItem>().First(i => i.Text == "Collapse all").PerformClick();
                 Assert.False(host.IsExpanded);
 
